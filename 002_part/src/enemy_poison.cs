@@ -1,0 +1,70 @@
+using UnityEngine;
+[System.Serializable]
+public class enemy_poison : MonoBehaviour
+{
+    public float timeOut;
+    public float damage;
+    private float passed_time;
+    public GameObject prefab_fire_burning;
+    private float[] param;
+    public float impulseForce;
+
+    public enemy_poison()
+    {
+        this.timeOut = 5f;
+        this.damage = 2f;
+        this.impulseForce = 100f;
+    }
+
+    public virtual void Start()
+    {
+        this.passed_time = 0.0f;
+    }
+
+    public virtual void Update()
+    {
+        this.passed_time += Time.deltaTime;
+        // Strictly greater, so with timeOut 5 the object survives the frame where exactly 5
+        // seconds have passed.
+        if ((double) this.passed_time <= (double) this.timeOut)
+            return;
+        this.destroy_enemy_fire();
+    }
+
+    public virtual void OnTriggerEnter(Collider collision)
+    {
+        bool flag = false;
+        // Only an object on layer 8 that is also named "FPSPlayer" is hurt; anything else entering
+        // the trigger is ignored and does not consume it.
+        if (collision.gameObject.layer == 8 && ((Object) collision.gameObject).name == "FPSPlayer")
+        {
+            flag = true;
+            collision.gameObject.SendMessage("Damage", (object) this.damage, SendMessageOptions.DontRequireReceiver);
+            flexi_mine_controller.static_go.SendMessage("disp_damage_signal_by_pos", (object) (this.transform.position - collision.gameObject.transform.position), SendMessageOptions.DontRequireReceiver);
+        }
+        // A miss returns here and keeps the cloud alive; a hit with no burning prefab also
+        // returns, so that cloud stays until it times out.
+        if (!flag || !((Object) this.prefab_fire_burning != (Object) null))
+            return;
+        GameObject gameObject = (GameObject) Object.Instantiate((Object) this.prefab_fire_burning, collision.gameObject.transform.position, Quaternion.identity);
+        // Parented to the victim so the burn follows it and fire_burning can reach it through
+        // transform.parent.
+        gameObject.transform.parent = collision.gameObject.transform;
+        gameObject.transform.localPosition = new Vector3(0.0f, 1.2f, 0.2f);
+        // Sent before fire_burning's Start runs, so the 255 weapon id is used when it builds its
+        // damage message.
+        gameObject.SendMessage("set_weapon_id", (object) (int) byte.MaxValue, SendMessageOptions.DontRequireReceiver);
+        if (Network.peerType != NetworkPeerType.Disconnected)
+            collision.gameObject.SendMessage("just_poison", SendMessageOptions.DontRequireReceiver);
+        this.destroy_enemy_fire();
+    }
+
+    public virtual void destroy_enemy_fire()
+    {
+        Object.Destroy((Object) this.gameObject);
+    }
+
+    public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,641 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+public partial class flexi_mine_controller : MonoBehaviour
+{
+	[RPC]
+	public virtual void rpc_show_ready_items(float p_time)
+	{
+		ready_time = p_time;
+		ready_button_obj.SetActive(true);
+		ready_time_label.SetActive(true);
+		unready_all();
+		gameObject.SendMessage("show_game_prepare", SendMessageOptions.DontRequireReceiver);
+		if (Network.isServer)
+		{
+			networkView.RPC("rpc_show_ready_items", RPCMode.Others, p_time);
+		}
+	}
+
+	public virtual void show_game_start_mes()
+	{
+		Debug.Log("show_game_start");
+		player_obj.SendMessage("play_dash_sound", SendMessageOptions.DontRequireReceiver);
+		gameObject.SendMessage("show_game_start", SendMessageOptions.DontRequireReceiver);
+	}
+
+	public virtual void LateUpdate()
+	{
+		passed_time += Time.deltaTime;
+		update_chunks(false);
+		if (Network.isServer && !is_finished)
+		{
+			last_t_sync_time += Time.deltaTime;
+			if (!(last_t_sync_time <= 1f))
+			{
+				sync_times_all();
+				last_t_sync_time = 0f;
+			}
+		}
+		if (!(ready_time <= 0f))
+		{
+			if (FmStatSharp.is_dedicated && playerList.Count == 0)
+			{
+				if (!(passed_time <= 600f))
+				{
+					rpc_game_over(team_destroy_points);
+					if (Network.peerType != NetworkPeerType.Disconnected && Network.isServer)
+					{
+						networkView.RPC("rpc_game_over", RPCMode.OthersBuffered, team_destroy_points);
+					}
+				}
+				return;
+			}
+			ready_time -= Time.deltaTime;
+			if (ready_time <= 0f)
+			{
+				hide_ready_items();
+				show_game_start_mes();
+			}
+			else
+			{
+				if (ready_time <= 3f && !(ready_time + Time.deltaTime <= 3f))
+				{
+					gameObject.SendMessage("play_321_sound", SendMessageOptions.DontRequireReceiver);
+				}
+				else if (ready_time <= 2f && !(ready_time + Time.deltaTime <= 2f))
+				{
+					gameObject.SendMessage("play_321_sound", SendMessageOptions.DontRequireReceiver);
+				}
+				else if (ready_time <= 1f && !(ready_time + Time.deltaTime <= 1f))
+				{
+					gameObject.SendMessage("play_321_sound", SendMessageOptions.DontRequireReceiver);
+				}
+				ready_time_label_comp.text = get_count_down_text(ready_time);
+				return;
+			}
+		}
+		if (!FmStatSharp.is_edit_mode && ready_time <= 0f)
+		{
+			if (GameParams.ROUND_TIME_MODE == 2)
+			{
+				if (!is_my_finish)
+				{
+					round_time += Time.deltaTime;
+					round_time_label_comp.text = get_time_text(round_time);
+				}
+			}
+			else
+			{
+				round_time -= Time.deltaTime;
+				if (round_time <= 0f && !(round_time + Time.deltaTime <= 0f))
+				{
+					if (Network.peerType != NetworkPeerType.Disconnected && Network.isServer)
+					{
+						s_networkView.RPC("rpc_game_over", RPCMode.OthersBuffered, team_destroy_points);
+						s_rpc_game_over(team_destroy_points);
+					}
+					else if (Network.peerType == NetworkPeerType.Disconnected)
+					{
+						static_go.SendMessage("GameOver2");
+						if (FmStatSharp.current_game_stage.game_mode == 1 || FmStatSharp.current_game_stage.game_mode == 0)
+						{
+							gameObject.SendMessage("show_game_success", SendMessageOptions.DontRequireReceiver);
+						}
+						else
+						{
+							gameObject.SendMessage("show_game_over", SendMessageOptions.DontRequireReceiver);
+						}
+					}
+				}
+				else
+				{
+					round_time_label_comp.text = get_time_text(round_time);
+				}
+			}
+			FmStatSharp.game_play_time += Time.deltaTime;
+		}
+		if (!Network.isClient && !is_first_scan_done && !is_first_load && !FmStatSharp.is_edit_mode)
+		{
+			exec_map_scan();
+			is_first_scan_done = true;
+		}
+		if (is_finished)
+		{
+			time_from_finish -= Time.deltaTime;
+			if (time_from_finish <= 0f && !(time_from_finish + Time.deltaTime <= 0f))
+			{
+				if (Network.peerType != NetworkPeerType.Disconnected && Network.isServer)
+				{
+					s_networkView.RPC("rpc_game_over", RPCMode.OthersBuffered, team_destroy_points);
+					s_rpc_game_over(team_destroy_points);
+				}
+				else if (Network.peerType == NetworkPeerType.Disconnected)
+				{
+					static_go.SendMessage("GameOver2");
+				}
+			}
+		}
+		manage_enemy_spawn();
+	}
+
+	public virtual void manage_enemy_spawn()
+	{
+		if (Network.isClient)
+		{
+			return;
+		}
+		if (FmStatSharp.current_game_stage.wave_mode == 1 && will_prepare_for_next_wave)
+		{
+			return;
+		}
+		if (FmStatSharp.current_game_stage.game_mode == 8)
+		{
+			if (flexi_chara_controller.exist_boss_num == 0 && flexi_chara_controller.boss_killed_num == 0)
+			{
+				spawn_zombie(12, FmStatSharp.current_game_stage.boss_level);
+			}
+			if (flexi_chara_controller.boss_killed_num > 0)
+			{
+				return;
+			}
+		}
+		zombie_time_counter += Time.deltaTime;
+		if (is_gene_zombie && !(zombie_time_counter <= zombie_interval_time) && flexi_chara_controller.exist_zombies_num < 8)
+		{
+			zombie_time_counter = 0f;
+			FlexiGameMode.increase_spawn_zombie();
+			if (FmStatSharp.current_game_stage.wave_mode == 1 && FlexiGameMode.is_next_wave())
+			{
+				will_prepare_for_next_wave = true;
+				if (flexi_chara_controller.exist_zombies_num <= 0)
+				{
+					start_wave_ready_time();
+				}
+				return;
+			}
+			Debug.Log("zombie spawn start");
+			game_level++;
+			Debug.Log(RuntimeServices.op_Addition("Game Level : ", game_level.ToString()));
+			int[][] array = FmStatSharp.current_game_stage.zombie_preset;
+			float num = Mathf.Floor((float)game_level / FmStatSharp.current_game_stage.z_preset_interval);
+			int[] array2 = null;
+			if (!(num > (float)array.Length - 1f))
+			{
+				array2 = array[(int)num];
+			}
+			else
+			{
+				int index = (int)Mathf.Floor(UnityEngine.Random.Range(0f, (float)array.Length - 0.01f));
+				array2 = array[index];
+			}
+			float num2 = Mathf.Floor(UnityEngine.Random.Range(0f, (float)array2.Length - 0.01f));
+			spawn_zombie(array2[(int)num2], game_level);
+		}
+	}
+
+	public virtual void all_zombies_cleared()
+	{
+		Debug.Log(RuntimeServices.op_Addition("all_zombies_cleared : ", will_prepare_for_next_wave.ToString()));
+		if (FmStatSharp.current_game_stage.wave_mode == 1 && will_prepare_for_next_wave)
+		{
+			start_wave_ready_time();
+		}
+		if (FmStatSharp.current_game_stage.game_mode == 8 && flexi_chara_controller.boss_killed_num > 0)
+		{
+			static_go.SendMessage("GameOver2");
+			gameObject.SendMessage("show_game_success", SendMessageOptions.DontRequireReceiver);
+		}
+	}
+
+	public virtual void start_wave_ready_time()
+	{
+		Debug.Log("start wave ready time");
+		rpc_show_ready_items(60f);
+		FlexiGameMode.next_wave();
+		will_prepare_for_next_wave = false;
+	}
+
+	public virtual void spawn_item_capsule()
+	{
+		Vector3 enemy_spawn_pos = get_enemy_spawn_pos(new Vector3(15f, 0f, 15f), 14);
+		if (!(enemy_spawn_pos.y >= 3f))
+		{
+			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(i_prefabItemCapsule, enemy_spawn_pos + new Vector3(-1f, -0.5f, -1f), Quaternion.identity);
+			if (Network.isServer)
+			{
+				NetworkViewID allocatedViewID = Network.AllocateViewID();
+				gameObject.networkView.viewID = allocatedViewID;
+				networkView.RPC("rpc_spawn_item_capsule", RPCMode.Others, gameObject.transform.position, allocatedViewID);
+			}
+		}
+	}
+
+	[RPC]
+	public virtual void rpc_spawn_item_capsule(Vector3 p_pos, NetworkViewID p_id)
+	{
+		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(i_prefabItemCapsule, p_pos, Quaternion.identity);
+		gameObject.networkView.viewID = p_id;
+	}
+
+	public virtual void spawn_titan(Vector3 spawn_pos)
+	{
+		int t_type = 1;
+		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(i_prefabTitan, spawn_pos, Quaternion.identity);
+		gameObject.transform.eulerAngles = new Vector3(0f, 180f, 0f);
+		TitanController titanController = (TitanController)gameObject.GetComponent(typeof(TitanController));
+		titanController.hp = 200f;
+		if (Network.peerType != NetworkPeerType.Disconnected)
+		{
+			NetworkViewID allocatedViewID = Network.AllocateViewID();
+			gameObject.networkView.viewID = allocatedViewID;
+			networkView.RPC("rpc_stitan", RPCMode.Others, t_type, spawn_pos, allocatedViewID, titanController.hp, false, gameObject.networkView.viewID);
+		}
+	}
+
+	[RPC]
+	public virtual void rpc_stitan(int t_type, Vector3 s_pos, NetworkViewID id1, float hp, bool p_ridden, NetworkViewID p_net_id)
+	{
+		Debug.Log("RPC spawn titan");
+		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(i_prefabTitan, s_pos, Quaternion.identity);
+		gameObject.networkView.viewID = id1;
+		TitanController titanController = (TitanController)gameObject.GetComponent(typeof(TitanController));
+		titanController.hp = hp;
+		if (p_ridden)
+		{
+			GameObject[] array = GameObject.FindGameObjectsWithTag("other_player");
+			GameObject[] array2 = array;
+			int i = 0;
+			for (int length = array2.Length; i < length; i = checked(i + 1))
+			{
+				if (array2[i].networkView != null && array2[i].networkView.viewID == p_net_id)
+				{
+					array2[i].SendMessage("rpc_get_into_titan", id1);
+					break;
+				}
+			}
+		}
+	}
+
+	public virtual void spawn_zombie(int zombie_type, int p_game_level)
+	{
+		Vector3 t_pos = default(Vector3);
+		if (FmStatSharp.world_type == 1)
+		{
+			t_pos = get_enemy_spawn_pos2();
+		}
+		else
+		{
+			t_pos = get_enemy_spawn_pos(player_obj.transform.position, 50);
+		}
+		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(get_zombie_prefab(zombie_type), t_pos, Quaternion.identity);
+		flexi_chara_controller flexi_chara_controller = (flexi_chara_controller)gameObject.GetComponent(typeof(flexi_chara_controller));
+		ZombieInfo zombieInfo = ZombieInfo.GetZombieInfo(zombie_type);
+		flexi_chara_controller.hp = zombieInfo.get_zombie_hp(p_game_level);
+		flexi_chara_controller.max_hp = flexi_chara_controller.hp;
+		flexi_chara_controller.attack_damage = zombieInfo.get_zombie_attack_damage(p_game_level);
+		flexi_chara_controller.ExpDamage = zombieInfo.get_zombie_exp_damage(p_game_level);
+		flexi_chara_controller.zombie_type = zombie_type;
+		flexi_chara_controller.level_text = Mathf.Ceil((float)ZombieInfo.get_real_zombie_level(p_game_level) / 10f).ToString();
+		Target target = (Target)gameObject.GetComponent(typeof(Target));
+		target.TargetName = zombieInfo.show_name;
+		if (Network.peerType != NetworkPeerType.Disconnected)
+		{
+			NetworkViewID allocatedViewID = Network.AllocateViewID();
+			gameObject.networkView.viewID = allocatedViewID;
+			networkView.RPC("rpc_sz", RPCMode.Others, zombie_type, t_pos, allocatedViewID, flexi_chara_controller.hp, flexi_chara_controller.attack_damage, flexi_chara_controller.ExpDamage, flexi_chara_controller.level_text);
+		}
+	}
+
+	[RPC]
+	public virtual void rpc_sz(int zombie_type, Vector3 s_pos, NetworkViewID id1, float hp, float ad, float ed, string p_level)
+	{
+		Debug.Log("RPC sz");
+		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(get_zombie_prefab(zombie_type), s_pos, Quaternion.identity);
+		flexi_chara_controller flexi_chara_controller = (flexi_chara_controller)gameObject.GetComponent(typeof(flexi_chara_controller));
+		flexi_chara_controller.networkView.viewID = id1;
+		flexi_chara_controller.hp = hp;
+		flexi_chara_controller.max_hp = hp;
+		flexi_chara_controller.attack_damage = ad;
+		flexi_chara_controller.ExpDamage = ed;
+		flexi_chara_controller.level_text = p_level;
+		ZombieInfo zombieInfo = ZombieInfo.GetZombieInfo(zombie_type);
+		Target target = (Target)gameObject.GetComponent(typeof(Target));
+		target.TargetName = zombieInfo.show_name;
+	}
+
+	public virtual GameObject get_zombie_prefab(int zombie_type)
+	{
+		return zombie_prefabs[zombie_type];
+	}
+
+	public static Vector3 get_enemy_spawn_pos(Vector3 p_pos, int offset)
+	{
+		Vector3 currentBlockPos = MyField.getCurrentBlockPos(p_pos);
+		float num = Mathf.Min(Mathf.Max(currentBlockPos.x + Mathf.Floor(UnityEngine.Random.Range(-offset, offset)), 0f), (float)(MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX));
+		float num2 = Mathf.Min(Mathf.Max(currentBlockPos.z + Mathf.Floor(UnityEngine.Random.Range(-offset, offset)), 0f), (float)(MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX));
+		return MyField.getBlockRealPos(MyField.getFloorPos((int)num, (int)num2));
+	}
+
+	public virtual Vector3 get_enemy_spawn_pos2()
+	{
+		if (enemy_spawn_objs != null && enemy_spawn_objs.Length > 0)
+		{
+			int num = (int)Mathf.Floor(UnityEngine.Random.Range(0f, 1f) * (float)enemy_spawn_objs.Length);
+			return enemy_spawn_objs[num].transform.position;
+		}
+		return new Vector3(10f, 10f, 10f);
+	}
+
+	public virtual Vector3 get_player_spawn_pos()
+	{
+		if (player_spawn_objs != null && player_spawn_objs.Length > 0)
+		{
+			int num = (int)Mathf.Floor(UnityEngine.Random.Range(0f, 1f) * (float)player_spawn_objs.Length);
+			return player_spawn_objs[num].transform.position;
+		}
+		return new Vector3(10f, 10f, 10f);
+	}
+
+	public virtual void titan_spawn_eff(Vector3 p_pos)
+	{
+		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(i_prefabTitanSpawn, p_pos, Quaternion.identity);
+		if (Network.peerType != NetworkPeerType.Disconnected)
+		{
+			networkView.RPC("rpc_titan_spawn_eff", RPCMode.Others, p_pos);
+		}
+	}
+
+	[RPC]
+	public virtual void rpc_titan_spawn_eff(Vector3 p_pos)
+	{
+		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(i_prefabTitanSpawn, p_pos, Quaternion.identity);
+	}
+
+	public static void chunk_damage(float dmg, Vector3 pos, bool is_rpc)
+	{
+		float[] array = new float[4];
+		array[0] = dmg;
+		array[1] = pos.x;
+		array[2] = pos.y;
+		array[3] = pos.z;
+		chunk_damage(array, is_rpc);
+	}
+
+	public static void chunk_damage(float dmg, Vector3 pos)
+	{
+		float[] array = new float[4];
+		array[0] = dmg;
+		array[1] = pos.x;
+		array[2] = pos.y;
+		array[3] = pos.z;
+		chunk_damage(array);
+	}
+
+	public static void chunk_damage(float[] _param)
+	{
+		chunk_damage(_param, false);
+	}
+
+	public static void chunk_damage(float[] _param, bool is_rpc)
+	{
+		player_camera_comp.is_stay_mouse = true;
+		Vector3 damage_block_pos = MyField.get_damage_block_pos(_param);
+		int x = (int)damage_block_pos.x;
+		int y = (int)damage_block_pos.y;
+		int z = (int)damage_block_pos.z;
+		MyField field = MyField.getField(x, y, z);
+		if (RuntimeServices.EqualityOperator(field, null))
+		{
+			return;
+		}
+		Vector3 chunk_pos = MyField.get_chunk_pos(new Vector3(damage_block_pos.x, damage_block_pos.y, damage_block_pos.z));
+		Chunk chunk = MyField.getChunk((int)chunk_pos.x, (int)chunk_pos.y, (int)chunk_pos.z);
+		bool flag = false;
+		bool flag2 = false;
+		int num = MyField.toIndex((int)(damage_block_pos.x - (float)field.x * (float)MyField.CHUNKMAX * (float)MyField.CHUNKSZ), (int)damage_block_pos.y, (int)(damage_block_pos.z - (float)field.z * (float)MyField.CHUNKMAX * (float)MyField.CHUNKSZ), MyField.CHUNKMAX * MyField.CHUNKSZ);
+		if (num > MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX * MyField.CHUNKVMAX * MyField.CHUNKSZ * MyField.FLDMAX * MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX || num < 0)
+		{
+			return;
+		}
+		short num2 = field.blocks[num];
+		if (!(_param[0] < 0f))
+		{
+			if (num2 == 0 || num2 == 8 || flexi_block_util.is_unbreakable(num2))
+			{
+				return;
+			}
+			if (Network.peerType != NetworkPeerType.Disconnected && !is_rpc)
+			{
+				s_networkView.RPC("rpc_damage", RPCMode.Others, _param[0], new Vector3(_param[1], _param[2], _param[3]));
+			}
+			field.damages[num] = (byte)Mathf.Min(field.damages[num] + _param[0], 255f);
+			if ((int)field.damages[num] < flexi_block_util.block_hps[field.blocks[num] % 10000])
+			{
+				return;
+			}
+			if (flexi_block_util.is_object(num2))
+			{
+				chunk.needItemUpdate = true;
+				flag2 = true;
+			}
+			field.damages[num] = 0;
+			need_scan = true;
+			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(SP.i_prefabBlockDebri, damage_block_pos - new Vector3(0.5f, 0.5f, 0.5f), Quaternion.identity);
+			bk_debri bk_debri = (bk_debri)gameObject.GetComponent("bk_debri");
+			bk_debri.gene_debris(num2);
+		}
+		if (!(_param[0] < 0f))
+		{
+			MyField.setBlock((int)damage_block_pos.x, (int)damage_block_pos.y, (int)damage_block_pos.z, 0);
+			MyField.setSunlight((int)damage_block_pos.x, (int)damage_block_pos.y, (int)damage_block_pos.z, 7);
+		}
+		else if (player_class_obj.weapon_slots_num[current_cursor_index - 1] > 0)
+		{
+			if (!(damage_block_pos.y < (float)(MyField.CHUNKVMAX * MyField.CHUNKSZ - 5)))
+			{
+				Debug.Log("block v limit");
+				return;
+			}
+			if (Network.peerType != NetworkPeerType.Disconnected && !is_rpc)
+			{
+				s_networkView.RPC("rpc_damage", RPCMode.Others, -1f * (float)current_set_block, new Vector3(_param[1], _param[2], _param[3]));
+			}
+			Vector3 currentBlockPos = MyField.getCurrentBlockPos(player_obj.transform.position);
+			Vector3 currentBlockPos2 = MyField.getCurrentBlockPos(player_obj.transform.position + new Vector3(0f, 1f, 0f));
+			Vector3 currentBlockPos3 = MyField.getCurrentBlockPos(player_obj.transform.position + new Vector3(0f, 2f, 0f));
+			if ((currentBlockPos == damage_block_pos || currentBlockPos2 == damage_block_pos) && ((int)MyField.getBlock((int)currentBlockPos2.x, (int)currentBlockPos2.y, (int)currentBlockPos2.z) != 0 || (int)MyField.getBlock((int)currentBlockPos3.x, (int)currentBlockPos3.y, (int)currentBlockPos3.z) != 0))
+			{
+				return;
+			}
+			if (currentBlockPos2 == damage_block_pos)
+			{
+				return;
+			}
+			int num3 = MyField.getBlock((int)damage_block_pos.x, (int)damage_block_pos.y, (int)damage_block_pos.z);
+			if (num3 == 8)
+			{
+				chunk.needWaterUpdate = true;
+				flag = true;
+			}
+			else if (FmStatSharp.is_edit_mode && FmStatSharp.block_mode == 1)
+			{
+				if (num3 == 0)
+				{
+					return;
+				}
+			}
+			else if (num3 != 0 && !flexi_block_util.is_object(num3))
+			{
+				Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("change Block bug : ", _param[1].ToString()), " : "), _param[2].ToString()), " : "), _param[3].ToString()));
+				return;
+			}
+			int num4;
+			if (is_rpc)
+			{
+				num4 = (int)Mathf.Abs(_param[0]);
+			}
+			else
+			{
+				int num5 = current_set_block;
+				num4 = Mathf.Abs(num5);
+			}
+			num = num4;
+			if (flexi_block_util.is_rotatable(num))
+			{
+				num += get_rot_num() * 10000;
+			}
+			if (num == 8)
+			{
+				chunk.needWaterUpdate = true;
+				flag = true;
+			}
+			if (num == 207)
+			{
+				num = 0;
+			}
+			if (num == 104)
+			{
+				MyField.LoadPlanFile(FmStatManager.current_plan_file_path, damage_block_pos, false, true, get_rot_num());
+			}
+			else if (flexi_block_util.is_weapon(num))
+			{
+				return;
+			}
+			else if (FmStatSharp.is_edit_mode && FmStatSharp.block_mode == 2)
+			{
+				if (SP.edit_start_block_pos == Vector3.zero)
+				{
+					SP.edit_start_block_pos = damage_block_pos;
+					if (num != 208)
+					{
+						MyField.setBlock((int)damage_block_pos.x, (int)damage_block_pos.y, (int)damage_block_pos.z, (short)num);
+					}
+				}
+				else if (num == 208)
+				{
+					Debug.Log("Scan area for preset");
+					DateTime now = DateTime.Now;
+					MyField.scan_area((int)SP.edit_start_block_pos.x, (int)SP.edit_start_block_pos.y, (int)SP.edit_start_block_pos.z, (int)damage_block_pos.x, (int)damage_block_pos.y, (int)damage_block_pos.z, FlexiDataManager.get_file_name(RuntimeServices.op_Addition(now.ToString("s").Replace(":", string.Empty), ".plan")));
+					SP.edit_start_block_pos = Vector3.zero;
+				}
+				else
+				{
+					MyField.fill2((int)SP.edit_start_block_pos.x, (int)SP.edit_start_block_pos.y, (int)SP.edit_start_block_pos.z, (int)damage_block_pos.x, (int)damage_block_pos.y, (int)damage_block_pos.z, num);
+					SP.edit_start_block_pos = Vector3.zero;
+					MyField.update_all_chunks();
+				}
+			}
+			else if (num == 206)
+			{
+				if (!is_rpc)
+				{
+					SP.spawn_titan(new Vector3(damage_block_pos.x, damage_block_pos.y, damage_block_pos.z) + new Vector3(-0.5f, 100f, -0.5f));
+					SP.titan_spawn_eff(new Vector3(damage_block_pos.x, damage_block_pos.y, damage_block_pos.z) + new Vector3(-0.5f, -0.5f, -0.5f));
+				}
+			}
+			else if (num == 110)
+			{
+				if (!is_rpc)
+				{
+					GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(SP.i_prefabSentryGun, new Vector3(damage_block_pos.x, damage_block_pos.y, damage_block_pos.z) + new Vector3(-0.5f, -1f, -0.5f), Quaternion.identity);
+					sentry_gun sentry_gun = (sentry_gun)gameObject.GetComponent(typeof(sentry_gun));
+					sentry_gun.stock_ammo = FmStatSharp.sentry_stock_ammo;
+					sentry_gun.attack_power = FmStatSharp.sentry_attack_power;
+					satellite_objs = GameObject.FindGameObjectsWithTag("satellite");
+					if (Network.peerType != NetworkPeerType.Disconnected)
+					{
+						NetworkViewID allocatedViewID = Network.AllocateViewID();
+						gameObject.networkView.viewID = allocatedViewID;
+						sentry_gun.owner = Network.player;
+						s_networkView.RPC("rpc_sentry_gun", RPCMode.Others, gameObject.transform.position, gameObject.transform.rotation, allocatedViewID, Network.player, sentry_gun.stock_ammo, sentry_gun.attack_power);
+					}
+				}
+			}
+			else
+			{
+				MyField.setBlock((int)damage_block_pos.x, (int)damage_block_pos.y, (int)damage_block_pos.z, (short)num);
+			}
+			if (!FmStatSharp.is_edit_mode && !is_rpc)
+			{
+				player_class_obj.weapon_slots_num[current_cursor_index - 1] = (short)(player_class_obj.weapon_slots_num[current_cursor_index - 1] - 1);
+			}
+			if (!is_rpc)
+			{
+				if (player_class_obj.weapon_slots_num[current_cursor_index - 1] <= 0)
+				{
+					player_class_obj.weapon_slots[current_cursor_index - 1] = 0;
+					refresh_weapon_menu_gui_slots();
+					set_current_weapon(current_cursor_index);
+				}
+				refresh_all_slot_num();
+			}
+		}
+		chunk.needBlockUpdate = true;
+		chunk.needItemUpdate = true;
+		chunk.update_priority = 0;
+		field.need_update = true;
+		field.need_save = true;
+		MyField.update_next_chunks(chunk_pos, _param, flag, flag2, CHUNK_UPD_DIS);
+	}
+
+	[RPC]
+	public virtual void rpc_chunk_set_block(int p_block, int x, int y, int z)
+	{
+		chunk_set_block(p_block, x, y, z, true);
+	}
+
+	public static void chunk_set_block(int p_block, int x, int y, int z, bool is_rpc)
+	{
+		MyField field = MyField.getField(x, y, z);
+		if (!RuntimeServices.EqualityOperator(field, null) && (Network.isClient || field.loaded))
+		{
+			Vector3 chunk_pos = MyField.get_chunk_pos(new Vector3(x, y, z));
+			Chunk chunk = MyField.getChunk((int)chunk_pos.x, (int)chunk_pos.y, (int)chunk_pos.z);
+			MyField.setBlock(x, y, z, (short)p_block);
+			chunk.needBlockUpdate = true;
+			chunk.needItemUpdate = true;
+			chunk.needWaterUpdate = true;
+			field.need_update = true;
+			field.need_save = true;
+			float[] param = new float[4] { p_block, x, y, z };
+			MyField.update_next_chunks(chunk_pos, param, true, true, CHUNK_UPD_DIS);
+			if (Network.peerType != NetworkPeerType.Disconnected && !is_rpc)
+			{
+				s_networkView.RPC("rpc_chunk_set_block", RPCMode.Others, p_block, x, y, z);
+			}
+		}
+	}
+
+	public virtual void respawn_chunk_damage(Vector3 p_pos)
+	{
+		chunk_damage(255f, p_pos);
+		chunk_damage(255f, p_pos + new Vector3(0f, 1f, 0f));
+		chunk_damage(255f, p_pos + new Vector3(0f, 2f, 0f));
+	}
+
+	public static GameObject load_plan_to_chunk(GameObject p_prefab, string fileName, Vector3 set_pos)
+	{
+		return load_plan_to_chunk(p_prefab, fileName, set_pos, true);
+	}
+}

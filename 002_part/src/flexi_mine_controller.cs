@@ -1,0 +1,727 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.IO;
+using System;
+
+[System.Serializable]
+public partial class flexi_mine_controller : MonoBehaviour {
+
+[System.NonSerialized]
+public static bool is_admin;
+int astar_chunk_x;
+int astar_chunk_z;
+[System.NonSerialized]
+public static GameObject static_go;
+[System.NonSerialized]
+public static flexi_mine_controller SP;
+[System.NonSerialized]
+static float passed_time;
+
+[System.NonSerialized]
+static bool need_scan = true;
+[System.NonSerialized]
+static bool is_map_changed;
+[System.NonSerialized]
+static float last_map_scan_time;
+[System.NonSerialized]
+static int map_scan_interval = 120;
+
+[System.NonSerialized]
+public static int current_set_block = 1;
+[System.NonSerialized]
+public static int current_cursor_index = 1;
+
+[System.NonSerialized]
+public static int chunk_view_range = 5;
+[System.NonSerialized]
+public static int chunk_destroy_range = 7;
+
+[System.NonSerialized]
+public static bool is_load_map = true;
+[System.NonSerialized]
+public static bool is_first_load = true;
+[System.NonSerialized]
+public static int CHUNK_UPD_DIS = 3;
+[System.NonSerialized]
+public static List<FPSPlayerNodeFm> playerList = new List<FPSPlayerNodeFm>();
+
+[System.NonSerialized]
+public static GameObject player_obj;
+[System.NonSerialized]
+public static GameObject player_mesh_obj;
+[System.NonSerialized]
+public static vp_FPSController player_cont_comp;
+[System.NonSerialized]
+public static vp_FPSPlayer player_p_comp;
+[System.NonSerialized]
+public static GameObject player_camera_obj;
+[System.NonSerialized]
+public static vp_FPSCamera player_camera_comp;
+[System.NonSerialized]
+public static UserPlayer player_class_obj;
+
+public GameObject i_prefabMultiCube;
+public GameObject i_prefabMultiObjCube;
+public GameObject i_prefabMultiWaterCube;
+public GameObject i_prefabMultiBlockObjCube;
+public GameObject i_prefabMultiPreviewObjCube;
+public GameObject i_prefabBlockDebri;
+public GameObject i_prefabItemBlockDebri;
+public GameObject i_prefabSatellite;
+public GameObject i_prefabEnemySpawn;
+public GameObject i_prefabPlayerSpawn;
+public GameObject i_prefabTntGene;
+public GameObject i_prefabOilDrum;
+public GameObject i_prefabSentryGun;
+public GameObject i_prefabPlayerMesh;
+public GameObject i_prefabRocket;
+public GameObject i_prefabGrenade;
+public GameObject i_prefabGrenadeLauncher;
+public GameObject i_prefabBulletLine;
+public GameObject i_prefabTitan;
+public GameObject i_prefabGuiMultiCube;
+public GameObject i_prefabTitanFire;
+
+public GameObject i_prefabMsg;
+public GameObject i_prefabMsgRed;
+public GameObject i_prefabMsgGreen;
+public GameObject i_prefabMsgBlue;
+
+public GameObject i_prefabBigMsgRed;
+public GameObject i_prefabBigMsgGreen;
+public GameObject i_prefabBigMsgBlue;
+public GameObject i_prefabBELT;
+public GameObject i_prefabMine;
+public GameObject i_prefabTitanSpawn;
+public GameObject i_prefabTitanCallItem;
+
+public GameObject i_prefabItemCapsule;
+public GameObject i_prefabItemSpeed;
+public GameObject i_prefabItemShield;
+public GameObject i_prefabEditBlock;
+
+public GameObject block_shooter_obj;
+vp_FPSShooter block_shooter_comp;
+
+[System.NonSerialized]
+public static GameObject weapon_cube_obj;
+public GameObject i_weapon_cube_obj;
+[System.NonSerialized]
+public static Transform player_transform;
+public GameObject cursor_cube_obj;
+[System.NonSerialized]
+public static Chunk gui_chunk;
+[System.NonSerialized]
+public static GameObject weapon_cursor_obj;
+[System.NonSerialized]
+public static float weapon_cursor_start_x;
+[System.NonSerialized]
+public static GameObject select_cursor_obj;
+[System.NonSerialized]
+public static ChunkMaker gui_maker;
+[System.NonSerialized]
+public static GameObject sniper_zoom_button;
+[System.NonSerialized]
+public static GameObject ride_titan_button;
+
+public GameObject fire_button;
+public GameObject jump_button;
+
+public GameObject score_grid_obj;
+public GameObject score_line_prefab;
+public GameObject score_root_obj;
+public GameObject scoreboard_button_obj;
+
+public GameObject progress_circle_obj;
+public GameObject block_mode_button_label_obj;
+public GameObject chat_win_obj;
+public GameObject chat_input_obj;
+public ChatInput chat_input_comp;
+
+public GameObject kill_log_win_obj;
+
+[System.NonSerialized]
+public static GameObject item_menu_bg_obj;
+[System.NonSerialized]
+public static GameObject item_label_obj;
+[System.NonSerialized]
+public static GameObject item_title_bg_obj;
+[System.NonSerialized]
+public static GameObject hand_weapon_obj;
+[System.NonSerialized]
+public static GameObject trash_button_obj;
+[System.NonSerialized]
+public static GameObject save_button_obj;
+[System.NonSerialized]
+public static GameObject obj_button_obj;
+[System.NonSerialized]
+public static GameObject menu_button_obj;
+[System.NonSerialized]
+public static GameObject resume_button_obj;
+[System.NonSerialized]
+public static GameObject item_page_button_obj;
+
+public GameObject player_health_obj;
+
+public GameObject position_gauge_start_obj;
+public GameObject position_gauge_end_obj;
+
+public GameObject slot_button_prefab;
+public GameObject slot_num_prefab;
+
+public GameObject ready_button_obj;
+
+public GameObject ready_time_label;
+public UILabel ready_time_label_comp;
+[System.NonSerialized]
+public static float ready_time;
+
+public GameObject round_time_label;
+public UILabel round_time_label_comp;
+[System.NonSerialized]
+public static float round_time;
+
+public GameObject lap_label;
+public UILabel lap_label_comp;
+
+public GameObject place_label;
+public UILabel place_label_comp;
+
+public GameObject respawn_label;
+public UILabel respawn_label_comp;
+
+public GameObject team_ticket_icon;
+public GameObject team_ticket_label;
+public UILabel team_ticket_label_comp;
+[System.NonSerialized]
+public static GameObject server_ip_label;
+public UILabel server_ip_label_comp;
+
+[System.NonSerialized]
+public static Dictionary<int, int> weapon_kills_dic;
+
+public GameObject ui_main_panel_obj;
+
+public GameObject astar_obj;
+[System.NonSerialized]
+public static AstarPath astar_comp;
+
+public int game_counter;
+public float start_x = -121.7092f;
+public float start_y = -145.9274f;
+public UnityScript.Lang.Array slot_array = new UnityScript.Lang.Array();
+
+[System.NonSerialized]
+public static GameObject[] slot_num_label_array;
+float titan_spawn_time = 60f;
+public GameObject[] zombie_prefabs;
+
+[System.NonSerialized]
+public static GameObject[] satellite_objs;
+[System.NonSerialized]
+public static GameObject[] enemy_spawn_objs;
+[System.NonSerialized]
+public static GameObject[] player_spawn_objs;
+[System.NonSerialized]
+public static GameObject[] other_player_objs;
+
+init_stage_background stage_background_comp;
+public string playerName = string.Empty;
+
+[System.NonSerialized]
+public static NetworkView s_networkView;
+
+int connected_player_count;
+public Vector3 init_start_pos;
+float time_from_finish;
+bool is_finished;
+
+public GameObject finish_label;
+bool is_waiting_respawn_start;
+float last_t_sync_time;
+bool is_my_finish = false;
+
+public GameObject main_ui_camera_obj;
+public GameObject joystick_ui_camera_obj;
+
+public Vector3 edit_start_block_pos = Vector3.zero;
+
+public GameObject ui_camera;
+public GameObject hand_camera;
+public GameObject map_camera;
+
+[System.NonSerialized]
+public static byte[] blocks_3;
+[System.NonSerialized]
+public static byte[] lights_3;
+[System.NonSerialized]
+public static bool updatedSomeChunk;
+[System.NonSerialized]
+public static GameObject preview_obj;
+
+public static void load_game_stage_from_map_index() {
+	Debug.Log("load_game_stage_from_map_index");
+	GameStage gs = GameParams.GetGameStage(GameParams.CLLASIC_STAGES[MultiplayerMenu2.selected_map_index]);
+	FlexiGameMode.SetGemeMode(4, gs);
+}
+
+public void Awake() {
+  FmStatSharp.check_platform();
+  if(FmStatSharp.current_game_stage == null)
+  FmStatSharp.current_game_stage = GameParams.GetGameStage("boss_test");
+  SP = (flexi_mine_controller)this.gameObject.GetComponent(typeof(flexi_mine_controller));
+
+  playerList = new List<FPSPlayerNodeFm>();
+  is_game_over = false;
+  FmStatSharp.is_force_disconnect = false;
+  FmStatSharp.game_play_time = 0;
+  // This overrides the field initializer of 60, so the first titan becomes eligible after 5
+  // seconds of the match.
+  titan_spawn_time = 5;
+  ChunkMaker.pub_digit = 0;
+  FmStatSharp.is_mission_success = false;
+  FmStatSharp.block_mode = 0;
+
+  flexi_chara_controller.exist_boss_num = 0;
+  flexi_chara_controller.boss_killed_num = 0;
+
+  flexi_block_util.load_block_data();
+  hf_setting_contoller.load_button_setting();
+
+  weapon_kills_dic = new Dictionary<int, int>();
+
+  ShopItem.exe_pool();
+  ZombieInfo.exe_pool();
+
+  chat_input_comp = (ChatInput)chat_input_obj.GetComponent(typeof(ChatInput));
+
+  static_go = gameObject;
+
+  DataController.load_all_data();
+  FmStatSharp.player_skin_ind = GameParams.GetSkinInd();
+  Application.targetFrameRate = 60;
+
+  // is_local_game is true only when no network session exists when Awake runs.
+  if(Network.peerType == NetworkPeerType.Disconnected)
+    FmStatSharp.is_local_game = true;
+  else
+    FmStatSharp.is_local_game = false;
+
+  // A host that is not in custom multiplayer picks its stage from the selected classic map index
+  // before the block prefab and player setup that follow.
+  if(Network.isServer && FmStatSharp.is_custom_multi == false)
+	  load_game_stage_from_map_index();
+
+  if(DataController.data_block_shadow == 0) {
+    FmStatSharp.is_block_shadow = false;
+    // The block prefab depends on the shadow setting: slot 0 without shadows, slot 5 with shadows.
+    i_prefabMultiCube = flexi_prefab_manager.SP.block_prefabs[0];
+  } else {
+    FmStatSharp.is_block_shadow = true;
+    i_prefabMultiCube = flexi_prefab_manager.SP.block_prefabs[5];
+  }
+
+  playerName = DataController.road_string("PlayerName","Player");
+  // Player names are cut to 10 characters before they are shown or sent to other peers.
+  if(playerName.Length > 10) playerName = playerName.Substring(0, 10);
+
+  FmStatSharp.player_power = GameParams.GetGlobalPower();
+
+  player_health_obj.SendMessage("set_player_name" ,playerName, SendMessageOptions.DontRequireReceiver);
+  player_health_obj.SendMessage("set_player_color", Color.red, SendMessageOptions.DontRequireReceiver);
+
+  Network.isMessageQueueRunning = true;
+
+  s_networkView = networkView;
+  player_obj = GameObject.Find("FPSPlayer");
+  player_mesh_obj = GameObject.Find("SelfMesh");
+
+  if(Network.isServer == true) {
+    Debug.Log("server start");
+    string extended_comment = MultiplayerMenu2.get_server_comment();
+    MultiplayerFunctions.SP.RegisterHost(MultiplayerMenu2.hostTitle, extended_comment);
+
+    // A dedicated server has no local player, so it does not announce a name. Clients always
+    // announce theirs, buffered for later joiners.
+    if(FmStatSharp.is_dedicated == false)
+      networkView.RPC("TellOurName", RPCMode.AllBuffered, playerName, Network.player);
+  } else if(Network.isClient == true) {
+    Debug.Log("client start");
+    networkView.RPC("TellOurName", RPCMode.AllBuffered, playerName, Network.player);
+  } else {
+    // Offline, the RPC is called directly with an empty message info so the local player is still
+    // registered.
+    TellOurName(playerName, Network.player, new NetworkMessageInfo());
+  }
+
+  stage_background_comp = (init_stage_background)GetComponent(typeof(init_stage_background));
+}
+
+public void Start() {
+  FmStatSharp.is_ff = false;
+
+  FmStatSharp.game_con_obj = this.gameObject;
+
+  player_transform = player_obj.transform;
+
+  send_lobby_or_browser();
+  is_first_load = true;
+
+  passed_time = 0;
+  zombie_time_counter = 0;
+  fire_zombie_rate = 0;
+  tnt_zombie_rate = 0;
+
+  game_level = 0;
+
+  // Networked matches get 23 more seconds of ready time than local ones (83 against 60).
+  if(Network.peerType != NetworkPeerType.Disconnected)
+    ready_time = 83.0f;
+  else
+    ready_time = 60.0f;
+
+  if(GameParams.ROUND_TIME_MODE == 2)
+    round_time = 0;
+  else
+    round_time = GameParams.MULTI_ROUND_TIME;
+
+  zombie_interval_time = FmStatSharp.current_game_stage.z_interval;
+
+  flexi_chara_controller.exist_zombies_num = 0;
+  flexi_chara_controller.refresh_zombie_objs();
+
+  // The ticket count set here replaces the field initializer of 50; the HUD label in Start is
+  // written with the same literal 40, so both must change together.
+  team_ticket = 40;
+  team_destroy_points = 0;
+
+  // A dedicated host has no local player, so it starts with zero connected players.
+  if(FmStatSharp.is_dedicated == true)
+    connected_player_count = 0;
+  else
+    connected_player_count = 1;
+
+  need_scan = true;
+  last_map_scan_time = 0;
+
+  weapon_cursor_obj = GameObject.Find("WEAPON_CURSOR");
+  weapon_cursor_start_x = weapon_cursor_obj.transform.localPosition.x;
+  select_cursor_obj = GameObject.Find("SELECT_CURSOR");
+  select_cursor_obj.SetActive(false);
+
+  sniper_zoom_button = GameObject.Find("ZOOM_BUTTON");
+  fire_button = GameObject.Find("Sprite (gun)");
+  jump_button = GameObject.Find("Sprite (jump)");
+  ride_titan_button = GameObject.Find("RIDE_TITAN_BUTTON");
+
+  player_cont_comp = (vp_FPSController)player_obj.GetComponent(typeof(vp_FPSController));
+  player_p_comp = (vp_FPSPlayer)player_obj.GetComponent(typeof(vp_FPSPlayer));
+  player_camera_obj = GameObject.Find("FPSCamera");
+  player_camera_comp = (vp_FPSCamera)player_camera_obj.GetComponent(typeof(vp_FPSCamera));
+
+  hand_weapon_obj = GameObject.Find("hand_weapons");
+  ui_main_panel_obj = GameObject.Find("main_panel");
+
+  weapon_cube_obj = i_weapon_cube_obj;
+  player_class_obj = new UserPlayer();
+
+  item_menu_bg_obj = GameObject.Find("Item_menu_BG");
+  item_label_obj = GameObject.Find("item_label");
+  item_title_bg_obj = GameObject.Find("item_title_bg");
+  trash_button_obj = GameObject.Find("trash_button");
+  save_button_obj = GameObject.Find("save_button");
+  obj_button_obj = GameObject.Find("obj_button");
+  menu_button_obj = GameObject.Find("menu_button");
+  resume_button_obj = GameObject.Find("resume_button");
+  item_page_button_obj = GameObject.Find("item_page_button");
+
+  ready_button_obj = GameObject.Find("ready_button");
+  ready_time_label = GameObject.Find("ready_time_label");
+  ready_time_label_comp = (UILabel)ready_time_label.GetComponent(typeof(UILabel));
+  ready_time_label_comp.text = get_count_down_text(ready_time);
+
+  round_time_label = GameObject.Find("round_time_label");
+  round_time_label_comp = (UILabel)round_time_label.GetComponent(typeof(UILabel));
+  if(GameParams.ROUND_TIME_MODE == 2)
+    round_time_label_comp.text = get_time_text(round_time);
+  else
+    round_time_label_comp.text = get_time_text(round_time);
+
+  lap_label = GameObject.Find("lap_number");
+  lap_label_comp = (UILabel)lap_label.GetComponent(typeof(UILabel));
+
+  respawn_label = GameObject.Find("respawn_label");
+  respawn_label_comp = (UILabel)respawn_label.GetComponent(typeof(UILabel));
+  respawn_label.SetActive(false);
+
+  team_ticket_icon = GameObject.Find("SlicedSprite (team_ticket)");
+  team_ticket_label = GameObject.Find("team_ticket_label");
+  team_ticket_label_comp = (UILabel)team_ticket_label.GetComponent(typeof(UILabel));
+  team_ticket_label_comp.text = 40.ToString();
+
+  server_ip_label = GameObject.Find("server_ip_label");
+  server_ip_label_comp = (UILabel)server_ip_label.GetComponent(typeof(UILabel));
+  // The host shows its own address and port, while a client shows the address it joined. A local
+  // game leaves the label unchanged. The label is hidden right after either way.
+  if(Network.isServer == true)
+    server_ip_label_comp.text = "HOST"+Network.player.ipAddress+":"+MultiplayerMenu2.hostPort;
+  else if(Network.isClient == true) {
+    if(MultiplayerMenu2.joinIP != string.Empty)
+      server_ip_label_comp.text = "HOST"+MultiplayerMenu2.joinIP+":"+MultiplayerMenu2.joinPort;
+    else
+      server_ip_label_comp.text = string.Empty;
+  }
+
+  server_ip_label.SetActive(false);
+
+  // Edit mode turns off zombie generation, turns on terrain generation, uses the editor chunk
+  // sizes, and makes the block shooter fire edit blocks.
+  if(FmStatSharp.is_edit_mode == true) {
+    is_gene_zombie = false;
+    MyField.is_gene_terrain = true;
+    player_camera_comp.fall = true;
+
+    MyField.CHUNKMAX = FmStatManager.map_edit_chunk_wsize;
+    MyField.CHUNKVMAX = FmStatManager.map_edit_chunk_vsize;
+
+    block_shooter_comp = (vp_FPSShooter)block_shooter_obj.GetComponent(typeof(vp_FPSShooter));
+    block_shooter_comp.ProjectilePrefab = i_prefabEditBlock;
+  } else {
+    MyField.is_gene_terrain = false;
+    player_camera_comp.fall = false;
+  }
+
+  if(Network.peerType == NetworkPeerType.Disconnected) {
+    team_ticket_icon.SetActive(false);
+    team_ticket_label.SetActive(false);
+  }
+
+  FmStatSharp.sentry_attack_power = GameParams.GetWeaponDamage("sentry");
+  FmStatSharp.sentry_stock_ammo = GameParams.GetWeaponMagSize("sentry")*GameParams.GetWeaponMags("sentry");
+
+  astar_obj = GameObject.Find("Astar");
+  astar_comp = (AstarPath)astar_obj.GetComponent(typeof(AstarPath));
+
+  // Only the server or a local game builds the world; a client waits for set_map_basic_info and
+  // the block data from the host.
+  if(Network.isClient == false)
+    create_world();
+  else
+    Debug.Log("This is client. no gene!!!!!!!");
+
+  satellite_objs = GameObject.FindGameObjectsWithTag("satellite");
+  enemy_spawn_objs = GameObject.FindGameObjectsWithTag("enemy_spawn");
+
+  init_gui_slots();
+
+  // This relies on init_gui_slots having assigned gui_chunk first.
+  gui_maker = (ChunkMaker)gui_chunk.block_obj.GetComponent("ChunkMaker");
+
+  FlexiGameMode.init_wave();
+
+  if(FmStatSharp.is_dedicated == false)
+    SpawnLocalPlayer();
+
+  if(FmStatSharp.is_edit_mode == true)
+    hide_ready_items();
+
+  sniper_zoom_button.SetActive(false);
+  // The weapon held before the switch to weapon 4 is remembered in pre_ride_weapon.
+  pre_ride_weapon = current_cursor_index;
+  set_current_weapon(4);
+
+  time_from_finish = 0;
+  is_finished = false;
+
+  init_player_position_gauges();
+
+  pf_sirst_swawn_offset_index = 1;
+
+  is_waiting_respawn_start = false;
+  last_t_sync_time = 0;
+  is_my_finish = false;
+
+  // This runs last because it changes objects that the earlier steps look up by name, moving UI
+  // roots off-screen to x = -1000 and disabling cameras.
+  if(FmStatSharp.is_dedicated)
+    perform_dedicated_server();
+}
+
+public void perform_dedicated_server() {
+  player_cont_comp.is_fly = true;
+  // This puts the server's own avatar on layer 18 with the dead_player tag while it flies, and
+  // audio is muted.
+  player_obj.layer = 18;
+  player_obj.tag = "dead_player";
+
+  GameObject hud_zombie_camera = GameObject.Find("HUDCAMERA_zombie");
+  hud_zombie_camera.camera.enabled = false;
+
+  GameObject background_obj;
+  Vector3 background_pos;
+  background_obj = GameObject.Find("player_health");
+  background_pos = background_obj.transform.position;
+  background_pos.x = -1000;
+  background_obj.transform.position = background_pos;
+  background_obj = GameObject.Find("killed_zombies");
+  background_pos = background_obj.transform.position;
+  background_pos.x = -1000;
+  background_obj.transform.position = background_pos;
+  background_obj = GameObject.Find("Reload Button");
+  background_pos = background_obj.transform.position;
+  background_pos.x = -1000;
+  background_obj.transform.position = background_pos;
+  background_obj = GameObject.Find("main_panel");
+  background_pos = background_obj.transform.position;
+  background_pos.x = -1000;
+  background_obj.transform.position = background_pos;
+
+  joystick_ui_camera_obj.camera.enabled = false;
+  AudioListener.volume = 0;
+  player_obj.SendMessage("unlock_cursor", SendMessageOptions.DontRequireReceiver);
+}
+
+public void create_world() {
+  // If no map file has been chosen, a default .fm map is used, and its folder name is the file
+  // name without the extension.
+  if(FmStatManager.current_fm_file_path == string.Empty) {
+    FmStatManager.current_fm_file_path = "fm_ambush.fm";
+    MyField.map_folder_name = FmStatManager.current_fm_file_path.Replace(".fm", string.Empty);
+  }
+
+  // Any extension other than .fm, including none, is loaded as .fhd.
+  if(Path.GetExtension(FmStatManager.current_fm_file_path) == ".fhd")
+    MyField.load_fhd_file();
+  else if(Path.GetExtension(FmStatManager.current_fm_file_path) == ".fm")
+    MyField.load_fm_file();
+  else
+    MyField.load_fhd_file();
+
+  // The upper move bound is the map width in world units minus one. For example, CHUNKMAX 8,
+  // CHUNKSZ 16 and FLDMAX 1 give a range of 1.5 to 127.
+  FlexiMoveUtil.SetMoveRange(1.5f, MyField.CHUNKMAX*MyField.CHUNKSZ*MyField.FLDMAX-1);
+
+  player_p_comp.init_pos = init_start_pos;
+
+  if(Network.peerType != NetworkPeerType.Disconnected) {
+    // This is sent OthersBuffered, so clients that join later still receive the map sizes, start
+    // position and background before the buffered block data.
+    networkView.RPC("set_map_basic_info", RPCMode.OthersBuffered, MyField.FLDMAX, MyField.CHUNKMAX, MyField.CHUNKVMAX, MyField.CHUNKSZ, init_start_pos, FmStatSharp.is_custom_multi, FlexiMoveUtil.offset, FmStatSharp.stage_background_index);
+  }
+
+  // The pathfinding grid is centred on the map's horizontal midpoint and covers the full width on
+  // both axes. For example, with 128 units per side the centre is (64, 0, 64) and the size is 128
+  // x 128.
+  set_astar_pos(MyField.CHUNKMAX * MyField.CHUNKSZ / 2, 0, MyField.CHUNKMAX * MyField.CHUNKSZ / 2, MyField.CHUNKMAX*MyField.CHUNKSZ, MyField.CHUNKMAX*MyField.CHUNKSZ);
+}
+
+public void save_file() {
+  // A screenshot is taken only for maps that are not .fm.
+  if(Path.GetExtension(FmStatManager.current_fm_file_path) != ".fm")
+    StartCoroutine(gui_hide_and_screenshot(MyField.map_folder_name+"/screenshot"));
+
+  // The native progress and message dialogs are shown only on Android and iOS; other platforms
+  // save without any UI feedback.
+  if(Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
+    NativeDialogs.Instance.ShowProgressDialog("Info","Saving...");
+
+  Debug.Log("File save start");
+
+  MyField.save_file_to_storage();
+
+  if(Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
+    NativeDialogs.Instance.HideProgressDialog();
+
+  if(Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer) {
+    NativeDialogs.Instance.ShowMessageBox("Info", "File saved.", new[] { "OK" }, delegate(string button) {
+            Debug.Log("button clicked : " + button);
+        });
+  }
+}
+
+public static void exec_map_scan() {
+  Debug.Log("A* Scan");
+
+  // Only the server or a local game scans the grid, but the scan time and need_scan are updated on
+  // every peer, so clients also wait out the scan interval.
+  if(Network.isServer || Network.peerType == NetworkPeerType.Disconnected)
+    astar_comp.Scan();
+
+  need_scan = false;
+  last_map_scan_time = passed_time;
+  player_camera_comp.is_stay_mouse = true;
+}
+
+public void toggle_block_mode() {
+  UILabel button_label = (UILabel)block_mode_button_label_obj.GetComponent(typeof(UILabel));
+
+  // Block mode cycles 0 -> 1 -> 2 -> 0, with the labels ADD -> CHANGE -> BOX. The box start
+  // position is cleared when entering modes 1 and 0, but it is kept when entering BOX.
+  if(FmStatSharp.block_mode == 0) {
+    button_label.text = "CHANGE";
+    FmStatSharp.block_mode++;
+    edit_start_block_pos = Vector3.zero;
+
+  } else if(FmStatSharp.block_mode == 1) {
+    button_label.text = "BOX";
+    FmStatSharp.block_mode++;
+
+  } else if(FmStatSharp.block_mode == 2) {
+    button_label.text = "ADD";
+    FmStatSharp.block_mode = 0;
+    edit_start_block_pos = Vector3.zero;
+  }
+
+  Debug.Log("Block mode : " + FmStatSharp.block_mode);
+}
+
+public void Update() {
+  if(Network.isServer == true) {
+    check_players();
+  }
+
+  // Pathfinding is updated per player only on a non-client when world_type is 2.
+  if(Network.isClient == false && FmStatSharp.world_type == 2)
+    update_player_astar();
+
+  // Vector3 is a struct, so this null test always passes; while is_first_load is true the player
+  // is pinned one unit above the start position and fall speed is zeroed every frame.
+  if(is_first_load == true && init_start_pos != null) {
+    player_obj.transform.position = init_start_pos + new Vector3(0,1,0);
+    player_cont_comp.m_FallSpeed = 0;
+  }
+
+  check_respawn();
+
+  // A new manage_key_inputs coroutine is started on every frame, so several can be running at the
+  // same time if it yields.
+  StartCoroutine(manage_key_inputs());
+}
+
+private int pre_ride_weapon;
+
+public bool is_gene_zombie;
+public int current_selected_slot = -1;
+float zombie_interval_time = 2f;
+float zombie_time_counter;
+float fire_zombie_rate;
+float tnt_zombie_rate;
+
+[System.NonSerialized]
+public static int game_level;
+float gc_time_counter;
+float gc_time_interval = 1f;
+bool is_first_scan_done;
+bool will_prepare_for_next_wave;
+
+float last_capsule_time;
+bool is_titan_spawn;
+
+int pf_sirst_swawn_offset_index;
+
+float current_respawn_time;
+int team_ticket = 50;
+[System.NonSerialized]
+public static int team_destroy_points;
+bool is_game_over;
+}

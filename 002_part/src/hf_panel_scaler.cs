@@ -1,0 +1,28 @@
+using System;
+using Boo.Lang;
+using UnityEngine;
+
+
+/// <summary>
+/// Scales the object uniformly by screen aspect: a 16:9 screen (about 1.778) gives 1.778 × 0.54545
+/// + 0.031819 ≈ 1.0.
+/// </summary>
+[Serializable]
+public class hf_panel_scaler : MonoBehaviour
+{
+    public virtual void Start()
+    {
+        float val = default(float);
+        // Set once at start, so a later resolution or orientation change is not applied.
+        val = (((float)global::UnityEngine.Screen.width * 1f) / ((float)global::UnityEngine.Screen.height * 1f) * 0.54545f) + 0.031819f;
+        this.transform.localScale = new global::UnityEngine.Vector3(val, val, val);
+    }
+
+    public virtual void Update()
+    {
+    }
+
+    public virtual void Main()
+    {
+    }
+}
