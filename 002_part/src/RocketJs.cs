@@ -7,6 +7,8 @@ using UnityEngine;
 [System.Serializable]
 public class RocketJs : MonoBehaviour {
 
+	public enum Type { RPG, GrenadeLauncher, Grenade, Mine }
+
 
 	//クラスタイプ
 	public Type type;

@@ -42,7 +42,7 @@ public class damage_arrow : MonoBehaviour {
 
 		transform.localPosition = new Vector3(
 			rad * Mathf.Cos(c_rad),
-			rad * Mathf.Sin(c_rad) + MineGameController.c_hair_y,
+			rad * Mathf.Sin(c_rad) + flexi_mine_controller.c_hair_y,
 			0							
 		);
 

@@ -290,7 +290,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 		}
 		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(get_zombie_prefab(zombie_type), t_pos, Quaternion.identity);
 		flexi_chara_controller flexi_chara_controller = (flexi_chara_controller)gameObject.GetComponent(typeof(flexi_chara_controller));
-		ZombieInfo zombieInfo = ZombieInfo.GetZombieInfo(zombie_type);
+		ZombieInfo zombieInfo = ZombieInfoData.GetZombieInfo(zombie_type);
 		flexi_chara_controller.hp = zombieInfo.get_zombie_hp(p_game_level);
 		flexi_chara_controller.max_hp = flexi_chara_controller.hp;
 		flexi_chara_controller.attack_damage = zombieInfo.get_zombie_attack_damage(p_game_level);
@@ -319,7 +319,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 		flexi_chara_controller.attack_damage = ad;
 		flexi_chara_controller.ExpDamage = ed;
 		flexi_chara_controller.level_text = p_level;
-		ZombieInfo zombieInfo = ZombieInfo.GetZombieInfo(zombie_type);
+		ZombieInfo zombieInfo = ZombieInfoData.GetZombieInfo(zombie_type);
 		Target target = (Target)gameObject.GetComponent(typeof(Target));
 		target.TargetName = zombieInfo.show_name;
 	}

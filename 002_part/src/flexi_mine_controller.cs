@@ -724,4 +724,269 @@ int team_ticket = 50;
 [System.NonSerialized]
 public static int team_destroy_points;
 bool is_game_over;
+
+// The crosshair's height on the HUD, which the damage arrow circles.
+[System.NonSerialized]
+public static float c_hair_y;
+[System.NonSerialized]
+static List<NetworkPlayer> ready_players = new List<NetworkPlayer>();
+// Seconds a dead player waits in a network match, and from the end of a match to the result.
+const float RESPAWN_WAIT = 5f;
+const float GAME_OVER_WAIT = 3f;
+
+// Whole seconds left, rounded up, so the label reads 3, 2, 1 as the count sounds play.
+public static string get_count_down_text(float p_time) {
+  return Mathf.Ceil(Mathf.Max(p_time, 0)).ToString();
+}
+
+public void send_lobby_or_browser() {
+  // A local match has no lobby or server browser to tell; a host registered itself in Awake.
+}
+
+public void check_players() {
+  connected_player_count = playerList.Count;
+}
+
+public void check_respawn() {
+  if(is_waiting_respawn_start == false) return;
+  current_respawn_time -= Time.deltaTime;
+  respawn_label_comp.text = "RESPAWN " + Mathf.Ceil(current_respawn_time).ToString();
+  if(current_respawn_time > 0) return;
+  is_waiting_respawn_start = false;
+  respawn_label.SetActive(false);
+  player_p_comp.respawn(get_player_spawn_pos());
+  player_p_comp.start_from_respawn();
+}
+
+[RPC]
+public void TellOurName(string p_name, NetworkPlayer p_player, NetworkMessageInfo p_info) {
+  FPSPlayerNodeFm node = new FPSPlayerNodeFm();
+  node.playerName = p_name;
+  node.networkPlayer = p_player;
+  playerList.Add(node);
+}
+
+public void SpawnLocalPlayer() {
+  player_obj.transform.position = init_start_pos + new Vector3(0,1,0);
+}
+
+// The gauges show how far along the course the players are, so only a race (the round clock
+// counting up) shows them.
+public void init_player_position_gauges() {
+  position_gauge_start_obj.SetActive(GameParams.ROUND_TIME_MODE == 2);
+  position_gauge_end_obj.SetActive(GameParams.ROUND_TIME_MODE == 2);
+}
+
+public void unready_all() {
+  ready_players.Clear();
+}
+
+public void send_im_ready() {
+  if(Network.isServer)
+    rpc_im_ready(Network.player);
+  else
+    networkView.RPC("rpc_im_ready", RPCMode.Server, Network.player);
+}
+
+// On the server: once every player is ready, the ready count is cut to its last 3 seconds.
+[RPC]
+public void rpc_im_ready(NetworkPlayer p_player) {
+  if(!ready_players.Contains(p_player)) ready_players.Add(p_player);
+  if(ready_players.Count >= playerList.Count && ready_time > 3) {
+    ready_time = 3;
+    sync_times_all();
+  }
+}
+
+public void sync_times_all() {
+  networkView.RPC("rpc_sync_times", RPCMode.Others, ready_time, round_time);
+}
+
+[RPC]
+public void rpc_sync_times(float p_ready_time, float p_round_time) {
+  ready_time = p_ready_time;
+  round_time = p_round_time;
+}
+
+[RPC]
+public void rpc_game_over(int p_points) {
+  team_destroy_points = p_points;
+  StartCoroutine(GameOver2());
+}
+
+// The server ends its own match as it tells its clients to.
+public void s_rpc_game_over(int p_points) {
+  rpc_game_over(p_points);
+}
+
+// Ends the match once; the result scene follows after GAME_OVER_WAIT seconds.
+public System.Collections.IEnumerator GameOver2() {
+  if(is_game_over) yield break;
+  is_game_over = true;
+  Debug.Log("game over");
+  // A paused match would never get there.
+  Time.timeScale = 1;
+  yield return new WaitForSeconds(GAME_OVER_WAIT);
+  Application.LoadLevel("menu_result");
+}
+
+// Sent right after GameOver2 when the mission was accomplished.
+public void show_game_success() {
+  FmStatSharp.is_mission_success = true;
+}
+
+public void self_player_dead(bool p_is_dead) {
+  is_waiting_respawn_start = true;
+  current_respawn_time = RESPAWN_WAIT;
+  respawn_label.SetActive(true);
+}
+
+// In the editor a dead player comes back at once at the map's start.
+public void self_player_dead_in_edit_mode() {
+  player_p_comp.respawn(init_start_pos + new Vector3(0,1,0));
+  player_p_comp.start_from_respawn();
+}
+
+// The local player died (by a fall, a zombie or another player): a death on its score line.
+public void killed_by(object p_killer) {
+  foreach(FPSPlayerNodeFm player in playerList)
+    if(player.networkPlayer == Network.player) player.deaths++;
+}
+
+public void damaged() {
+  // The player shows the hit itself; the controller only takes the message.
+}
+
+public void disp_no_ammo() {
+  GameObject mes_obj = (GameObject)Instantiate(i_prefabMsgRed);
+  mes_obj.transform.parent = ui_main_panel_obj.transform;
+  ((UILabel)mes_obj.GetComponentInChildren(typeof(UILabel))).text = "NO AMMO";
+  Destroy(mes_obj, 2);
+}
+
+public void show_progress_circle() {
+  progress_circle_obj.SetActive(true);
+}
+
+public void hide_progress_circle() {
+  progress_circle_obj.SetActive(false);
+}
+
+[RPC]
+public void rpc_damage(float p_damage, Vector3 p_pos) {
+  chunk_damage(p_damage, p_pos, true);
+}
+
+// On the server: sends a client the blocks of the chunk it asked for.
+[RPC]
+public void request_chunk(NetworkPlayer p_player, float p_fx, float p_fz, int p_chx, int p_chy, int p_chz) {
+  MyField fld = MyField.flds[(int)p_fx, (int)p_fz];
+  if(!fld.loaded) MyField.load_fld(fld, true);
+  int size = (int)MyField.CHUNKSZ;
+  int x0 = (int)(p_fx * MyField.CHUNKMAX * MyField.CHUNKSZ) + p_chx * size;
+  int z0 = (int)(p_fz * MyField.CHUNKMAX * MyField.CHUNKSZ) + p_chz * size;
+  short[] chunk_blocks = new short[size * size * size];
+  for(int y = 0; y < size; y++)
+    for(int z = 0; z < size; z++)
+      for(int x = 0; x < size; x++)
+        chunk_blocks[MyField.toIndex(x, y, z, size)] = (short)MyField.getBlock(x0 + x, p_chy * size + y, z0 + z);
+  networkView.RPC("rpc_set_chunk", p_player, p_fx, p_fz, p_chx, p_chy, p_chz, FlexiNbt.short_to_byte_array(chunk_blocks));
+}
+
+// On a client: the blocks of a chunk it asked for; the chunk can be built now.
+[RPC]
+public void rpc_set_chunk(float p_fx, float p_fz, int p_chx, int p_chy, int p_chz, byte[] p_blocks) {
+  short[] chunk_blocks = FlexiNbt.byte_to_short_array(p_blocks);
+  int size = (int)MyField.CHUNKSZ;
+  int x0 = (int)(p_fx * MyField.CHUNKMAX * MyField.CHUNKSZ) + p_chx * size;
+  int z0 = (int)(p_fz * MyField.CHUNKMAX * MyField.CHUNKSZ) + p_chz * size;
+  for(int y = 0; y < size; y++)
+    for(int z = 0; z < size; z++)
+      for(int x = 0; x < size; x++)
+        MyField.setBlock(x0 + x, p_chy * size + y, z0 + z, chunk_blocks[MyField.toIndex(x, y, z, size)]);
+  MyField.getChunk(x0 / size, p_chy, z0 / size).network_stats = 2;
+}
+
+// On a client: the host's map sizes, start point and background; the fields come chunk by chunk.
+[RPC]
+public void set_map_basic_info(int p_fldmax, float p_chunkmax, float p_chunkvmax, float p_chunksz, Vector3 p_start_pos, bool p_is_custom_multi, Vector3 p_offset, int p_background_index) {
+  MyField.FLDMAX = p_fldmax;
+  MyField.CHUNKMAX = p_chunkmax;
+  MyField.CHUNKVMAX = p_chunkvmax;
+  MyField.CHUNKSZ = p_chunksz;
+  MyField.init_flds();
+  init_start_pos = p_start_pos;
+  player_p_comp.init_pos = p_start_pos;
+  FmStatSharp.is_custom_multi = p_is_custom_multi;
+  FlexiMoveUtil.offset = p_offset;
+  FmStatSharp.stage_background_index = p_background_index;
+}
+
+// The host tells its clients of an item it put down.
+public void send_put_item(int p_item_type, Vector3 p_pos, NetworkViewID p_view_id) {
+  networkView.RPC("rpc_put_item", RPCMode.Others, p_item_type, p_pos, p_view_id);
+}
+
+// Item type 2 is a shield, 1 a speed boost.
+[RPC]
+public void rpc_put_item(int p_item_type, Vector3 p_pos, NetworkViewID p_view_id) {
+  GameObject item = (GameObject)Instantiate(p_item_type == 2 ? i_prefabItemShield : i_prefabItemSpeed, p_pos, Quaternion.identity);
+  item.networkView.viewID = p_view_id;
+}
+
+public void OnPlayerDisconnected(NetworkPlayer p_player) {
+  playerList.RemoveAll(delegate(FPSPlayerNodeFm node) { return node.networkPlayer == p_player; });
+}
+
+// O shows or hides the score board, a line per player.
+public void toggle_score_board() {
+  score_root_obj.SetActive(!score_root_obj.activeSelf);
+  if(!score_root_obj.activeSelf) return;
+  foreach(Transform line in score_grid_obj.transform) Destroy(line.gameObject);
+  foreach(FPSPlayerNodeFm player in playerList) {
+    GameObject line_obj = (GameObject)Instantiate(score_line_prefab);
+    line_obj.transform.parent = score_grid_obj.transform;
+    line_obj.SendMessage("set_player", player.networkPlayer, SendMessageOptions.DontRequireReceiver);
+  }
+}
+
+// The caller turns the cameras off for the frame the picture is taken.
+public System.Collections.IEnumerator TakeScreenShot(string p_name) {
+  Application.CaptureScreenshot(Path.Combine(Application.persistentDataPath, p_name + ".png"));
+  yield break;
+}
+
+// The quarter the camera faces, as the block cursor turns to it: 2 for +z, 3 for +x, 0 for -z,
+// 1 for -x.
+public static int get_rot_num() {
+  return ((int)Mathf.Round(player_camera_obj.transform.eulerAngles.y / 90) + 2) % 4;
+}
+
+public static void reset_other_players() {
+  other_player_objs = GameObject.FindGameObjectsWithTag("other_player");
+}
+
+// The match state that the result scene reads, cleared when it is done with it.
+public static void clear_static_vals() {
+  playerList = new List<FPSPlayerNodeFm>();
+  weapon_kills_dic = null;
+  team_destroy_points = 0;
+}
+
+// Builds a plan's blocks into the mesh of a new copy of p_prefab at set_pos, or with is_new
+// false into p_prefab itself.
+public static GameObject load_plan_to_chunk(GameObject p_prefab, string fileName, Vector3 set_pos, bool is_new) {
+  GameObject plan_obj = p_prefab;
+  if(is_new) plan_obj = (GameObject)Instantiate(p_prefab, set_pos, Quaternion.identity);
+  FlexiPlan plan = MyField.load_plan(fileName);
+  if(plan == null) return plan_obj;
+  int size = Mathf.Max(plan.x_size, Mathf.Max(plan.y_size, plan.z_size));
+  Chunk plan_chunk = new Chunk(size, -1, -1, -1, 0, 0);
+  for(int y = 0; y < plan.y_size; y++)
+    for(int z = 0; z < plan.z_size; z++)
+      for(int x = 0; x < plan.x_size; x++)
+        plan_chunk.blocks[MyField.toIndex(x + 1, y + 1, z + 1, size + 2)] = plan.blocks[x + z * plan.x_size + y * plan.x_size * plan.z_size];
+  ((ChunkMaker)plan_obj.GetComponent("ChunkMaker")).SetField(plan_chunk.blocks, plan_chunk.lights, size);
+  return plan_obj;
+}
 }

@@ -74,7 +74,7 @@ public class flexi_achievement
 		int value;
 		if (achieve_type==1) {
 			
-			value = GameParams.road_int(data_key,0);
+			value = DataController.road_int(data_key,0);
 			if(value>=reach_amount){
 				return true;
 			}
@@ -83,7 +83,7 @@ public class flexi_achievement
 		}
 		if (achieve_type==2) {
 			
-			value = GameParams.road_int(data_key+weapon_icon_id.ToString(),0);
+			value = DataController.road_int(data_key+weapon_icon_id.ToString(),0);
 			if(value>=reach_amount){
 				return true;
 			}
@@ -104,12 +104,12 @@ public class flexi_achievement
 	public string get_progress_text(){
 		string text=string.Empty;
 		if (achieve_type==1) {
-			text=Mathf.Min(reach_amount,GameParams.road_int(data_key,0)).ToString()+" / "+reach_amount.ToString();
+			text=Mathf.Min(reach_amount,DataController.road_int(data_key,0)).ToString()+" / "+reach_amount.ToString();
 			
 		}
 		else if (achieve_type==2) {
 			
-			text=Mathf.Min(reach_amount,GameParams.road_int(data_key+weapon_icon_id.ToString(),0)).ToString()+" / "+reach_amount.ToString();
+			text=Mathf.Min(reach_amount,DataController.road_int(data_key+weapon_icon_id.ToString(),0)).ToString()+" / "+reach_amount.ToString();
 		}
 		else if (achieve_type==3) {			
 			text=Mathf.Min(reach_amount,FlexiDataManager.get_player_rank()).ToString()+" / "+reach_amount.ToString();
@@ -124,9 +124,9 @@ public class flexi_achievement
 	public float get_progress_rate(){
 		float rate;
 		if (achieve_type==1) {
-			rate=(float)Mathf.Min(reach_amount,GameParams.road_int(data_key,0))/(float)reach_amount;		
+			rate=(float)Mathf.Min(reach_amount,DataController.road_int(data_key,0))/(float)reach_amount;		
 		}else if (achieve_type==2) {			
-			rate=(float)Mathf.Min(reach_amount,GameParams.road_int(data_key+weapon_icon_id.ToString(),0))/(float)reach_amount;	
+			rate=(float)Mathf.Min(reach_amount,DataController.road_int(data_key+weapon_icon_id.ToString(),0))/(float)reach_amount;	
 		}else if (achieve_type==3) {			
 			rate=(float)Mathf.Min(reach_amount,FlexiDataManager.get_player_rank())/(float)reach_amount;		
 		}else{
@@ -142,7 +142,7 @@ public class flexi_achievement
 	/// pays out no gems.
 	/// </summary>
 	public int store_achieve(){
-		int reward = GameParams.road_int ("ac_"+name,0);
+		int reward = DataController.road_int ("ac_"+name,0);
 		if (reward == 0) {
 			if (this.check_achieved ()) {				
 				MonoSingleton<ZDatabase>.instance.WriteEnc ("ac_"+name, reward + 1);			
@@ -181,7 +181,7 @@ public class flexi_achievement
 	}
 
 	public bool is_achieved_but_not_stored(){
-		int reward = GameParams.road_int ("ac_"+name,0);
+		int reward = DataController.road_int ("ac_"+name,0);
 		if (reward == 0) {
 			if (check_achieved ()) {		
 				return true;

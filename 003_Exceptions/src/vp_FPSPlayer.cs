@@ -216,7 +216,7 @@ public class vp_FPSPlayer : MonoBehaviour
 
 		// name
 		Target t = GetComponent<Target> ();
-		string name_str = GameParams.road_string ("PlayerName", "Player");
+		string name_str = DataController.road_string ("PlayerName", "Player");
 		if (name_str.Length > 10) {
 			name_str = name_str.Substring (0, 10);		
 		}

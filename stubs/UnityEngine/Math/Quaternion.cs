@@ -1,0 +1,129 @@
+// Stand-in for Unity's Quaternion (engine stand-in: plain, called members only).
+using System;
+
+namespace UnityEngine
+{
+	public struct Quaternion
+	{
+		public float x, y, z, w;
+
+		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+
+		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
+
+		public static Quaternion AngleAxis(float angle, Vector3 axis)
+		{
+			Vector3 n = axis.normalized;
+			double half = angle * Mathf.Deg2Rad * 0.5;
+			float s = (float)Math.Sin(half);
+			return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(half));
+		}
+
+		// Unity's order: around z, then x, then y (world axes).
+		public static Quaternion Euler(float x, float y, float z)
+		{
+			return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
+		}
+		public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
+
+		// The obsolete form takes radians.
+		[Obsolete("Use Quaternion.Euler instead. This function was deprecated because it uses radians instead of degrees")]
+		public static Quaternion EulerAngles(float x, float y, float z)
+		{
+			return Euler(x * Mathf.Rad2Deg, y * Mathf.Rad2Deg, z * Mathf.Rad2Deg);
+		}
+
+		public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
+
+		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
+		{
+			Vector3 f = forward.normalized;
+			if (f.sqrMagnitude < 1e-10f) return identity;
+			Vector3 r = Vector3.Cross(upwards, f);
+			if (r.sqrMagnitude < 1e-10f) r = Vector3.Cross(Math.Abs(f.y) < 0.9f ? Vector3.up : Vector3.forward, f);
+			r = r.normalized;
+			Vector3 u = Vector3.Cross(f, r);
+			return FromBasis(r, u, f);
+		}
+
+		// Columns of the rotation matrix: the rotated right, up and forward axes.
+		static Quaternion FromBasis(Vector3 r, Vector3 u, Vector3 f)
+		{
+			float m00 = r.x, m01 = u.x, m02 = f.x;
+			float m10 = r.y, m11 = u.y, m12 = f.y;
+			float m20 = r.z, m21 = u.z, m22 = f.z;
+			float tr = m00 + m11 + m22;
+			Quaternion q;
+			if (tr > 0f)
+			{
+				float s = (float)Math.Sqrt(tr + 1f) * 2f;
+				q = new Quaternion((m21 - m12) / s, (m02 - m20) / s, (m10 - m01) / s, 0.25f * s);
+			}
+			else if (m00 > m11 && m00 > m22)
+			{
+				float s = (float)Math.Sqrt(1f + m00 - m11 - m22) * 2f;
+				q = new Quaternion(0.25f * s, (m01 + m10) / s, (m02 + m20) / s, (m21 - m12) / s);
+			}
+			else if (m11 > m22)
+			{
+				float s = (float)Math.Sqrt(1f + m11 - m00 - m22) * 2f;
+				q = new Quaternion((m01 + m10) / s, 0.25f * s, (m12 + m21) / s, (m02 - m20) / s);
+			}
+			else
+			{
+				float s = (float)Math.Sqrt(1f + m22 - m00 - m11) * 2f;
+				q = new Quaternion((m02 + m20) / s, (m12 + m21) / s, 0.25f * s, (m10 - m01) / s);
+			}
+			return q;
+		}
+
+		// Degrees in [0, 360), the inverse of Euler (z, then x, then y).
+		public Vector3 eulerAngles
+		{
+			get
+			{
+				float r12 = 2f * (y * z - w * x);
+				float ex, ey, ez;
+				if (Math.Abs(r12) < 0.99999f)
+				{
+					ex = (float)Math.Asin(-r12);
+					ey = (float)Math.Atan2(2f * (x * z + w * y), 1f - 2f * (x * x + y * y));
+					ez = (float)Math.Atan2(2f * (x * y + w * z), 1f - 2f * (x * x + z * z));
+				}
+				else
+				{
+					ex = r12 < 0f ? (float)Math.PI / 2f : -(float)Math.PI / 2f;
+					ey = (float)Math.Atan2(-2f * (x * z - w * y), 1f - 2f * (y * y + z * z));
+					ez = 0f;
+				}
+				return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
+			}
+		}
+
+		static float Wrap(float deg)
+		{
+			deg %= 360f;
+			if (deg < 0f) deg += 360f;
+			return deg >= 360f ? 0f : deg;
+		}
+
+		public static Quaternion operator *(Quaternion a, Quaternion b)
+		{
+			return new Quaternion(
+				a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
+				a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
+				a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
+				a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
+		}
+
+		public static Vector3 operator *(Quaternion q, Vector3 v)
+		{
+			// v' = v + 2w(u x v) + 2u x (u x v), u = (x, y, z)
+			Vector3 u = new Vector3(q.x, q.y, q.z);
+			Vector3 t = Vector3.Cross(u, v) * 2f;
+			return v + t * q.w + Vector3.Cross(u, t);
+		}
+
+		public override string ToString() { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
+	}
+}
