@@ -65,6 +65,8 @@ public static class Host
                     case "send": Obj(w[1])?.SendMessage(w[2], w.Count > 3 ? Arg(w[3]) : null); break;
                     case "add": Add(w); break;
                     case "set": Set(w[1], w[2], string.Join(" ", w.Skip(3))); break;
+                    case "call": Call(w); break;
+                    case "lineserver": new LineServer().Start(int.Parse(w[1])); Console.WriteLine("line server on 127.0.0.1:" + w[1]); break;
                     case "show": if (w.Count > 1) ShowObject(w[1]); else ShowScene(); break;
                     case "load": Application.LoadLevel(w[1]); break;
                     case "platform": Player.Platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), w[1], true); break;
@@ -83,11 +85,14 @@ public static class Host
         {
             var words = new List<string>();
             var sb = new StringBuilder();
-            bool quoted = false, any = false;
+            // A word that starts with ' or " runs to the same quote; quotes inside a word are kept.
+            char quote = '\0';
+            bool any = false;
             foreach (char c in line.Trim())
             {
-                if (c == '"') { quoted = !quoted; any = true; }
-                else if (char.IsWhiteSpace(c) && !quoted) { if (any) words.Add(sb.ToString()); sb.Clear(); any = false; }
+                if (!any && (c == '"' || c == '\'')) { quote = c; any = true; }
+                else if (c == quote) quote = '\0';
+                else if (char.IsWhiteSpace(c) && quote == '\0') { if (any) words.Add(sb.ToString()); sb.Clear(); any = false; }
                 else { sb.Append(c); any = true; }
             }
             if (any) words.Add(sb.ToString());
@@ -133,6 +138,21 @@ public static class Host
             if (f == null && p == null) { Console.WriteLine("no member " + member); return; }
             object v = Parse(value, f != null ? f.FieldType : p.PropertyType);
             if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
+        }
+
+        // Calls a component's method with arguments parsed for its parameters and prints what it returns.
+        static void Call(List<string> w)
+        {
+            GameObject go = Obj(w[1]);
+            if (go == null) return;
+            int dot = w[2].LastIndexOf('.');
+            Component c = go.GetComponent(w[2].Substring(0, dot));
+            MethodInfo m = c?.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+                .FirstOrDefault(k => k.Name == w[2].Substring(dot + 1) && k.GetParameters().Length == w.Count - 3);
+            if (m == null) { Console.WriteLine("no method " + w[2] + " on " + w[1]); return; }
+            object[] args = m.GetParameters().Select((q, i) => Parse(w[i + 3], q.ParameterType)).ToArray();
+            object r = m.Invoke(c, args);
+            if (m.ReturnType != typeof(void)) Console.WriteLine(w[2] + " = " + Format(r));
         }
 
         // Numbers, text, true/false, enums, vectors as x,y,z, objects by name, and comma lists of these.

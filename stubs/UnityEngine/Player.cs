@@ -113,11 +113,12 @@ namespace UnityEngine
                 if (co.m_Done) s_Coroutines.Remove(co);
             }
 
+            // As in Unity, what is destroyed during the Update loop is gone before LateUpdate.
+            DestroyDue();
             foreach (MonoBehaviour b in Running()) if (b.m_Started && b.m_Running) Call(b, "LateUpdate", null, false);
             foreach (MonoBehaviour b in Running()) if (b.m_Started && b.m_Running) Call(b, "OnGUI", null, false);
 
-            foreach (var d in s_Destroys.ToArray())
-                if (d.at <= s_Time + 1e-9) { s_Destroys.Remove(d); DestroyNow(d.obj); }
+            DestroyDue();
             s_InFrame = false;
             if (s_PendingLevel != null) { string level = s_PendingLevel; s_PendingLevel = null; LoadLevel(level); }
         }
@@ -175,6 +176,12 @@ namespace UnityEngine
         {
             foreach (Component c in go.m_Components) if (c is Behaviour b) SetRunning(b, false);
             foreach (Transform child in go.transform.m_Children.ToArray()) Deactivate(child.gameObject);
+        }
+
+        static void DestroyDue()
+        {
+            foreach (var d in s_Destroys.ToArray())
+                if (d.at <= s_Time + 1e-9) { s_Destroys.Remove(d); DestroyNow(d.obj); }
         }
 
         internal static void QueueDestroy(Object obj, float t) { s_Destroys.Add((obj, s_Time + t)); }
