@@ -168,10 +168,11 @@ public static class Host
             }
             if (t == typeof(bool)) return bool.Parse(s);
             if (t.IsEnum) return Enum.Parse(t, s, true);
-            if (t == typeof(Vector3) || t == typeof(Vector2))
+            if (t == typeof(Vector3) || t == typeof(Vector2) || t == typeof(Vector4))
             {
-                float[] n = s.Split(',').Select(Num).ToArray();
-                return t == typeof(Vector2) ? (object)new Vector2(n[0], n[1]) : new Vector3(n[0], n[1], n.Length > 2 ? n[2] : 0f);
+                float[] n = s.Split(',').Select(Num).Concat(new float[4]).ToArray();
+                if (t == typeof(Vector4)) return new Vector4(n[0], n[1], n[2], n[3]);
+                return t == typeof(Vector2) ? (object)new Vector2(n[0], n[1]) : new Vector3(n[0], n[1], n[2]);
             }
             if (typeof(UnityEngine.Object).IsAssignableFrom(t))
             {

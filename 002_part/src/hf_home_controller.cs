@@ -23,6 +23,8 @@ public class hf_home_controller : MonoBehaviour
         DataController.load_all_data();
         root_anim_comp = (Animation)root_anim_obj.GetComponent(typeof(Animation));
         root_anim_comp3 = (Animation)root_anim_obj3.GetComponent(typeof(Animation));
+        root_anim_comp2 = (Animation)root_anim_obj2.GetComponent(typeof(Animation));
+        root_anim_comp4 = (Animation)root_anim_obj4.GetComponent(typeof(Animation));
     }
     
     public virtual void Start()

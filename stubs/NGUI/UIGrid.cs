@@ -9,6 +9,12 @@ public class UIGrid : MonoBehaviour
 	public float cellHeight = 200f;
 	public int maxPerLine = 0;
 
+	// NGUI lays the grid out when it starts, so entries added before then take their places.
+	void Start()
+	{
+		Reposition();
+	}
+
 	public void Reposition()
 	{
 		List<Transform> children = new List<Transform>();
