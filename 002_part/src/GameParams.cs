@@ -101,9 +101,9 @@ public class GameParams
 	}
 
 	// The maps shipped in streamingAssets and the block sum of each, as the game scene adds it up
-	// while building the world.
+	// while placing the map's objects (fm_ambush.fm: 63 x 63 scanned columns of 7 + 1 + 1 + 1).
 	private static string[] DEF_MAP_FILES = new string[] { "fm_ambush.fm" };
-	private static int[] DEF_MAP_BLOCK_SUMS = new int[] { 0 };
+	private static int[] DEF_MAP_BLOCK_SUMS = new int[] { 39690 };
 
 	public static bool is_def_map_file(string p_file) {
 		return System.Array.IndexOf(DEF_MAP_FILES, p_file) >= 0;
