@@ -13,7 +13,8 @@ namespace UnityEngine
         public static int targetFrameRate { get; set; } = -1;
         public static string dataPath { get { return Folder(""); } }
         public static string persistentDataPath { get { return Folder("persistent"); } }
-        public static string streamingAssetsPath { get { return Folder("streaming"); } }
+        // On Android the streaming assets sit inside the package: a URL that only WWW reads.
+        public static string streamingAssetsPath { get { return (platform == RuntimePlatform.Android ? "file://" : "") + Folder("streaming"); } }
 
         static string Folder(string sub)
         {
