@@ -95,13 +95,11 @@ public class flexi_weapon_win : MonoBehaviour {
 	/// </summary>
 	public void set_info(string p_name){
 		var cur_weapon_item = GameParams.GetShopItem(p_name);
-		// The name is read before the null check below, so a missing shop item throws here rather
-		// than reaching the log message.
-		if(cur_weapon_item.name == this.cur_item_name) return;
-		this.cur_item_name = cur_weapon_item.name;
 		if(cur_weapon_item == null){
 			Debug.Log("cur weapon didnt found.");
 		} else {
+			if(cur_weapon_item.name == this.cur_item_name) return;
+			this.cur_item_name = cur_weapon_item.name;
 			this.refresh_info(cur_weapon_item);
 		}
 	}
