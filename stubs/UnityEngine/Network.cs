@@ -17,7 +17,8 @@ namespace UnityEngine
         public static NetworkPeerType peerType { get; private set; }
         public static bool isServer { get { return peerType == NetworkPeerType.Server; } }
         public static bool isClient { get { return peerType == NetworkPeerType.Client; } }
-        public static NetworkPlayer player { get { return new NetworkPlayer(0, "127.0.0.1"); } }
+        // Unconnected, this machine has no player index yet (-1), so it never equals a default NetworkPlayer; a server is 0.
+        public static NetworkPlayer player { get { return new NetworkPlayer(isServer ? 0 : -1, "127.0.0.1"); } }
         public static int maxConnections { get; set; }
         public static bool isMessageQueueRunning { get; set; } = true;
 
