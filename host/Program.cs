@@ -66,6 +66,7 @@ public static class Host
                     case "add": Add(w); break;
                     case "set": Set(w[1], w[2], string.Join(" ", w.Skip(3))); break;
                     case "call": Call(w); break;
+                    case "static": SetStatic(w[1], string.Join(" ", w.Skip(2))); break;
                     case "lineserver": new LineServer().Start(int.Parse(w[1])); Console.WriteLine("line server on 127.0.0.1:" + w[1]); break;
                     case "show": if (w.Count > 1) ShowObject(w[1]); else ShowScene(); break;
                     case "load": Application.LoadLevel(w[1]); break;
@@ -138,6 +139,15 @@ public static class Host
             if (f == null && p == null) { Console.WriteLine("no member " + member); return; }
             object v = Parse(value, f != null ? f.FieldType : p.PropertyType);
             if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
+        }
+
+        // A static field of a game class, e.g. GameParams.ROUND_TIME_MODE (2 plays the racing course).
+        static void SetStatic(string member, string value)
+        {
+            int dot = member.LastIndexOf('.');
+            FieldInfo f = Type.GetType(member.Substring(0, dot) + ", Assembly-CSharp")?.GetField(member.Substring(dot + 1), BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+            if (f == null) { Console.WriteLine("no static " + member); return; }
+            f.SetValue(null, Parse(value, f.FieldType));
         }
 
         // Calls a component's method with arguments parsed for its parameters and prints what it returns.

@@ -989,4 +989,36 @@ public static GameObject load_plan_to_chunk(GameObject p_prefab, string fileName
   ((ChunkMaker)plan_obj.GetComponent("ChunkMaker")).SetField(plan_chunk.blocks, plan_chunk.lights, size);
   return plan_obj;
 }
+
+// Racing item 4: a mine dropped behind the local player.
+public void send_mine() {
+  Transform t = player_obj.transform;
+  Instantiate(i_prefabMine, t.position - t.forward * 2, Quaternion.identity);
+}
+
+// Racing item 1: the coins go to the player's gems.
+public void get_item_coin(int p_coin) {
+  FlexiDataManager.data_total_gems += p_coin;
+  ZDatabase.instance.WriteEnc("data_total_gems", FlexiDataManager.data_total_gems);
+}
+
+// The server sends the race course's tile indices; each client builds the same course.
+public void send_game_field_array(int[] p_array) {
+  networkView.RPC("rpc_game_field_array", RPCMode.OthersBuffered, p_array);
+}
+
+[RPC]
+public void rpc_game_field_array(int[] p_array) {
+  hf_game_field.SP.generate_field_from_array(hf_game_field.field_x_num, hf_game_field.field_z_num, p_array);
+}
+
+// The arrow on the HUD that points to where a hit on the player came from.
+public GameObject damage_arrow_obj;
+
+// A hit from p_offset (its source less the player's position): its bearing against the way the
+// camera faces, counterclockwise from straight ahead as the arrow takes it (90 is on the left).
+public void disp_damage_signal_by_pos(Vector3 p_offset) {
+  float bearing = Mathf.Atan2(p_offset.x, p_offset.z) * Mathf.Rad2Deg;
+  ((damage_arrow)damage_arrow_obj.GetComponent(typeof(damage_arrow))).show_signal(player_camera_obj.transform.eulerAngles.y - bearing);
+}
 }
