@@ -332,8 +332,8 @@ public partial class flexi_mine_controller : MonoBehaviour
 	public static Vector3 get_enemy_spawn_pos(Vector3 p_pos, int offset)
 	{
 		Vector3 currentBlockPos = MyField.getCurrentBlockPos(p_pos);
-		float num = Mathf.Min(Mathf.Max(currentBlockPos.x + Mathf.Floor(UnityEngine.Random.Range(-offset, offset)), 0f), (float)(MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX));
-		float num2 = Mathf.Min(Mathf.Max(currentBlockPos.z + Mathf.Floor(UnityEngine.Random.Range(-offset, offset)), 0f), (float)(MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX));
+		float num = Mathf.Min(Mathf.Max(currentBlockPos.x + Mathf.Floor(UnityEngine.Random.Range(-offset, offset)), 0f), (float)(MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX) - 1f);
+		float num2 = Mathf.Min(Mathf.Max(currentBlockPos.z + Mathf.Floor(UnityEngine.Random.Range(-offset, offset)), 0f), (float)(MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX) - 1f);
 		return MyField.getBlockRealPos(MyField.getFloorPos((int)num, (int)num2));
 	}
 
