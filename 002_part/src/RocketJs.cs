@@ -228,7 +228,7 @@ public class RocketJs : MonoBehaviour {
 					if(player){
 						//フレンドリーファイア無効で自分の弾なら終わり
 						if(!FmStatSharp.is_ff && !is_enemy_bullet){
-							break;
+							continue;
 						}
 
 						rate = 1 - dist / Radius;

@@ -35,6 +35,11 @@ public class flexi_chara_controller : MonoBehaviour {
 		if (zombie_type == BOSS_TYPE) exist_boss_num++;
 	}
 
+	// The view ray is on this zombie: its Target is focused, so the ray's message shows its name.
+	public void activate_target() {
+		((Target)GetComponent(typeof(Target))).set_focus();
+	}
+
 	public void Damage(BulletMes p_mes) {
 		take_damage(p_mes.bullet_params[0], p_mes.owner, p_mes.weapon_id);
 	}

@@ -15,7 +15,7 @@ namespace UnityEngine
         static readonly List<(Object obj, double at)> s_Destroys = new List<(Object, double)>();
         static readonly List<(MonoBehaviour owner, string method, double at)> s_Invokes = new List<(MonoBehaviour, string, double)>();
         static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
-        static readonly Dictionary<(Type, string, bool), MethodInfo> s_Methods = new Dictionary<(Type, string, bool), MethodInfo>();
+        static readonly Dictionary<(Type, string, Type), MethodInfo> s_Methods = new Dictionary<(Type, string, Type), MethodInfo>();
         static string s_PendingLevel;
         static bool s_InFrame;
         static string s_DataRoot = "data";
@@ -257,7 +257,7 @@ namespace UnityEngine
         // Calls a script method by name; a method returning IEnumerator starts as a coroutine. Exceptions are logged, as Unity does.
         internal static bool Call(MonoBehaviour b, string name, object value, bool withArg)
         {
-            MethodInfo m = FindMethod(b.GetType(), name, withArg);
+            MethodInfo m = FindMethod(b.GetType(), name, withArg ? value.GetType() : null);
             if (m == null) return false;
             ParameterInfo[] ps = m.GetParameters();
             object[] args = null;
@@ -280,20 +280,23 @@ namespace UnityEngine
             return true;
         }
 
-        static MethodInfo FindMethod(Type type, string name, bool withArg)
+        // Of overloads, the one taking the argument's type wins (a receiver's Damage(float[]) beside its Damage(BulletMes)).
+        static MethodInfo FindMethod(Type type, string name, Type argType)
         {
-            var key = (type, name, withArg);
+            var key = (type, name, argType);
             if (s_Methods.TryGetValue(key, out MethodInfo found)) return found;
-            MethodInfo other = null;
+            MethodInfo same = null, other = null;
+            int want = argType != null ? 1 : 0;
             for (Type t = type; found == null && t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (m.Name != name || m.IsGenericMethodDefinition) continue;
-                    int n = m.GetParameters().Length;
-                    if (n == (withArg ? 1 : 0)) { found = m; break; }
-                    if (n <= 1 && other == null) other = m;
+                    ParameterInfo[] ps = m.GetParameters();
+                    if (ps.Length == want && (argType == null || ps[0].ParameterType.IsAssignableFrom(argType))) { found = m; break; }
+                    if (ps.Length == want && same == null) same = m;
+                    if (ps.Length <= 1 && other == null) other = m;
                 }
-            found = found ?? other;
+            found = found ?? same ?? other;
             s_Methods[key] = found;
             return found;
         }

@@ -143,6 +143,8 @@ namespace UnityEngine
 			}
 		}
 
+		const float Edge = 1e-4f;
+
 		// The nearest triangle on the ray, either face.
 		internal override bool Cast(Ray ray, float maxDistance, out float distance)
 		{
@@ -163,11 +165,12 @@ namespace UnityEngine
 				if (Mathf.Abs(det) < 1e-9f) continue;
 				float inv = 1f / det;
 				Vector3 s = o - a;
+				// A little slack on the edges, so that a ray along the seam of two triangles hits one of them.
 				float u = Vector3.Dot(s, p) * inv;
-				if (u < 0f || u > 1f) continue;
+				if (u < -Edge || u > 1f + Edge) continue;
 				Vector3 q = Vector3.Cross(s, e1);
 				float v = Vector3.Dot(d, q) * inv;
-				if (v < 0f || u + v > 1f) continue;
+				if (v < -Edge || u + v > 1f + Edge) continue;
 				float t = Vector3.Dot(e2, q) * inv;
 				if (t >= 0f && t <= distance) { distance = t; hit = true; }
 			}
