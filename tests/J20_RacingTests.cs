@@ -47,6 +47,7 @@ public class J20_RacingTests
 		Assert.Equal(Mathf.Abs(0.025f * Mathf.Sin(2f * Time.realtimeSinceStartup)), hand.localPosition.y, 5);
 		Host.Commands.Run("release W");
 		Host.Commands.Run("key Alpha1");
+		Player.Frames(1);
 		Host.Commands.Run("hold Mouse1");
 		Player.Frames(20);
 		Assert.Equal(FmStatSharp.basic_fov / 1.5f, GameObject.Find("HUDCAMERA_zombie").camera.fov, 2);
