@@ -6,8 +6,8 @@ public class FlexiGameMode {
 
 	const int ZOMBIES_PER_WAVE = 5;
 
-	public static int wave_num;
-	public static int spawned_zombie_num;
+	static int wave_num;
+	static int spawned_zombie_num;
 
 	public static void SetGemeMode(int p_mode, GameStage p_stage) {
 		p_stage.game_mode = p_mode;

@@ -64,7 +64,7 @@ public class MyField {
 	/// A saved map (persistent data) comes before the one shipped with the game (streaming assets).
 	/// </summary>
 	static string get_file_path(string p_name) {
-		string path = Path.Combine(Application.persistentDataPath, p_name);
+		string path = FlexiDataManager.get_file_name(p_name);
 		if (File.Exists(path)) return path;
 		return Path.Combine(Application.streamingAssetsPath, p_name);
 	}
@@ -182,7 +182,7 @@ public class MyField {
 	}
 
 	static void save_fld(MyField p_fld) {
-		string path = Path.Combine(Application.persistentDataPath, get_fld_file_name(p_fld));
+		string path = FlexiDataManager.get_file_name(get_fld_file_name(p_fld));
 		Directory.CreateDirectory(Path.GetDirectoryName(path));
 		FlexiNbt.save_field(path, new FlexiMapField((short)fld_w(), (short)fld_h(), p_fld.blocks, p_fld.x, p_fld.z));
 		p_fld.need_save = false;
@@ -193,7 +193,7 @@ public class MyField {
 	/// start point, or a header and the changed fields.
 	/// </summary>
 	public static void save_file_to_storage() {
-		string path = Path.Combine(Application.persistentDataPath, FmStatManager.current_fm_file_path);
+		string path = FlexiDataManager.get_file_name(FmStatManager.current_fm_file_path);
 		if (Path.GetExtension(path) == ".fm") {
 			Vector3 start_pos = flexi_mine_controller.SP.init_start_pos;
 			FlexiMineLevel level = new FlexiMineLevel((short)fld_w(), (short)fld_h(), flds[0, 0].blocks);
@@ -203,7 +203,7 @@ public class MyField {
 			FlexiNbt.save_map2(path, level);
 			flds[0, 0].need_save = false;
 		} else {
-			Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, map_folder_name));
+			Directory.CreateDirectory(FlexiDataManager.get_file_name(map_folder_name));
 			FlexiNbt.save_map_header(path, new FlexiMapHeader(map_folder_name, FLDMAX, (int)CHUNKSZ, (int)CHUNKMAX, (int)CHUNKVMAX));
 			foreach (MyField fld in flds)
 				if (fld.loaded && fld.need_save) save_fld(fld);

@@ -9,7 +9,6 @@ public class RocketJs : MonoBehaviour {
 
 	public enum Type { RPG, GrenadeLauncher, Grenade, Mine }
 
-
 	//クラスタイプ
 	public Type type;
 

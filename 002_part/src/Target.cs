@@ -47,13 +47,9 @@ public class Target : MonoBehaviour
 		is_focus = false;
 	}
 
-	// Redraws the label; a counter of 0 or more replaces SelectCounter first, -1 keeps it.
+	// Redraws the label.
 	public void Redraw(int p_counter)
 	{
-		if (p_counter >= 0)
-		{
-			SelectCounter = p_counter;
-		}
 		label_text = (is_focus && SelectCounter > 0) ? TargetName : string.Empty;
 	}
 }

@@ -49,10 +49,6 @@ public class flexi_chara_controller : MonoBehaviour {
 		take_damage(_param[0], Network.player, flexi_mine_controller.current_set_block);
 	}
 
-	public void Damage(float p_damage) {
-		take_damage(p_damage, Network.player, flexi_mine_controller.current_set_block);
-	}
-
 	void take_damage(float p_damage, NetworkPlayer p_killer, int p_weapon_id) {
 		if (is_dead) return;
 		hp -= p_damage;

@@ -728,6 +728,8 @@ bool is_game_over;
 // The crosshair's height on the HUD, which the damage arrow circles.
 [System.NonSerialized]
 public static float c_hair_y;
+// The arrow on the HUD that points to where a hit on the player came from.
+public GameObject damage_arrow_obj;
 [System.NonSerialized]
 static List<NetworkPlayer> ready_players = new List<NetworkPlayer>();
 // Seconds a dead player waits in a network match, and from the end of a match to the result.
@@ -750,7 +752,7 @@ public void check_players() {
 public void check_respawn() {
   if(is_waiting_respawn_start == false) return;
   current_respawn_time -= Time.deltaTime;
-  respawn_label_comp.text = "RESPAWN " + Mathf.Ceil(current_respawn_time).ToString();
+  respawn_label_comp.text = "RESPAWN " + get_count_down_text(current_respawn_time);
   if(current_respawn_time > 0) return;
   is_waiting_respawn_start = false;
   respawn_label.SetActive(false);
@@ -952,7 +954,7 @@ public void toggle_score_board() {
 
 // The caller turns the cameras off for the frame the picture is taken.
 public System.Collections.IEnumerator TakeScreenShot(string p_name) {
-  Application.CaptureScreenshot(Path.Combine(Application.persistentDataPath, p_name + ".png"));
+  Application.CaptureScreenshot(FlexiDataManager.get_file_name(p_name + ".png"));
   yield break;
 }
 
@@ -1011,9 +1013,6 @@ public void send_game_field_array(int[] p_array) {
 public void rpc_game_field_array(int[] p_array) {
   hf_game_field.SP.generate_field_from_array(hf_game_field.field_x_num, hf_game_field.field_z_num, p_array);
 }
-
-// The arrow on the HUD that points to where a hit on the player came from.
-public GameObject damage_arrow_obj;
 
 // A hit from p_offset (its source less the player's position): its bearing against the way the
 // camera faces, counterclockwise from straight ahead as the arrow takes it (90 is on the left).

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class UIRoot : MonoBehaviour
 {
-	public enum Scaling { PixelPerfect, FixedSize, FixedSizeOnMobiles }
+	public enum Scaling { PixelPerfect, FixedSize }
 
 	public Scaling scalingStyle = Scaling.PixelPerfect;
 	public int manualHeight = 720;

@@ -22,9 +22,7 @@ public class vp_FPSShooter : vp_Component
 	public float NextAllowedReloadTime = 0f;
 
 	public GameObject MuzzleFlash;
-	public float MuzzleFlashTime = 0.05f;
-	// Where the flash sits while the view is zoomed (the weapon is held at the centre then).
-	public Vector3 MuzzleFlashZoomPosition = Vector3.zero;
+	const float MuzzleFlashTime = 0.05f;
 
 	// A punch weapon: the touch stick fires it on release.
 	public bool is_second_fire;
@@ -112,7 +110,8 @@ public class vp_FPSShooter : vp_Component
 		if (MuzzleFlash != null && !m_MuzzleZoomed)
 		{
 			m_MuzzleFlashPosition = MuzzleFlash.transform.localPosition;
-			MuzzleFlash.transform.localPosition = MuzzleFlashZoomPosition;
+			// Where the flash sits while the view is zoomed (the weapon is held at the centre then).
+			MuzzleFlash.transform.localPosition = Vector3.zero;
 			m_MuzzleZoomed = true;
 		}
 	}
