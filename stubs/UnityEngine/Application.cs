@@ -11,7 +11,6 @@ namespace UnityEngine
         public static bool isPlaying { get { return true; } }
         public static RuntimePlatform platform { get { return Player.Platform; } }
         public static int targetFrameRate { get; set; } = -1;
-        public static string dataPath { get { return Folder(""); } }
         public static string persistentDataPath { get { return Folder("persistent"); } }
         // On Android the streaming assets sit inside the package: a URL that only WWW reads.
         public static string streamingAssetsPath { get { return (platform == RuntimePlatform.Android ? "file://" : "") + Folder("streaming"); } }
@@ -38,7 +37,7 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13
+        WindowsPlayer = 2, IPhonePlayer = 8, Android = 11
     }
 
     public static class Screen
@@ -57,6 +56,5 @@ namespace UnityEngine
         public static float smoothDeltaTime { get { return deltaTime; } }
         public static float time { get { return (float)(Player.s_InFixed ? Player.s_FixedTime : Player.s_Time); } }
         public static float realtimeSinceStartup { get { return (float)Player.s_Realtime; } }
-        public static int frameCount { get { return Player.s_FrameCount; } }
     }
 }

@@ -61,7 +61,6 @@ namespace UnityScript.Lang
         }
 
         public object this[int index] { get { return m_Items[index]; } set { m_Items[index] = value; } }
-        public int length { get { return m_Items.Count; } }
         public void Push(object value) { m_Items.Add(value); }
         public IEnumerator GetEnumerator() { return m_Items.GetEnumerator(); }
     }

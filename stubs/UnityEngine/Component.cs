@@ -1,5 +1,5 @@
 // Stand-in for Unity's Component, Behaviour and MonoBehaviour (engine stand-in: plain, called members only):
-// the owner object, its shortcuts, messages, coroutines and Invoke.
+// the owner object, its shortcuts, messages and coroutines.
 using System;
 using System.Collections;
 
@@ -17,7 +17,6 @@ namespace UnityEngine
         public Camera camera { get { return m_GameObject.camera; } }
         public Renderer renderer { get { return m_GameObject.renderer; } }
         public Rigidbody rigidbody { get { return m_GameObject.rigidbody; } }
-        public Collider collider { get { return m_GameObject.collider; } }
         public AudioSource audio { get { return m_GameObject.audio; } }
         public Animation animation { get { return m_GameObject.animation; } }
         public NetworkView networkView { get { return m_GameObject.networkView; } }
@@ -26,18 +25,10 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
         public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
         public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
-        public Component GetComponentInChildren(Type type) { return m_GameObject.GetComponentInChildren(type); }
         public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
         public Component[] GetComponentsInChildren(Type type) { return m_GameObject.GetComponentsInChildren(type); }
 
-        public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName) { m_GameObject.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object parameter) { m_GameObject.BroadcastMessage(methodName, parameter); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, parameter, options); }
     }
 
     public class Behaviour : Component
@@ -62,8 +53,6 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return Player.StartCoroutine(this, routine); }
         public Coroutine StartCoroutine_Auto(IEnumerator routine) { return Player.StartCoroutine(this, routine); }
-        public void StopAllCoroutines() { Player.StopCoroutines(this); }
-        public void Invoke(string methodName, float time) { Player.Invoke(this, methodName, time); }
 
         public static void print(object message) { Debug.Log(message); }
     }

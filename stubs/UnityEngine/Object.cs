@@ -1,5 +1,6 @@
-// Stand-in for Unity's UnityEngine.Object (engine stand-in: plain, called members only):
-// name, null semantics for destroyed objects, Destroy at frame end, Instantiate as a deep copy, DontDestroyOnLoad.
+// Stand-in for Unity's UnityEngine.Object, SendMessageOptions, Space and the attributes RequireComponent,
+// ExecuteInEditMode, RPC and SerializeField (engine stand-in: plain, called members only): name, null semantics
+// for destroyed objects, Destroy at frame end, Instantiate as a deep copy, DontDestroyOnLoad.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -55,7 +56,6 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public static Object Instantiate(Object original) { return Clone(original, null, null); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, position, rotation); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, position, rotation); }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity player (engine stand-in: plain): the object list, the frame loop in Unity's order
-// (Awake/OnEnable, Start, FixedUpdate + physics step, Update, Invoke, coroutines, LateUpdate, OnGUI, end-of-frame destroys),
+// (Awake/OnEnable, Start, FixedUpdate + physics step, Update, coroutines, LateUpdate, OnGUI, end-of-frame destroys),
 // scene loading through registered builders, and the script messages sent by reflection.
 using System;
 using System.Collections;
@@ -13,7 +13,6 @@ namespace UnityEngine
         static readonly List<GameObject> s_Objects = new List<GameObject>();
         static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         static readonly List<(Object obj, double at)> s_Destroys = new List<(Object, double)>();
-        static readonly List<(MonoBehaviour owner, string method, double at)> s_Invokes = new List<(MonoBehaviour, string, double)>();
         static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
         static readonly Dictionary<(Type, string, Type), MethodInfo> s_Methods = new Dictionary<(Type, string, Type), MethodInfo>();
         static string s_PendingLevel;
@@ -41,7 +40,7 @@ namespace UnityEngine
                 go.m_Destroyed = true;
                 foreach (Component c in go.m_Components) c.m_Destroyed = true;
             }
-            s_Objects.Clear(); s_Coroutines.Clear(); s_Destroys.Clear(); s_Invokes.Clear();
+            s_Objects.Clear(); s_Coroutines.Clear(); s_Destroys.Clear();
             s_PendingLevel = null; s_InFrame = false; s_InFixed = false;
             s_Time = s_FixedTime = s_Realtime = 0; s_FrameCount = 0;
             Time.timeScale = 1f;
@@ -71,8 +70,6 @@ namespace UnityEngine
         public static void HoldKey(KeyCode key, bool down) { if (down) Input.s_Held.Add(key); else Input.s_Held.Remove(key); }
         /// <summary>Mouse X / Mouse Y axes for the next frame.</summary>
         public static void MouseAxes(float dx, float dy) { Input.s_NextMouse = new Vector2(dx, dy); }
-        /// <summary>The touches on the screen from the next frame on, until changed.</summary>
-        public static void Touches(params Touch[] touches) { Input.s_Touches = touches; }
 
         static void Frame()
         {
@@ -95,13 +92,6 @@ namespace UnityEngine
             }
 
             foreach (MonoBehaviour b in Running()) if (b.m_Started && b.m_Running) Call(b, "Update", null, false);
-
-            foreach (var inv in s_Invokes.ToArray())
-                if (inv.at <= s_Time + 1e-9)
-                {
-                    s_Invokes.Remove(inv);
-                    if (inv.owner) Call(inv.owner, inv.method, null, false);
-                }
 
             foreach (Coroutine co in s_Coroutines.ToArray())
             {
@@ -237,13 +227,6 @@ namespace UnityEngine
             co.m_Done = true;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner)
-        {
-            foreach (Coroutine co in s_Coroutines) if (co.m_Owner == (object)owner) co.m_Done = true;
-        }
-
-        internal static void Invoke(MonoBehaviour owner, string method, float time) { s_Invokes.Add((owner, method, s_Time + time)); }
-
         // SendMessage: every script on an active object with a method of that name (0 or 1 parameter).
         internal static bool Deliver(GameObject go, string method, object value)
         {
@@ -266,8 +249,8 @@ namespace UnityEngine
                 Type pt = ps[0].ParameterType;
                 if (value != null && !pt.IsInstanceOfType(value))
                 {
-                    if (value is IConvertible && typeof(IConvertible).IsAssignableFrom(pt)) value = Convert.ChangeType(value, pt, System.Globalization.CultureInfo.InvariantCulture);
-                    else { Debug.LogError("Failed to call function " + name + " of class " + b.GetType().Name); return true; }
+                    value = Boo.Lang.Runtime.RuntimeServices.Coerce(value, pt);
+                    if (!pt.IsInstanceOfType(value)) { Debug.LogError("Failed to call function " + name + " of class " + b.GetType().Name); return true; }
                 }
                 args = new[] { value };
             }
@@ -306,11 +289,5 @@ namespace UnityEngine
             string where = ex.StackTrace == null ? "" : ex.StackTrace.Split('\n')[0].Trim();
             Debug.LogError(ex.GetType().Name + ": " + ex.Message + " " + where);
         }
-    }
-
-    public static partial class Physics
-    {
-        static partial void SimulateStep(float dt);
-        internal static void Simulate(float dt) { SimulateStep(dt); }
     }
 }

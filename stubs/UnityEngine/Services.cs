@@ -52,23 +52,16 @@ namespace UnityEngine
         public static string deviceName { get { return Environment.MachineName; } }
     }
 
-    // Reads local files (file:// or a plain path) at once; other addresses are not reached.
+    // Reads a local file (file:// or a plain path) at once; any other address, or a missing file, gives no bytes.
     public sealed class WWW : IDisposable
     {
         public WWW(string url)
         {
             string path = url.StartsWith("file://", StringComparison.Ordinal) ? url.Substring(7) : url;
-            if (!url.Contains("://") || url.StartsWith("file://", StringComparison.Ordinal))
-            {
-                if (File.Exists(path)) bytes = File.ReadAllBytes(path); else error = "Couldn't open file " + path;
-            }
-            else error = "WWW: no network in the stand-in: " + url;
-            if (bytes == null) bytes = new byte[0];
+            bool local = !url.Contains("://") || url.StartsWith("file://", StringComparison.Ordinal);
+            bytes = local && File.Exists(path) ? File.ReadAllBytes(path) : new byte[0];
         }
-        public byte[] bytes { get; private set; }
-        public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
-        public string error { get; private set; }
-        public bool isDone { get { return true; } }
+        public byte[] bytes { get; }
         public void Dispose() { }
     }
 }

@@ -35,48 +35,6 @@ namespace UnityEngine
 
 		public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
-		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
-		{
-			Vector3 f = forward.normalized;
-			if (f.sqrMagnitude < 1e-10f) return identity;
-			Vector3 r = Vector3.Cross(upwards, f);
-			if (r.sqrMagnitude < 1e-10f) r = Vector3.Cross(Math.Abs(f.y) < 0.9f ? Vector3.up : Vector3.forward, f);
-			r = r.normalized;
-			Vector3 u = Vector3.Cross(f, r);
-			return FromBasis(r, u, f);
-		}
-
-		// Columns of the rotation matrix: the rotated right, up and forward axes.
-		static Quaternion FromBasis(Vector3 r, Vector3 u, Vector3 f)
-		{
-			float m00 = r.x, m01 = u.x, m02 = f.x;
-			float m10 = r.y, m11 = u.y, m12 = f.y;
-			float m20 = r.z, m21 = u.z, m22 = f.z;
-			float tr = m00 + m11 + m22;
-			Quaternion q;
-			if (tr > 0f)
-			{
-				float s = (float)Math.Sqrt(tr + 1f) * 2f;
-				q = new Quaternion((m21 - m12) / s, (m02 - m20) / s, (m10 - m01) / s, 0.25f * s);
-			}
-			else if (m00 > m11 && m00 > m22)
-			{
-				float s = (float)Math.Sqrt(1f + m00 - m11 - m22) * 2f;
-				q = new Quaternion(0.25f * s, (m01 + m10) / s, (m02 + m20) / s, (m21 - m12) / s);
-			}
-			else if (m11 > m22)
-			{
-				float s = (float)Math.Sqrt(1f + m11 - m00 - m22) * 2f;
-				q = new Quaternion((m01 + m10) / s, 0.25f * s, (m12 + m21) / s, (m02 - m20) / s);
-			}
-			else
-			{
-				float s = (float)Math.Sqrt(1f + m22 - m00 - m11) * 2f;
-				q = new Quaternion((m02 + m20) / s, (m12 + m21) / s, 0.25f * s, (m10 - m01) / s);
-			}
-			return q;
-		}
-
 		// Degrees in [0, 360), the inverse of Euler (z, then x, then y).
 		public Vector3 eulerAngles
 		{

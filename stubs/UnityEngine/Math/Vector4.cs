@@ -15,8 +15,5 @@ namespace UnityEngine
 			return dx * dx + dy * dy + dz * dz + dw * dw < 9.99999944E-11f;
 		}
 		public static bool operator !=(Vector4 a, Vector4 b) { return !(a == b); }
-
-		public override bool Equals(object o) { return o is Vector4 && this == (Vector4)o; }
-		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
 	}
 }

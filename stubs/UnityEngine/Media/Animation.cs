@@ -13,8 +13,6 @@ namespace UnityEngine
 
 	public class AnimationState
 	{
-		internal Animation m_Animation;
-
 		public string name;
 		public AnimationClip clip;
 		public bool enabled;
@@ -27,28 +25,17 @@ namespace UnityEngine
 
 	public class Animation : Behaviour
 	{
-		List<AnimationState> m_States = new List<AnimationState>();
-
-		// A copied object shares its template's state list at first; it gets states of its own.
-		List<AnimationState> States
-		{
-			get
-			{
-				if (m_States.Count > 0 && !ReferenceEquals(m_States[0].m_Animation, this))
-					m_States = m_States.ConvertAll(s => new AnimationState { m_Animation = this, name = s.name, clip = s.clip, enabled = s.enabled, speed = s.speed, time = s.time, weight = s.weight });
-				return m_States;
-			}
-		}
+		readonly List<AnimationState> m_States = new List<AnimationState>();
 
 		public AnimationState this[string name]
 		{
-			get { return States.Find(s => s.name == name); }
+			get { return m_States.Find(s => s.name == name); }
 		}
 
 		public void AddClip(AnimationClip clip, string newName)
 		{
 			AnimationState s = this[newName];
-			if (s == null) States.Add(s = new AnimationState { m_Animation = this, name = newName });
+			if (s == null) m_States.Add(s = new AnimationState { name = newName });
 			s.clip = clip;
 		}
 
@@ -56,7 +43,7 @@ namespace UnityEngine
 		public bool Play(string animation)
 		{
 			if (this[animation] == null) AddClip(new AnimationClip { name = animation }, animation);
-			foreach (AnimationState s in States) s.enabled = false;
+			foreach (AnimationState s in m_States) s.enabled = false;
 			AnimationState st = this[animation];
 			st.enabled = true;
 			st.time = 0f;
@@ -67,11 +54,11 @@ namespace UnityEngine
 		// Nothing advances time here, so a queued state starts at once only when nothing else plays.
 		public AnimationState PlayQueued(string animation)
 		{
-			if (!States.Exists(s => s.enabled)) Play(animation);
+			if (!m_States.Exists(s => s.enabled)) Play(animation);
 			else if (this[animation] == null) AddClip(new AnimationClip { name = animation }, animation);
 			return this[animation];
 		}
 
-		public IEnumerator GetEnumerator() { return States.ToArray().GetEnumerator(); }
+		public IEnumerator GetEnumerator() { return m_States.ToArray().GetEnumerator(); }
 	}
 }

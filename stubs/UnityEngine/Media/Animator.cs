@@ -1,4 +1,4 @@
-// Stand-in for Unity's Animator and AnimatorStateInfo (engine stand-in: parameters and layer weights are
+// Stand-in for Unity's Animator and AnimatorStateInfo (engine stand-in: parameters are
 // stored and readable; there is no state machine, so no state is ever current; called members only).
 using System.Collections.Generic;
 
@@ -13,14 +13,9 @@ namespace UnityEngine
 	{
 		// Value-type pairs, so a copied object starts with its own copy.
 		List<KeyValuePair<string, object>> m_Params = new List<KeyValuePair<string, object>>();
-		List<float> m_LayerWeights = new List<float> { 1f };
 
-		// The controller's layer count, as the scene sets it up.
-		public int layerCount
-		{
-			get { return m_LayerWeights.Count; }
-			set { while (m_LayerWeights.Count < value) m_LayerWeights.Add(0f); if (m_LayerWeights.Count > value) m_LayerWeights.RemoveRange(value, m_LayerWeights.Count - value); }
-		}
+		// The controller's layer count.
+		public int layerCount = 1;
 
 		void Set(string name, object value)
 		{
@@ -40,7 +35,8 @@ namespace UnityEngine
 		public void SetInteger(string name, int value) { Set(name, value); }
 		public int GetInteger(string name) { return Get<int>(name); }
 
-		public void SetLayerWeight(int layerIndex, float weight) { m_LayerWeights[layerIndex] = weight; }
+		// Nothing is blended, so a layer's weight is not kept.
+		public void SetLayerWeight(int layerIndex, float weight) { }
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
 		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }

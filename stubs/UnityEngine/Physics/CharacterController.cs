@@ -1,13 +1,10 @@
-// Stand-in for Unity's CharacterController, CollisionFlags and ControllerColliderHit (engine stand-in,
+// Stand-in for Unity's CharacterController and ControllerColliderHit (engine stand-in,
 // plain physics: an upright box of the capsule's size that Move slides along y, x then z, stopped at the
 // near side of other solid colliders (for a MeshCollider, each triangle), so it stands and walks on blocks).
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	[System.Flags]
-	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
-
 	public class ControllerColliderHit
 	{
 		public Collider collider;
@@ -29,23 +26,21 @@ namespace UnityEngine
 		internal override Vector3 LocalCenter { get { return center; } }
 		internal override Vector3 LocalExtents { get { return new Vector3(radius, Mathf.Max(height * 0.5f, radius), radius); } }
 
-		public CollisionFlags Move(Vector3 motion)
+		public void Move(Vector3 motion)
 		{
 			var stops = new List<Physics.Stop>();
 			Vector3 done = Physics.Sweep(this, motion, stops);
 			transform.position += done;
 			velocity = Time.deltaTime > 0f ? done / Time.deltaTime : Vector3.zero;
-			CollisionFlags flags = CollisionFlags.None;
+			isGrounded = false;
 			var told = new List<Collider>();
 			foreach (Physics.Stop s in stops)
 			{
-				flags |= s.axis != 1 ? CollisionFlags.Sides : s.sign < 0 ? CollisionFlags.Below : CollisionFlags.Above;
+				if (s.axis == 1 && s.sign < 0) isGrounded = true;
 				if (told.Contains(s.collider)) continue;
 				told.Add(s.collider);
 				gameObject.SendMessage("OnControllerColliderHit", new ControllerColliderHit { collider = s.collider, moveDirection = motion.normalized }, SendMessageOptions.DontRequireReceiver);
 			}
-			isGrounded = (flags & CollisionFlags.Below) != 0;
-			return flags;
 		}
 	}
 }

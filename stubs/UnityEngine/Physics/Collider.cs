@@ -72,10 +72,8 @@ namespace UnityEngine
 
 	public class SphereCollider : Collider
 	{
-		public Vector3 center;
 		public float radius = 0.5f;
 
-		internal override Vector3 LocalCenter { get { return center; } }
 		internal override Vector3 LocalExtents { get { return Vector3.one * radius; } }
 	}
 
@@ -84,7 +82,6 @@ namespace UnityEngine
 		public Vector3 center;
 		public float radius = 0.5f;
 		public float height = 2f;
-		public int direction = 1;
 
 		internal override Vector3 LocalCenter { get { return center; } }
 		internal override Vector3 LocalExtents
@@ -92,7 +89,7 @@ namespace UnityEngine
 			get
 			{
 				float half = Mathf.Max(height * 0.5f, radius);
-				return new Vector3(direction == 0 ? half : radius, direction == 1 ? half : radius, direction == 2 ? half : radius);
+				return new Vector3(radius, half, radius);
 			}
 		}
 	}

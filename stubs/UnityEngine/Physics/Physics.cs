@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public static partial class Physics
+	public static class Physics
 	{
 		const float Eps = 1e-3f;
 
@@ -158,7 +158,7 @@ namespace UnityEngine
 		// Moves each non-kinematic body (gravity, forces, velocity; solid ones stop at solid colliders, losing
 		// the speed on that axis), then sends OnCollisionEnter / OnTriggerEnter to both sides of each pair
 		// that has come to touch; character controllers and kinematic bodies meet triggers only.
-		static partial void SimulateStep(float dt)
+		internal static void Simulate(float dt)
 		{
 			var now = new HashSet<(Collider, Collider)>();
 			var enter = new List<(Collider a, Collider b, Vector3 point)>();
