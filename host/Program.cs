@@ -75,7 +75,7 @@ public static class Host
                     default: Console.WriteLine("unknown command: " + line); break;
                 }
             }
-            catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is ArgumentOutOfRangeException)
+            catch (Exception e) when (e is ArgumentException || e is FormatException || e is ArgumentOutOfRangeException)
             {
                 Console.WriteLine("bad command: " + line + " (" + e.Message + ")");
             }

@@ -6,22 +6,14 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    [Scene("flexi_mine")]
-    static void FlexiMine()
-    {
-        FlexiMineScene.Build();
-    }
-}
-
-static class FlexiMineScene
-{
     // The default map: 64 x 64 blocks, 32 high, four layers of ground (the bottom one unbreakable)
     // and the start in the middle, on the ground.
     const short MAP_HSIZE = 64;
     const short MAP_VSIZE = 32;
     const int GROUND_LAYERS = 4;
 
-    public static void Build()
+    [Scene("flexi_mine")]
+    static void FlexiMine()
     {
         WriteDefaultMap();
 
@@ -140,37 +132,37 @@ static class FlexiMineScene
         slotNum.AddComponent<UILabel>();
         GameObject scoreLine = Template("score_line");
         score_line line = scoreLine.AddComponent<score_line>();
-        line.name_obj = Label("name", scoreLine, "");
-        line.kills_obj = Label("kills", scoreLine, "");
-        line.deaths_obj = Label("deaths", scoreLine, "");
-        line.score_obj = Label("score", scoreLine, "");
+        line.name_obj = Label("name", scoreLine);
+        line.kills_obj = Label("kills", scoreLine);
+        line.deaths_obj = Label("deaths", scoreLine);
+        line.score_obj = Label("score", scoreLine);
 
         // ---- managers ----
-        flexi_prefab_manager prefabs = Obj("PrefabManager", null).AddComponent<flexi_prefab_manager>();
+        flexi_prefab_manager prefabs = new GameObject("PrefabManager").AddComponent<flexi_prefab_manager>();
         prefabs.block_prefabs = new GameObject[] { blockCube, objCube, waterCube, guiCube, previewCube, blockCubeShadow };
         prefabs.enemy_bullets = new GameObject[] { enemyFire, enemyRocket, enemyPoison, effect };
-        flexi_material_manager materials = Obj("MaterialManager", null).AddComponent<flexi_material_manager>();
+        flexi_material_manager materials = new GameObject("MaterialManager").AddComponent<flexi_material_manager>();
         materials.chara_skins = new Material[] { new Material(), new Material(), new Material(), new Material() };
-        Obj("Astar", null).AddComponent<AstarPath>();
+        new GameObject("Astar").AddComponent<AstarPath>();
 
         // ---- HUD ----
-        GameObject uiRoot = Obj("UI Root", null);
-        GameObject uiCamera = Obj("UICamera", uiRoot);
+        GameObject uiRoot = new GameObject("UI Root");
+        GameObject uiCamera = Child("UICamera", uiRoot);
         uiCamera.AddComponent<Camera>();
-        GameObject mainPanel = Obj("main_panel", uiCamera);
-        GameObject joystickCamera = Obj("JoystickCamera", uiRoot);
+        GameObject mainPanel = Child("main_panel", uiCamera);
+        GameObject joystickCamera = Child("JoystickCamera", uiRoot);
         joystickCamera.AddComponent<Camera>();
 
         Label("health_label", mainPanel, "100");
-        Label("ammo_label", mainPanel, "");
-        Label("max_ammo_label", mainPanel, "");
-        Label("stock_ammo_label", mainPanel, "");
-        Label("ready_time_label", mainPanel, "");
-        Label("round_time_label", mainPanel, "");
-        Label("lap_number", mainPanel, "");
-        Label("respawn_label", mainPanel, "");
-        Label("team_ticket_label", mainPanel, "");
-        Label("server_ip_label", mainPanel, "");
+        Label("ammo_label", mainPanel);
+        Label("max_ammo_label", mainPanel);
+        Label("stock_ammo_label", mainPanel);
+        Label("ready_time_label", mainPanel);
+        Label("round_time_label", mainPanel);
+        Label("lap_number", mainPanel);
+        Label("respawn_label", mainPanel);
+        Label("team_ticket_label", mainPanel);
+        Label("server_ip_label", mainPanel);
         Label("item_label", mainPanel, "ITEMS");
         Label("killed_zombies", mainPanel, "0");
         GameObject finishLabel = Label("finish_label", mainPanel, "FINISH");
@@ -183,7 +175,7 @@ static class FlexiMineScene
         Sprite("item_title_bg", mainPanel);
         Sprite("sniper_scope", mainPanel).SetActive(false);
         // The spread scales the crosshair's holder, which stays active while zooming hides the sprite.
-        GameObject crosshair = Obj("dynamic_cross", mainPanel);
+        GameObject crosshair = Child("dynamic_cross", mainPanel);
         crosshair.AddComponent<dynamic_cross>();
         Sprite("SlicedSprite (crosshair)", crosshair);
         GameObject damageArrow = Sprite("damage_arrow", mainPanel);
@@ -195,38 +187,38 @@ static class FlexiMineScene
 
         // The buttons of the game controller (it gets them as targets once it exists).
         GameObject[] controllerButtons = {
-            Button("ready_button", mainPanel, null, "player_ready"),
-            Button("trash_button", mainPanel, null, "trash_item"),
-            Button("save_button", mainPanel, null, "save_file"),
-            Button("obj_button", mainPanel, null, ""),
-            Button("menu_button", mainPanel, null, ""),
-            Button("resume_button", mainPanel, null, "goto_edit_mode"),
-            Button("item_page_button", mainPanel, null, "next_item_page"),
-            Button("scoreboard_button", mainPanel, null, "toggle_score_board")
+            Button("ready_button", mainPanel, null, "player_ready", touchable: true),
+            Button("trash_button", mainPanel, null, "trash_item", touchable: true),
+            Button("save_button", mainPanel, null, "save_file", touchable: true),
+            Button("obj_button", mainPanel, null, "", touchable: true),
+            Button("menu_button", mainPanel, null, "", touchable: true),
+            Button("resume_button", mainPanel, null, "goto_edit_mode", touchable: true),
+            Button("item_page_button", mainPanel, null, "next_item_page", touchable: true),
+            Button("scoreboard_button", mainPanel, null, "toggle_score_board", touchable: true)
         };
         GameObject pageButton = controllerButtons[6];
         Label("item_page_label", pageButton, "1/2");
-        Button("ZOOM_BUTTON", mainPanel, null, "button_zoom");
-        Button("Sprite (gun)", mainPanel, null, "");
-        Button("Sprite (jump)", mainPanel, null, "");
-        Button("Reload Button", mainPanel, null, "ButtonReload");
-        GameObject rideTitanButton = Button("RIDE_TITAN_BUTTON", mainPanel, null, "button_titan");
+        Button("ZOOM_BUTTON", mainPanel, null, "button_zoom", touchable: true);
+        Button("Sprite (gun)", mainPanel, null, "", touchable: true);
+        Button("Sprite (jump)", mainPanel, null, "", touchable: true);
+        Button("Reload Button", mainPanel, null, "ButtonReload", touchable: true);
+        GameObject rideTitanButton = Button("RIDE_TITAN_BUTTON", mainPanel, null, "button_titan", touchable: true);
 
         GameObject playerHealth = HealthGauge("player_health", mainPanel);
         HealthGauge("titan_health", mainPanel);
 
-        GameObject scoreRoot = Obj("score_root", mainPanel);
-        GameObject scoreGrid = Obj("score_grid", scoreRoot);
+        GameObject scoreRoot = Child("score_root", mainPanel);
+        GameObject scoreGrid = Child("score_grid", scoreRoot);
         scoreGrid.AddComponent<UIGrid>();
         scoreRoot.SetActive(false);
 
-        GameObject chatWin = Obj("chat_win", mainPanel);
-        GameObject chatInput = Obj("chat_input", chatWin);
+        GameObject chatWin = Child("chat_win", mainPanel);
+        GameObject chatInput = Child("chat_input", chatWin);
         chatInput.AddComponent<UIInput>();
         chatInput.AddComponent<ChatInput>();
-        GameObject killLog = Obj("kill_log_win", mainPanel);
+        GameObject killLog = Child("kill_log_win", mainPanel);
 
-        GameObject planPanel = Obj("plan_file_panel", mainPanel);
+        GameObject planPanel = Child("plan_file_panel", mainPanel);
         planPanel.AddComponent<FmPlanManager>();
 
         GameObject msg = MessageTemplate("i_prefabMsg");
@@ -238,21 +230,21 @@ static class FlexiMineScene
         GameObject bigMsgBlue = MessageTemplate("i_prefabBigMsgBlue");
 
         // The racing item button hides itself until an item box gives an item.
-        GameObject racingItem = Obj("racing_item_button", mainPanel);
+        GameObject racingItem = Child("racing_item_button", mainPanel);
         racingItem.SetActive(false);
         racingItem.AddComponent<hf_racing_item_button>().item_sprite_obj = Sprite("racing_item_sprite", racingItem);
         racingItem.SetActive(true);
 
         // The touch sticks: the left one moves, the right one turns the camera.
-        GameObject moveAnchor = Obj("move_stick_anchor", joystickCamera);
+        GameObject moveAnchor = Child("move_stick_anchor", joystickCamera);
         moveAnchor.AddComponent<UIAnchor>();
-        GameObject turnAnchor = Obj("turn_stick_anchor", joystickCamera);
+        GameObject turnAnchor = Child("turn_stick_anchor", joystickCamera);
         turnAnchor.AddComponent<UIAnchor>();
 
         // ---- the block cursor ----
-        GameObject cursorCube = Obj("cursor_cube", null);
+        GameObject cursorCube = new GameObject("cursor_cube");
         cursorCube.AddComponent<MeshRenderer>();
-        GameObject cursorArea = Obj("cursor_area", null);
+        GameObject cursorArea = new GameObject("cursor_area");
         cursorArea.AddComponent<MeshRenderer>();
         cursorArea.SetActive(false);
 
@@ -269,11 +261,11 @@ static class FlexiMineScene
         player.AddComponent<AudioSource>();
         player.AddComponent<Target>();
 
-        GameObject fpsCamera = Obj("FPSCamera", player);
+        GameObject fpsCamera = Child("FPSCamera", player);
         fpsCamera.tag = "MainCamera";
         fpsCamera.AddComponent<Camera>();
         fpsCamera.AddComponent<AudioSource>();
-        GameObject weaponCamera = Obj("WeaponCamera", fpsCamera);
+        GameObject weaponCamera = Child("WeaponCamera", fpsCamera);
         weaponCamera.AddComponent<Camera>();
         // Weapons are found by model index in name order: 1 punch/sword, 2 handgun, 3 rifle and
         // laser, 4 sniper and titan cannon, 5 the block in hand.
@@ -283,13 +275,13 @@ static class FlexiMineScene
         Weapon("3_rifle", fpsCamera, bullet, 30, 120, 0.1f);
         Weapon("4_sniper", fpsCamera, bullet, 5, 20, 1f).GetComponent<vp_FPSShooter>().is_sniper = true;
         GameObject blockWeapon = Weapon("5_block", fpsCamera, blockBullet, 999999, 0, 0.25f);
-        GameObject weaponCube = Obj("weapon_cube", blockWeapon);
+        GameObject weaponCube = Child("weapon_cube", blockWeapon);
         weaponCube.AddComponent<MeshRenderer>();
         weaponCube.AddComponent<uv_texture>();
 
-        GameObject selfMesh = Obj("SelfMesh", player);
+        GameObject selfMesh = Child("SelfMesh", player);
         selfMesh.SetActive(false);
-        GameObject selfMeshMesh = Obj("self_mesh", selfMesh);
+        GameObject selfMeshMesh = Child("self_mesh", selfMesh);
         selfMeshMesh.AddComponent<SkinnedMeshRenderer>();
         PlayerMeshParts(selfMesh, effect, ragdoll);
         PlayerMeshController selfMeshComp = selfMesh.GetComponent<PlayerMeshController>();
@@ -299,11 +291,11 @@ static class FlexiMineScene
         selfMesh.SetActive(true);
 
         // The hand camera shows the held weapon, which bobs under it.
-        GameObject handCamera = Obj("HUDCAMERA_zombie", null);
+        GameObject handCamera = new GameObject("HUDCAMERA_zombie");
         handCamera.AddComponent<Camera>();
-        GameObject handWeapons = Obj("hand_weapons", handCamera);
+        GameObject handWeapons = Child("hand_weapons", handCamera);
         handWeapons.AddComponent<hf_hover_move>();
-        GameObject mapCamera = Obj("MapCamera", null);
+        GameObject mapCamera = new GameObject("MapCamera");
         mapCamera.AddComponent<Camera>();
 
         flexi_camera_ray ray = fpsCamera.AddComponent<flexi_camera_ray>();
@@ -345,8 +337,8 @@ static class FlexiMineScene
                 BoxCollider ground = tiles[i].AddComponent<BoxCollider>();
                 ground.center = new Vector3(15f, -0.5f, 15f);
                 ground.size = new Vector3(30f, 1f, 30f);
-                Obj("spawn_point", tiles[i]).tag = "spawn_point";
-                GameObject drumPoint = Obj("drum_spawn_point", tiles[i]);
+                Child("spawn_point", tiles[i]).tag = "spawn_point";
+                GameObject drumPoint = Child("drum_spawn_point", tiles[i]);
                 drumPoint.tag = "drum_spawn_point";
                 drumPoint.transform.localPosition = new Vector3(10f + 5f * i, 0.5f, 15f);
             }
@@ -445,13 +437,6 @@ static class FlexiMineScene
         FlexiNbt.save_map2(path, level);
     }
 
-    static GameObject Obj(string name, GameObject parent)
-    {
-        GameObject go = new GameObject(name);
-        if (parent != null) go.transform.SetParent(parent.transform, false);
-        return go;
-    }
-
     static GameObject Template(string name, string tag = "Untagged")
     {
         GameObject go = new GameObject(name);
@@ -460,36 +445,19 @@ static class FlexiMineScene
         return go;
     }
 
-    static GameObject Label(string name, GameObject parent, string text)
-    {
-        GameObject go = Obj(name, parent);
-        go.AddComponent<UILabel>().text = text;
-        return go;
-    }
-
     static GameObject Sprite(string name, GameObject parent)
     {
-        GameObject go = Obj(name, parent);
+        GameObject go = Child(name, parent);
         go.AddComponent<UISprite>();
-        return go;
-    }
-
-    static GameObject Button(string name, GameObject parent, GameObject target, string function)
-    {
-        GameObject go = Sprite(name, parent);
-        go.AddComponent<BoxCollider>();
-        UIButtonMessage message = go.AddComponent<UIButtonMessage>();
-        message.target = target;
-        message.functionName = function;
         return go;
     }
 
     static GameObject HealthGauge(string name, GameObject parent)
     {
-        GameObject go = Obj(name, parent);
+        GameObject go = Child(name, parent);
         go.SetActive(false);
         hf_player_health health = go.AddComponent<hf_player_health>();
-        health.player_name = Label(name + "_name", go, "");
+        health.player_name = Label(name + "_name", go);
         health.health_gauge = Sprite(name + "_gauge", go);
         go.SetActive(true);
         return go;
@@ -498,7 +466,7 @@ static class FlexiMineScene
     static GameObject MessageTemplate(string name)
     {
         GameObject go = Template(name);
-        Label("label", go, "");
+        Label("label", go);
         return go;
     }
 
@@ -568,12 +536,12 @@ static class FlexiMineScene
         go.AddComponent<AudioSource>();
         PlayerMeshController mesh = go.AddComponent<PlayerMeshController>();
         mesh.weapon_objs = new GameObject[4];
-        for (int i = 0; i < mesh.weapon_objs.Length; i++) mesh.weapon_objs[i] = Obj("weapon_model_" + i, go);
-        mesh.mflash_obj = Obj("muzzle_flash", go);
-        mesh.rib_obj = Obj("rib", go);
-        mesh.right_hand_obj = Obj("right_hand", mesh.rib_obj);
-        mesh.left_hand_obj = Obj("left_hand", mesh.rib_obj);
-        mesh.mesh_obj = Obj("mesh", go);
+        for (int i = 0; i < mesh.weapon_objs.Length; i++) mesh.weapon_objs[i] = Child("weapon_model_" + i, go);
+        mesh.mflash_obj = Child("muzzle_flash", go);
+        mesh.rib_obj = Child("rib", go);
+        mesh.right_hand_obj = Child("right_hand", mesh.rib_obj);
+        mesh.left_hand_obj = Child("left_hand", mesh.rib_obj);
+        mesh.mesh_obj = Child("mesh", go);
         mesh.mesh_obj.AddComponent<SkinnedMeshRenderer>();
         mesh.exp_prefab = effect;
         mesh.prefab_ragdoll = ragdoll;
@@ -599,7 +567,7 @@ static class FlexiMineScene
     // group); its muzzle is a unit ahead, outside the player's own box.
     static GameObject Weapon(string name, GameObject camera, GameObject projectile, int magazine, int stock, float rate)
     {
-        GameObject go = Obj(name, Obj(name + "_group", camera));
+        GameObject go = Child(name, Child(name + "_group", camera));
         vp_FPSWeapon weapon = go.AddComponent<vp_FPSWeapon>();
         weapon.DefaultPosition = new Vector3(0f, 0f, 1f);
         vp_FPSShooter shooter = go.AddComponent<vp_FPSShooter>();
@@ -613,7 +581,7 @@ static class FlexiMineScene
 
     static void Joystick(string name, GameObject parent, GameObject player, GameObject anchor, bool second)
     {
-        GameObject go = Obj(name, parent);
+        GameObject go = Child(name, parent);
         go.SetActive(false);
         go.AddComponent<Joystick>();
         FlexiJoystickController stick = go.AddComponent<FlexiJoystickController>();
