@@ -17,6 +17,7 @@ public static class Program
         IEnumerable<string> lines = args.Length > 1 ? args.Skip(1) : ReadLines();
         foreach (string line in lines)
             if (!Host.Commands.Run(line)) break;
+        PlayerPrefs.Save(); // as Unity does when the player quits
         return 0;
     }
 

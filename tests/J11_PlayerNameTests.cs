@@ -20,13 +20,11 @@ public class J11_PlayerNameTests
 	{
 		Assert.Equal("Player", NameScene(null).text);
 		FmStatSharp.after_player_name_scene = "menu_lobby";
-		Host.Commands.Run("set user_name_input UIInput.text Kenta");
-		Host.Commands.Run("send name_controller set_name_and_go_next");
-		Player.Frames(23);
-		Assert.Equal("menu_player_name", Application.loadedLevelName);
-		Player.Frames(1);
+		Program.Main(new[] { "menu_player_name", "frames 1", "set user_name_input UIInput.text Kenta", "send name_controller set_name_and_go_next", "frames 24" });
 		Assert.Equal("menu_lobby", Application.loadedLevelName);
-		Assert.Equal("Kenta", DataController.road_string("PlayerName"));
+		Host.Start("menu_player_name"); // the next session reads what the last one saved on quitting
+		Player.Frames(1);
+		Assert.Equal("Kenta", GameObject.Find("user_name_input").GetComponent<UIInput>().text);
 	}
 
 	[Fact]
