@@ -80,6 +80,7 @@ public static class Host
             {
                 Console.WriteLine("bad command: " + line + " (" + e.Message + ")");
             }
+            catch (Exception e) { Player.LogException(e is TargetInvocationException ? e.InnerException : e); }
             return true;
         }
 

@@ -30,6 +30,7 @@ public class J3_LineProtocolTests {
 		LineServer server = new LineServer();
 		server.Start(7000);
 		try {
+			Assert.True(Host.Commands.Run("lineserver 7000")); // the port in use is logged and the commands go on
 			ProtocolScript ps = StartScript(new StringWriter());
 			Assert.True(ps.isReady());
 			ArrayList got = RoundTrip(ps, "{\"a\":[1,\"x\\\"y\"],\"b\":null}");

@@ -284,7 +284,7 @@ namespace UnityEngine
             return found;
         }
 
-        internal static void LogException(Exception ex)
+        public static void LogException(Exception ex)
         {
             string where = ex.StackTrace == null ? "" : ex.StackTrace.Split('\n')[0].Trim();
             Debug.LogError(ex.GetType().Name + ": " + ex.Message + " " + where);
