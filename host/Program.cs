@@ -62,7 +62,7 @@ public static class Host
                     case "hold": Player.HoldKey(Key(w[1]), true); break;
                     case "release": Player.HoldKey(Key(w[1]), false); break;
                     case "mouse": Player.MouseAxes(Num(w[1]), Num(w[2])); break;
-                    case "click": Obj(w[1])?.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); break;
+                    case "click": GameObject clicked = Obj(w[1]); if (clicked != null) Player.InNextUpdate(() => Click(clicked)); break;
                     case "send": Obj(w[1])?.SendMessage(w[2], w.Count > 3 ? Arg(w[3]) : null); break;
                     case "add": Add(w); break;
                     case "set": Set(w[1], w[2], string.Join(" ", w.Skip(3))); break;
@@ -100,6 +100,13 @@ public static class Host
             }
             if (any) words.Add(sb.ToString());
             return words;
+        }
+
+        // An NGUI click: none while a UI camera takes neither mouse nor touch (as during a purchase).
+        static void Click(GameObject go)
+        {
+            if (!Player.AllObjects.Any(o => o.GetComponent<UICamera>() is UICamera c && !c.useMouse && !c.useTouch))
+                go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
         }
 
         static KeyCode Key(string name) { return (KeyCode)Enum.Parse(typeof(KeyCode), name, true); }

@@ -81,7 +81,7 @@ public class J10_HomeMenuTests
 	public void Next_scene_button_loads_after_its_delay()
 	{
 		Home(null);
-		Run("click btn_next_scene", "frames 29");
+		Run("click btn_next_scene", "frames 30");
 		Assert.Equal("menu_home", Application.loadedLevelName);
 		Run("frames 1");
 		Assert.Equal("menu_stage_select", Application.loadedLevelName);

@@ -17,6 +17,7 @@ public class J12_StageSelectTests
 		Assert.Equal(GameParams.CLLASIC_STAGES, Labels());
 		Host.Commands.Run("set stage_panel Transform.localPosition -1600,0,0");
 		Host.Commands.Run("click btn_start");
+		Player.Frames(1);
 		Assert.Equal("flexi_mine", Application.loadedLevelName);
 		Assert.Equal("boss", FmStatSharp.current_game_stage.name);
 		Assert.Equal(8, FmStatSharp.current_game_stage.game_mode);
@@ -31,6 +32,7 @@ public class J12_StageSelectTests
 		FmStatSharp.current_game_stage = null;
 		Host.Commands.Run("set stage_panel Transform.localPosition -200,0,0");
 		Host.Commands.Run("click btn_start");
+		Player.Frames(1);
 		Assert.Equal("menu_map", Application.loadedLevelName);
 		Assert.Null(FmStatSharp.current_game_stage);
 	}

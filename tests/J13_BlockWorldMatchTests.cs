@@ -55,8 +55,10 @@ public class J13_BlockWorldMatchTests
 		Assert.Equal(new[] { second, first }, new[] { slots.weapon_slots[0], slots.weapon_slots[1] });
 		c.on_slot_button((GameObject)c.slot_array[8]);
 		Host.Commands.Run("click trash_button");
+		Player.Frames(1);
 		Assert.Equal(0, slots.item_slots[0]);
 		Host.Commands.Run("click item_page_button");
+		Player.Frames(1);
 		Assert.Equal("2/2", Text("item_page_label"));
 		Host.Commands.Run("key Escape");
 		Player.Frames(1);

@@ -39,7 +39,8 @@ public class J7_ShopTests
 
 		Centre(1);
 		Assert.Equal("ASSAULT RIFLE", Label("label_weapon_name"));
-		Run("click shop_btn_buy", "frames 1");
+		Run("click shop_btn_buy", "frames 2");
+		Assert.Equal("ASSAULT RIFLE", Label("label_weapon_name"));
 		Assert.Equal(3500, FlexiDataManager.data_total_gems);
 		Assert.Equal("3500", Label("label_cash_buy_coin"));
 		Assert.Equal(1, PlayerPrefs.GetInt("rifle_buy", 0));
@@ -56,7 +57,7 @@ public class J7_ShopTests
 		Assert.Equal("Defence", Label("label_damage"));
 
 		Centre(1);
-		Run("click shop_btn_buy", "frames 1");
+		Run("click shop_btn_buy", "frames 2");
 		Assert.Equal("head_helmet", PlayerPrefs.GetString("data_head_equipment"));
 		Centre(0);
 		Run("click shop_btn_equip", "frames 1");
@@ -68,18 +69,18 @@ public class J7_ShopTests
 	public void Upgrades_cost_base_times_next_level_half_a_second_apart_and_only_for_owned_items()
 	{
 		Open(1000, "j7");
-		Run("click btn_upgrade_damage", "click btn_upgrade_damage");
+		Run("click btn_upgrade_damage", "click btn_upgrade_damage", "frames 1");
 		Assert.Equal(900, FlexiDataManager.data_total_gems);
 		Assert.Equal("25", Label("num_damage"));
 		Assert.Equal("200G", Label("cost_damage"));
-		Run("frames 31", "click btn_upgrade_damage", "frames 31", "click btn_upgrade_mag_size", "frames 31", "click btn_upgrade_mags");
+		Run("frames 31", "click btn_upgrade_damage", "frames 31", "click btn_upgrade_mag_size", "frames 31", "click btn_upgrade_mags", "frames 1");
 		Assert.Equal(900 - 200 - 100 - 150, FlexiDataManager.data_total_gems);
 		Assert.Equal("300G", Label("cost_damage"));
 		Assert.Equal("200G", Label("cost_mag_size"));
 		Assert.Equal("300G", Label("cost_mags"));
 
 		Centre(1);
-		Run("frames 31", "click btn_upgrade_damage");
+		Run("frames 31", "click btn_upgrade_damage", "frames 1");
 		Assert.Equal(450, FlexiDataManager.data_total_gems);
 		Assert.Equal(0, PlayerPrefs.GetInt("rifle_damage_level", 0));
 	}
@@ -96,8 +97,9 @@ public class J7_ShopTests
 		Open(100, "j7");
 		var probe = GameObject.Find("shop_btn_buyCash").AddComponent<ClickProbe>();
 		Centre(1);
-		Run("click shop_btn_buy");
-		AudioSource played = GameObject.FindGameObjectsWithTag("Item").Select(i => i.GetComponent<AudioSource>()).Single(a => a.isPlaying);
+		AudioSource[] sources = GameObject.FindGameObjectsWithTag("Item").Select(i => i.GetComponent<AudioSource>()).ToArray();
+		Run("click shop_btn_buy", "frames 1");
+		AudioSource played = sources.Single(a => a.isPlaying);
 		Assert.Equal("se_alert", played.clip.name);
 		Assert.Equal("ASSAULT RIFLE", played.GetComponent<shop_item>().name_obj.GetComponent<UILabel>().text);
 		Assert.Equal(1, probe.clicks);

@@ -31,21 +31,21 @@ public class J8_PurchaseTests
 		Assert.True(Ui().useMouse);
 
 		J7_ShopTests.Centre(2);
-		J7_ShopTests.Run("click shop_btn_purchase", "send ShopController store_weapon shotgun", "frames 1");
+		J7_ShopTests.Run("click shop_btn_purchase", "frames 1", "send ShopController store_weapon shotgun", "frames 1");
 		Assert.Equal(1, PlayerPrefs.GetInt("shotgun_buy", 0));
 		Assert.Equal("shotgun", PlayerPrefs.GetString("data_weapon1_equipment"));
 		Assert.Equal(15000, FlexiDataManager.data_total_gems);
 	}
 
 	[Fact]
-	public void Unpaid_billing_adds_nothing()
+	public void Unpaid_billing_adds_nothing_and_the_grey_screen_takes_no_click()
 	{
 		J7_ShopTests.Open(0, "j8");
 		J7_ShopTests.Centre(2);
 		Assert.Equal("SHOTGUN", J7_ShopTests.Label("label_weapon_name"));
-		string log = Log("click shop_btn_purchase", "click shop_btn_add_200000_g", "frames 120");
+		string log = Log("click shop_btn_purchase", "frames 1", "click shop_btn_add_200000_g", "frames 120");
 		Assert.Contains(".shotgun requested", log);
-		Assert.Contains("add200000g requested", log);
+		Assert.DoesNotContain("add200000g requested", log);
 		Assert.False(Ui().useMouse);
 		Assert.Equal(0, PlayerPrefs.GetInt("shotgun_buy", 0));
 		Assert.Equal(0, FlexiDataManager.data_total_gems);

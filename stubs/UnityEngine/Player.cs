@@ -15,6 +15,7 @@ namespace UnityEngine
         static readonly List<(Object obj, double at)> s_Destroys = new List<(Object, double)>();
         static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
         static readonly Dictionary<(Type, string, Type), MethodInfo> s_Methods = new Dictionary<(Type, string, Type), MethodInfo>();
+        static readonly List<Action> s_InUpdate = new List<Action>();
         static string s_PendingLevel;
         static bool s_InFrame;
         static string s_DataRoot = "data";
@@ -40,7 +41,7 @@ namespace UnityEngine
                 go.m_Destroyed = true;
                 foreach (Component c in go.m_Components) c.m_Destroyed = true;
             }
-            s_Objects.Clear(); s_Coroutines.Clear(); s_Destroys.Clear();
+            s_Objects.Clear(); s_Coroutines.Clear(); s_Destroys.Clear(); s_InUpdate.Clear();
             s_PendingLevel = null; s_InFrame = false; s_InFixed = false;
             s_Time = s_FixedTime = s_Realtime = 0; s_FrameCount = 0;
             Time.timeScale = 1f;
@@ -70,6 +71,8 @@ namespace UnityEngine
         public static void HoldKey(KeyCode key, bool down) { if (down) Input.s_Held.Add(key); else Input.s_Held.Remove(key); }
         /// <summary>Mouse X / Mouse Y axes for the next frame.</summary>
         public static void MouseAxes(float dx, float dy) { Input.s_NextMouse = new Vector2(dx, dy); }
+        /// <summary>Runs in the next frame after the scripts' Update, where NGUI's UICamera raises its clicks.</summary>
+        public static void InNextUpdate(Action input) { s_InUpdate.Add(input); }
 
         static void Frame()
         {
@@ -92,6 +95,8 @@ namespace UnityEngine
             }
 
             foreach (MonoBehaviour b in Running()) if (b.m_Started && b.m_Running) Call(b, "Update", null, false);
+            foreach (Action input in s_InUpdate.ToArray()) input();
+            s_InUpdate.Clear();
 
             foreach (Coroutine co in s_Coroutines.ToArray())
             {
