@@ -85,24 +85,18 @@ public class J7_ShopTests
 		Assert.Equal(0, PlayerPrefs.GetInt("rifle_damage_level", 0));
 	}
 
-	public class ClickProbe : MonoBehaviour
-	{
-		public int clicks;
-		void OnClick() { clicks++; }
-	}
-
 	[Fact]
-	public void Too_few_gems_plays_the_alert_and_clicks_buy_cash()
+	public void Too_few_gems_plays_the_alert_and_opens_buy_cash()
 	{
 		Open(100, "j7");
-		var probe = GameObject.Find("shop_btn_buyCash").AddComponent<ClickProbe>();
+		Assert.Null(GameObject.Find("cash_win"));
 		Centre(1);
 		AudioSource[] sources = GameObject.FindGameObjectsWithTag("Item").Select(i => i.GetComponent<AudioSource>()).ToArray();
 		Run("click shop_btn_buy", "frames 1");
 		AudioSource played = sources.Single(a => a.isPlaying);
 		Assert.Equal("se_alert", played.clip.name);
 		Assert.Equal("ASSAULT RIFLE", played.GetComponent<shop_item>().name_obj.GetComponent<UILabel>().text);
-		Assert.Equal(1, probe.clicks);
+		Assert.NotNull(GameObject.Find("cash_win"));
 		Assert.Equal(100, FlexiDataManager.data_total_gems);
 		Assert.Equal(0, PlayerPrefs.GetInt("rifle_buy", 0));
 	}

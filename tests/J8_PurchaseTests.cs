@@ -21,7 +21,7 @@ public class J8_PurchaseTests
 	{
 		J7_ShopTests.Open(0, "j8");
 		GUI.color = Color.white;
-		Assert.Contains("add15000g requested", Log("click shop_btn_add_15000_g", "frames 1"));
+		Assert.Contains("add15000g requested", Log("click shop_btn_buyCash", "frames 1", "click shop_btn_add_15000_g", "frames 1"));
 		Assert.False(Ui().useMouse);
 		Assert.Equal(new Color(0f, 0f, 0f, 0.7f), GUI.color);
 
@@ -43,7 +43,7 @@ public class J8_PurchaseTests
 		J7_ShopTests.Open(0, "j8");
 		J7_ShopTests.Centre(2);
 		Assert.Equal("SHOTGUN", J7_ShopTests.Label("label_weapon_name"));
-		string log = Log("click shop_btn_purchase", "frames 1", "click shop_btn_add_200000_g", "frames 120");
+		string log = Log("click shop_btn_buyCash", "click shop_btn_purchase", "frames 1", "click shop_btn_add_200000_g", "frames 120");
 		Assert.Contains(".shotgun requested", log);
 		Assert.DoesNotContain("add200000g requested", log);
 		Assert.False(Ui().useMouse);

@@ -59,8 +59,6 @@ public static partial class Scenes
         Button("shop_btn_buy", root, shop, "push_buy_button");
         Button("shop_btn_equip", root, shop, "push_equip_button");
         Button("shop_btn_purchase", root, shop, "push_purchase_button");
-        // Clicked by an item bought with too few gems; no script of the first commit answers that click.
-        Child("shop_btn_buyCash", root);
         shop.AddComponent<hf_menu_controller>();
         Button("shop_btn_back", root, shop, "back_from_store");
 
@@ -73,14 +71,17 @@ public static partial class Scenes
         var purchase = shop.AddComponent<hf_purchase_controller>();
         purchase.camera_obj = camera;
         purchase.blackTexture = new Texture2D { name = "black" };
+        Label("label_cash_buy_coin", root); // ShopController.Start finds it, so it is not in the hidden window
         GameObject cash = Child("cash_win", root);
-        Label("label_cash_buy_coin", cash);
+        // Opens the gem-pack window; an item bought with too few gems clicks it too.
+        Child("shop_btn_buyCash", root).AddComponent<UIButtonActivate>().target = cash;
         purchase.price_free_label_obj = Label("price_free", cash);
         purchase.price_3000_label_obj = Label("price_3000", Button("shop_btn_add_15000_g", cash, shop, "push_purchase_add_15000_g"));
         purchase.price_5500_label_obj = Label("price_5500", Button("shop_btn_add_31500_g", cash, shop, "push_purchase_add_31500_g"));
         purchase.price_11500_label_obj = Label("price_11500", Button("shop_btn_add_49500_g", cash, shop, "push_purchase_add_49500_g"));
         purchase.price_25000_label_obj = Label("price_25000", Button("shop_btn_add_90000_g", cash, shop, "push_purchase_add_90000_g"));
         purchase.price_90000_label_obj = Label("price_90000", Button("shop_btn_add_200000_g", cash, shop, "push_purchase_add_200000_g"));
+        cash.SetActive(false);
 
         // The weapon window: captions, values, upgrade steps, and per stat an upgrade button holding its cost.
         var w = win.AddComponent<flexi_weapon_win>();
