@@ -27,6 +27,8 @@ public class J13_BlockWorldMatchTests
 		Host.Commands.Run("click ready_button");
 		Player.Frames(30);
 		Assert.Equal("4:59", Text("round_time_label"));
+		// Shielded: the zombies' blows would end the match before all eight have come.
+		flexi_mine_controller.player_p_comp.shield_time = 60f;
 		// Pinned above the start until the chunks around it are built, then standing on the ground.
 		Assert.Equal(3f, GameObject.Find("FPSPlayer").GetComponent<CharacterController>().bounds.min.y, 3);
 		Player.Frames(2000);
@@ -70,14 +72,23 @@ public class J13_BlockWorldMatchTests
 	}
 
 	[Fact]
-	public void Death_of_the_player_ends_the_match()
+	public void A_zombie_walks_to_the_player_and_its_blows_end_the_match()
 	{
 		StartMatch(false);
+		Player.Frames(70);
 		Host.Commands.Run("click ready_button");
-		Player.Frames(2);
-		Host.Commands.Run("send FPSPlayer Damage 500");
-		Player.Frames(181);
+		flexi_mine_controller.SP.is_gene_zombie = false;
+		flexi_mine_controller.SP.spawn_zombie(5, 1);
+		GameObject zombie = GameObject.Find("zombie_5(Clone)");
+		zombie.transform.position = flexi_mine_controller.player_obj.transform.position + new Vector3(0f, 0.5f, 8f);
+		int hit = (int)zombie.GetComponent<flexi_chara_controller>().attack_damage;
+		Player.Frames(240);
+		Assert.Equal((100 - hit).ToString(), Text("health_label"));
+		Player.Frames(60);
+		Assert.Equal((100 - 2 * hit).ToString(), Text("health_label"));
+		Player.Frames(100 / hit * 60 + 180);
 		Assert.Equal("menu_result", Application.loadedLevelName);
+		Assert.False(FmStatSharp.is_mission_success);
 	}
 
 	[Fact]

@@ -28,6 +28,8 @@ public class J18_WeaponsAndHitsTests
 		z.GetComponent<Target>().TargetName = "NORMAL Z";
 		flexi_chara_controller c = z.GetComponent<flexi_chara_controller>();
 		c.hp = 10f;
+		// Standing where it is put: these tests are not about its walk.
+		c.enabled = false;
 		return c;
 	}
 

@@ -1,15 +1,19 @@
 using UnityEngine;
 
 /// <summary>
-/// A zombie: the stats spawn_zombie gives it, its place in the counts of living zombies and
-/// bosses, and its death: at 0 hp the kill goes to the killer, and the last zombie tells the game
-/// controller that all are cleared.
+/// A zombie: the stats spawn_zombie gives it, its walk to the local player and its blows, its place
+/// in the counts of living zombies and bosses, and its death: at 0 hp the kill goes to the killer,
+/// and the last zombie tells the game controller that all are cleared.
 /// </summary>
 [System.Serializable]
 public class flexi_chara_controller : MonoBehaviour {
 
 	// The kind that boss stages spawn.
 	const int BOSS_TYPE = 12;
+	// Walking speed, the reach of a blow and the seconds between blows.
+	const float WALK_SPEED = 2f;
+	const float ATTACK_RANGE = 1.5f;
+	const float ATTACK_INTERVAL = 1f;
 
 	public static int exist_zombies_num;
 	public static int exist_boss_num;
@@ -24,6 +28,7 @@ public class flexi_chara_controller : MonoBehaviour {
 	public string level_text;
 
 	bool is_dead;
+	float attack_wait;
 
 	public static void refresh_zombie_objs() {
 		zombie_objs = GameObject.FindGameObjectsWithTag("enemy");
@@ -33,6 +38,22 @@ public class flexi_chara_controller : MonoBehaviour {
 	public void Start() {
 		exist_zombies_num++;
 		if (zombie_type == BOSS_TYPE) exist_boss_num++;
+	}
+
+	// Walks straight at the local player, kept on the blocks by its controller as it falls; within
+	// reach it stops and hits the player with attack_damage, a blow from where it stands (weapon 0: none).
+	public void Update() {
+		Vector3 to_player = flexi_mine_controller.player_obj.transform.position - transform.position;
+		to_player.y = 0f;
+		attack_wait -= Time.deltaTime;
+		if (to_player.magnitude <= ATTACK_RANGE) {
+			to_player = Vector3.zero;
+			if (attack_wait <= 0f) {
+				attack_wait = ATTACK_INTERVAL;
+				flexi_mine_controller.player_obj.SendMessage("mes_Damage", new BulletMes(0, attack_damage, transform.position));
+			}
+		}
+		((CharacterController)GetComponent(typeof(CharacterController))).Move((to_player.normalized * WALK_SPEED + Physics.gravity) * Time.deltaTime);
 	}
 
 	// The view ray is on this zombie: its Target is focused, so the ray's message shows its name.

@@ -517,9 +517,10 @@ public static partial class Scenes
     static GameObject ZombieTemplate(string name)
     {
         GameObject go = Template(name, "enemy");
-        CapsuleCollider body = go.AddComponent<CapsuleCollider>();
+        CharacterController body = go.AddComponent<CharacterController>();
         body.height = 1.8f;
         body.radius = 0.4f;
+        body.center = new Vector3(0f, 0.9f, 0f);
         go.AddComponent<Rigidbody>().isKinematic = true;
         go.AddComponent<NetworkView>();
         go.AddComponent<Target>();
