@@ -35,9 +35,11 @@ public class J15_FirstPersonPlayerTests
 		Assert.True(Pos().y > start.y + 0.5f);
 		Run("frames 60", "hold C", "frames 5");
 		Assert.Equal(1.26f, Get<CharacterController>("FPSPlayer").height, 2);
-		Run("release C", "key F", "hold V", "frames 30", "release V");
+		// Flying takes off from high up; landing after F turns it off costs no health.
+		Run("release C", "set FPSPlayer Transform.position 32,30,32", "frames 2", "key F", "hold V", "frames 30", "release V");
 		Assert.True(Pos().y > start.y + 2f);
-		Run("key F", "frames 120");
+		Run("key F", "frames 150");
+		Assert.Equal("100", Text("health_label"));
 
 		// The handgun: 12 shots empty the magazine, the empty gun reloads from the 60 in stock.
 		Run("key Alpha1", "frames 60", "hold Mouse0", "frames 2");

@@ -19,12 +19,12 @@ public partial class flexi_mine_controller : MonoBehaviour
 			{
 				// Flying and camera fall are always switched together.
 				player_cont_comp.is_fly = true;
-				player_camera_comp.fall = true;
+				player_camera_comp.set_fall(true);
 			}
 			else
 			{
 				player_cont_comp.is_fly = false;
-				player_camera_comp.fall = false;
+				player_camera_comp.set_fall(false);
 			}
 		if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.K))
 			load_plan_to_chunk(

@@ -479,7 +479,7 @@ public void Start() {
   if(FmStatSharp.is_edit_mode == true) {
     is_gene_zombie = false;
     MyField.is_gene_terrain = true;
-    player_camera_comp.fall = true;
+    player_camera_comp.set_fall(true);
 
     MyField.CHUNKMAX = FmStatManager.map_edit_chunk_wsize;
     MyField.CHUNKVMAX = FmStatManager.map_edit_chunk_vsize;
@@ -488,7 +488,7 @@ public void Start() {
     block_shooter_comp.ProjectilePrefab = i_prefabEditBlock;
   } else {
     MyField.is_gene_terrain = false;
-    player_camera_comp.fall = false;
+    player_camera_comp.set_fall(false);
   }
 
   if(Network.peerType == NetworkPeerType.Disconnected) {

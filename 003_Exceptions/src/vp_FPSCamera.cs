@@ -468,9 +468,6 @@ public class vp_FPSCamera : vp_Component
 
     bool is_no_fall_damage;
 
-    // Set by the game controller: on while the player flies and in edit mode.
-    public bool fall;
-
 	/////////////////////////////////////////////////////////////////////////////////
 
 	protected void DoCameraCollision()
