@@ -52,6 +52,16 @@ public class J15_FirstPersonPlayerTests
 		Assert.Equal(40f, Get<Camera>("FPSCamera").fov, 1);
 		Run("release Mouse1", "frames 30");
 		Assert.Equal(60f, Get<Camera>("FPSCamera").fov, 1);
+		// The sniper in slot 1: the zoom button shows its scope, the reload button fills its magazine.
+		flexi_mine_controller.gui_chunk.blocks[111] = 111;
+		Run("key Alpha1", "frames 90", "click ZOOM_BUTTON", "frames 30");
+		Assert.NotNull(GameObject.Find("sniper_scope"));
+		Assert.Equal(20f, Get<Camera>("FPSCamera").fov, 1);
+		Run("click ZOOM_BUTTON", "frames 30", "hold Mouse0", "frames 1", "release Mouse0", "frames 1");
+		Assert.Null(GameObject.Find("sniper_scope"));
+		Assert.Equal("4", Text("ammo_label"));
+		Run("click 'Reload Button'", "frames 1");
+		Assert.Equal("5", Text("ammo_label"));
 
 		Run("send FPSPlayer Damage 30", "frames 1");
 		Assert.Equal("70", Text("health_label"));

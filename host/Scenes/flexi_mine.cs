@@ -173,7 +173,7 @@ public static partial class Scenes
         Sprite("SlicedSprite (team_ticket)", mainPanel);
         Sprite("Item_menu_BG", mainPanel);
         Sprite("item_title_bg", mainPanel);
-        Sprite("sniper_scope", mainPanel).SetActive(false);
+        GameObject sniperScope = Sprite("sniper_scope", mainPanel);
         // The spread scales the crosshair's holder, which stays active while zooming hides the sprite.
         GameObject crosshair = Child("dynamic_cross", mainPanel);
         crosshair.AddComponent<dynamic_cross>();
@@ -198,10 +198,10 @@ public static partial class Scenes
         };
         GameObject pageButton = controllerButtons[6];
         Label("item_page_label", pageButton, "1/2");
-        Button("ZOOM_BUTTON", mainPanel, null, "button_zoom", touchable: true);
+        GameObject zoomButton = Button("ZOOM_BUTTON", mainPanel, null, "button_zoom", touchable: true);
         Button("Sprite (gun)", mainPanel, null, "", touchable: true);
         Button("Sprite (jump)", mainPanel, null, "", touchable: true);
-        Button("Reload Button", mainPanel, null, "ButtonReload", touchable: true);
+        GameObject reloadButton = Button("Reload Button", mainPanel, null, "ButtonReload", touchable: true);
         GameObject rideTitanButton = Button("RIDE_TITAN_BUTTON", mainPanel, null, "button_titan", touchable: true);
 
         GameObject playerHealth = HealthGauge("player_health", mainPanel);
@@ -318,7 +318,10 @@ public static partial class Scenes
         // before it wakes, so that the player finds it; its scripts come last.
         GameObject controllerObj = new GameObject("GameController");
         foreach (GameObject button in controllerButtons) button.GetComponent<UIButtonMessage>().target = controllerObj;
+        foreach (GameObject button in new[] { zoomButton, reloadButton, rideTitanButton }) button.GetComponent<UIButtonMessage>().target = player;
+        // The player finds the sniper scope as it wakes; the scope shows only while zoomed with the sniper.
         player.SetActive(true);
+        sniperScope.SetActive(false);
 
         Joystick("move_stick", joystickCamera, player, moveAnchor, false);
         Joystick("turn_stick", joystickCamera, player, turnAnchor, true);
