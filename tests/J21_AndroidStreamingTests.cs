@@ -26,5 +26,11 @@ public class J21_AndroidStreamingTests
 		Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(persistent, "fm_ambush.fm")));
 		Assert.Equal(new byte[] { 4, 5 }, File.ReadAllBytes(Path.Combine(persistent, "base.fm")));
 		FmStatSharp.edit_base_map_path = "";
+
+		// The game scene loads its default map on Android too.
+		File.Delete(Path.Combine(persistent, "fm_ambush.fm"));
+		Host.Commands.Run("load flexi_mine");
+		Player.Frames(70);
+		Assert.NotNull(GameObject.Find("chunk_2_0_2"));
 	}
 }

@@ -424,10 +424,11 @@ public static partial class Scenes
         controllerObj.SetActive(true);
     }
 
-    // fm_ambush.fm in streamingAssets, written once through the game's own map writer.
+    // fm_ambush.fm in streamingAssets, written once through the game's own map writer. On Android, where
+    // streamingAssets is a URL that only WWW reads, it is where android_streaming copies it: persistent data.
     static void WriteDefaultMap()
     {
-        string path = Path.Combine(Application.streamingAssetsPath, "fm_ambush.fm");
+        string path = Path.Combine(Application.platform == RuntimePlatform.Android ? Application.persistentDataPath : Application.streamingAssetsPath, "fm_ambush.fm");
         if (File.Exists(path)) return;
         short[] blocks = new short[MAP_HSIZE * MAP_HSIZE * MAP_VSIZE];
         for (int y = 0; y < GROUND_LAYERS; y++)
