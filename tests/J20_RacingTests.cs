@@ -31,13 +31,20 @@ public class J20_RacingTests
 	[Fact]
 	public void Race_course_boxes_items_button_hover_and_gauge()
 	{
-		StartRace(100);
+		StartRace(200);
 		// Six tiles from the road list, 3 along x by 2 along z, 30 apart, each with a spawn point and a drum.
 		Assert.Equal(new[] { 0, 0, 0, 30, 30, 0, 30, 30, 60, 0, 60, 30 },
 			hf_game_field.gene_field_array.SelectMany(t => new[] { (int)t.transform.position.x, (int)t.transform.position.z }));
 		Assert.All(hf_game_field.gene_field_array_index, i => Assert.Contains(i, FmStatSharp.road_array));
 		Assert.Equal(6, hf_game_field.SP.spawn_pos_objs.Length);
 		Assert.Equal(6, Named("drum(Clone)").Length);
+		// The course lies free inside the move range: dropped beside each drum, the player lands on the course's ground.
+		foreach (GameObject d in Named("drum(Clone)"))
+		{
+			flexi_mine_controller.player_obj.transform.position = d.transform.position + new Vector3(0, 4.5f, -2);
+			Player.Frames(60);
+			Assert.Equal(d.transform.position + new Vector3(0, -0.5f, -2), flexi_mine_controller.player_obj.transform.position);
+		}
 		Assert.Equal(-10f, GameParams.FALL_DEATH_HEIGHT);
 
 		// Walking bobs the hand weapons by |sin| of real time; zoom brings the hand camera to basic_fov / 1.5.

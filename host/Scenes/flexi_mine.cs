@@ -11,11 +11,18 @@ public static partial class Scenes
     const short MAP_HSIZE = 64;
     const short MAP_VSIZE = 32;
     const int GROUND_LAYERS = 4;
+    // A race's map: no blocks, so that the course sits at y 0 on its own ground, and wide enough for
+    // the course (3 x 2 tiles of 30) to lie inside the move range (1.5 to the width less one).
+    const short RACE_MAP_HSIZE = 96;
 
     [Scene("flexi_mine")]
     static void FlexiMine()
     {
-        WriteDefaultMap();
+        WriteDefaultMap("fm_ambush.fm", MAP_HSIZE, GROUND_LAYERS);
+        WriteDefaultMap("fm_race.fm", RACE_MAP_HSIZE, 0);
+        // A race loads its own map; the default one comes back after it.
+        if (GameParams.ROUND_TIME_MODE == 2 || FmStatManager.current_fm_file_path == "fm_race.fm")
+            FmStatManager.current_fm_file_path = GameParams.ROUND_TIME_MODE == 2 ? "fm_race.fm" : string.Empty;
 
         // ---- templates ----
         GameObject blockCube = ChunkTemplate("i_prefabMultiCube", 0, true, "Box");
@@ -424,20 +431,20 @@ public static partial class Scenes
         controllerObj.SetActive(true);
     }
 
-    // fm_ambush.fm in streamingAssets, written once through the game's own map writer. On Android, where
+    // A map in streamingAssets, written once through the game's own map writer. On Android, where
     // streamingAssets is a URL that only WWW reads, it is where android_streaming copies it: persistent data.
-    static void WriteDefaultMap()
+    static void WriteDefaultMap(string name, short hsize, int layers)
     {
-        string path = Path.Combine(Application.platform == RuntimePlatform.Android ? Application.persistentDataPath : Application.streamingAssetsPath, "fm_ambush.fm");
+        string path = Path.Combine(Application.platform == RuntimePlatform.Android ? Application.persistentDataPath : Application.streamingAssetsPath, name);
         if (File.Exists(path)) return;
-        short[] blocks = new short[MAP_HSIZE * MAP_HSIZE * MAP_VSIZE];
-        for (int y = 0; y < GROUND_LAYERS; y++)
-            for (int i = 0; i < MAP_HSIZE * MAP_HSIZE; i++)
-                blocks[y * MAP_HSIZE * MAP_HSIZE + i] = (short)(y == 0 ? 7 : 1);
-        FlexiMineLevel level = new FlexiMineLevel(MAP_HSIZE, MAP_VSIZE, blocks);
-        level.p_spawn_x = MAP_HSIZE / 2;
-        level.p_spawn_y = GROUND_LAYERS;
-        level.p_spawn_z = MAP_HSIZE / 2;
+        short[] blocks = new short[hsize * hsize * MAP_VSIZE];
+        for (int y = 0; y < layers; y++)
+            for (int i = 0; i < hsize * hsize; i++)
+                blocks[y * hsize * hsize + i] = (short)(y == 0 ? 7 : 1);
+        FlexiMineLevel level = new FlexiMineLevel(hsize, MAP_VSIZE, blocks);
+        level.p_spawn_x = hsize / 2;
+        level.p_spawn_y = layers;
+        level.p_spawn_z = hsize / 2;
         FlexiNbt.save_map2(path, level);
     }
 
