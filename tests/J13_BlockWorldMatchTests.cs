@@ -75,7 +75,11 @@ public class J13_BlockWorldMatchTests
 		StartMatch(false);
 		Host.Commands.Run("click ready_button");
 		Player.Frames(2);
-		Host.Commands.Run("send FPSPlayer Damage 500");
+		// The player is held inside the map; a fall below the fall death height is a death.
+		Host.Commands.Run("hold A");
+		Player.Frames(480);
+		Assert.Equal(1.5f, GameObject.Find("FPSPlayer").transform.position.x);
+		Host.Commands.Run("set FPSPlayer Transform.position 32,-60,32");
 		Player.Frames(181);
 		Assert.Equal("menu_result", Application.loadedLevelName);
 	}

@@ -749,7 +749,12 @@ public void check_players() {
   connected_player_count = playerList.Count;
 }
 
+// Each frame the local player is held inside the move range on x and z, and dies by a fall once
+// below the fall death height; then a waiting respawn counts down.
 public void check_respawn() {
+  Vector3 pos = player_obj.transform.position;
+  player_obj.transform.position = new Vector3(Mathf.Clamp(pos.x, FlexiMoveUtil.min_pos, FlexiMoveUtil.max_pos), pos.y, Mathf.Clamp(pos.z, FlexiMoveUtil.min_pos, FlexiMoveUtil.max_pos));
+  if(pos.y < GameParams.FALL_DEATH_HEIGHT) player_obj.SendMessage("player_death_fall");
   if(is_waiting_respawn_start == false) return;
   current_respawn_time -= Time.deltaTime;
   respawn_label_comp.text = "RESPAWN " + get_count_down_text(current_respawn_time);
