@@ -94,6 +94,22 @@ public class J13_BlockWorldMatchTests
 	}
 
 	[Fact]
+	public void The_player_is_held_in_the_map_and_a_fall_ends_the_match()
+	{
+		StartMatch(false);
+		Host.Commands.Run("click ready_button");
+		flexi_mine_controller.SP.is_gene_zombie = false;
+		Player.Frames(2);
+		// The player is held inside the map; a fall below the fall death height is a death.
+		Host.Commands.Run("hold A");
+		Player.Frames(480);
+		Assert.Equal(1.5f, GameObject.Find("FPSPlayer").transform.position.x);
+		Host.Commands.Run("set FPSPlayer Transform.position 32,-60,32");
+		Player.Frames(181);
+		Assert.Equal("menu_result", Application.loadedLevelName);
+	}
+
+	[Fact]
 	public void Zombies_spawn_on_the_ground_even_at_the_far_edge()
 	{
 		Player.Reset();

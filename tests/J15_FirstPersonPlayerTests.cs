@@ -35,9 +35,11 @@ public class J15_FirstPersonPlayerTests
 		Assert.True(Pos().y > start.y + 0.5f);
 		Run("frames 60", "hold C", "frames 5");
 		Assert.Equal(1.26f, Get<CharacterController>("FPSPlayer").height, 2);
-		Run("release C", "key F", "hold V", "frames 30", "release V");
+		// Flying takes off from high up; landing after F turns it off costs no health.
+		Run("release C", "set FPSPlayer Transform.position 32,30,32", "frames 2", "key F", "hold V", "frames 30", "release V");
 		Assert.True(Pos().y > start.y + 2f);
-		Run("key F", "frames 120");
+		Run("key F", "frames 150");
+		Assert.Equal("100", Text("health_label"));
 
 		// The handgun: 12 shots empty the magazine, the empty gun reloads from the 60 in stock.
 		Run("key Alpha1", "frames 60", "hold Mouse0", "frames 2");
@@ -50,6 +52,16 @@ public class J15_FirstPersonPlayerTests
 		Assert.Equal(40f, Get<Camera>("FPSCamera").fov, 1);
 		Run("release Mouse1", "frames 30");
 		Assert.Equal(60f, Get<Camera>("FPSCamera").fov, 1);
+		// The sniper in slot 1: the zoom button shows its scope, the reload button fills its magazine.
+		flexi_mine_controller.gui_chunk.blocks[111] = 111;
+		Run("key Alpha1", "frames 90", "click ZOOM_BUTTON", "frames 30");
+		Assert.NotNull(GameObject.Find("sniper_scope"));
+		Assert.Equal(20f, Get<Camera>("FPSCamera").fov, 1);
+		Run("click ZOOM_BUTTON", "frames 30", "hold Mouse0", "frames 1", "release Mouse0", "frames 1");
+		Assert.Null(GameObject.Find("sniper_scope"));
+		Assert.Equal("4", Text("ammo_label"));
+		Run("click 'Reload Button'", "frames 1");
+		Assert.Equal("5", Text("ammo_label"));
 
 		Run("send FPSPlayer Damage 30", "frames 1");
 		Assert.Equal("70", Text("health_label"));

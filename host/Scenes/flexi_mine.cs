@@ -11,11 +11,18 @@ public static partial class Scenes
     const short MAP_HSIZE = 64;
     const short MAP_VSIZE = 32;
     const int GROUND_LAYERS = 4;
+    // A race's map: no blocks, so that the course sits at y 0 on its own ground, and wide enough for
+    // the course (3 x 2 tiles of 30) to lie inside the move range (1.5 to the width less one).
+    const short RACE_MAP_HSIZE = 96;
 
     [Scene("flexi_mine")]
     static void FlexiMine()
     {
-        WriteDefaultMap();
+        WriteDefaultMap("fm_ambush.fm", MAP_HSIZE, GROUND_LAYERS);
+        WriteDefaultMap("fm_race.fm", RACE_MAP_HSIZE, 0);
+        // A race loads its own map; the default one comes back after it.
+        if (GameParams.ROUND_TIME_MODE == 2 || FmStatManager.current_fm_file_path == "fm_race.fm")
+            FmStatManager.current_fm_file_path = GameParams.ROUND_TIME_MODE == 2 ? "fm_race.fm" : string.Empty;
 
         // ---- templates ----
         GameObject blockCube = ChunkTemplate("i_prefabMultiCube", 0, true, "Box");
@@ -173,7 +180,7 @@ public static partial class Scenes
         Sprite("SlicedSprite (team_ticket)", mainPanel);
         Sprite("Item_menu_BG", mainPanel);
         Sprite("item_title_bg", mainPanel);
-        Sprite("sniper_scope", mainPanel).SetActive(false);
+        GameObject sniperScope = Sprite("sniper_scope", mainPanel);
         // The spread scales the crosshair's holder, which stays active while zooming hides the sprite.
         GameObject crosshair = Child("dynamic_cross", mainPanel);
         crosshair.AddComponent<dynamic_cross>();
@@ -198,10 +205,10 @@ public static partial class Scenes
         };
         GameObject pageButton = controllerButtons[6];
         Label("item_page_label", pageButton, "1/2");
-        Button("ZOOM_BUTTON", mainPanel, null, "button_zoom", touchable: true);
+        GameObject zoomButton = Button("ZOOM_BUTTON", mainPanel, null, "button_zoom", touchable: true);
         Button("Sprite (gun)", mainPanel, null, "", touchable: true);
         Button("Sprite (jump)", mainPanel, null, "", touchable: true);
-        Button("Reload Button", mainPanel, null, "ButtonReload", touchable: true);
+        GameObject reloadButton = Button("Reload Button", mainPanel, null, "ButtonReload", touchable: true);
         GameObject rideTitanButton = Button("RIDE_TITAN_BUTTON", mainPanel, null, "button_titan", touchable: true);
 
         GameObject playerHealth = HealthGauge("player_health", mainPanel);
@@ -318,7 +325,10 @@ public static partial class Scenes
         // before it wakes, so that the player finds it; its scripts come last.
         GameObject controllerObj = new GameObject("GameController");
         foreach (GameObject button in controllerButtons) button.GetComponent<UIButtonMessage>().target = controllerObj;
+        foreach (GameObject button in new[] { zoomButton, reloadButton, rideTitanButton }) button.GetComponent<UIButtonMessage>().target = player;
+        // The player finds the sniper scope as it wakes; the scope shows only while zoomed with the sniper.
         player.SetActive(true);
+        sniperScope.SetActive(false);
 
         Joystick("move_stick", joystickCamera, player, moveAnchor, false);
         Joystick("turn_stick", joystickCamera, player, turnAnchor, true);
@@ -421,19 +431,20 @@ public static partial class Scenes
         controllerObj.SetActive(true);
     }
 
-    // fm_ambush.fm in streamingAssets, written once through the game's own map writer.
-    static void WriteDefaultMap()
+    // A map in streamingAssets, written once through the game's own map writer. On Android, where
+    // streamingAssets is a URL that only WWW reads, it is where android_streaming copies it: persistent data.
+    static void WriteDefaultMap(string name, short hsize, int layers)
     {
-        string path = Path.Combine(Application.streamingAssetsPath, "fm_ambush.fm");
+        string path = Path.Combine(Application.platform == RuntimePlatform.Android ? Application.persistentDataPath : Application.streamingAssetsPath, name);
         if (File.Exists(path)) return;
-        short[] blocks = new short[MAP_HSIZE * MAP_HSIZE * MAP_VSIZE];
-        for (int y = 0; y < GROUND_LAYERS; y++)
-            for (int i = 0; i < MAP_HSIZE * MAP_HSIZE; i++)
-                blocks[y * MAP_HSIZE * MAP_HSIZE + i] = (short)(y == 0 ? 7 : 1);
-        FlexiMineLevel level = new FlexiMineLevel(MAP_HSIZE, MAP_VSIZE, blocks);
-        level.p_spawn_x = MAP_HSIZE / 2;
-        level.p_spawn_y = GROUND_LAYERS;
-        level.p_spawn_z = MAP_HSIZE / 2;
+        short[] blocks = new short[hsize * hsize * MAP_VSIZE];
+        for (int y = 0; y < layers; y++)
+            for (int i = 0; i < hsize * hsize; i++)
+                blocks[y * hsize * hsize + i] = (short)(y == 0 ? 7 : 1);
+        FlexiMineLevel level = new FlexiMineLevel(hsize, MAP_VSIZE, blocks);
+        level.p_spawn_x = hsize / 2;
+        level.p_spawn_y = layers;
+        level.p_spawn_z = hsize / 2;
         FlexiNbt.save_map2(path, level);
     }
 
