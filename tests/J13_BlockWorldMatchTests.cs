@@ -81,6 +81,21 @@ public class J13_BlockWorldMatchTests
 	}
 
 	[Fact]
+	public void Object_blocks_of_the_map_become_objects_and_the_player_spawn()
+	{
+		StartMatch(false);
+		Player.Frames(1);
+		int[] ids = { 121, 199, 205, 204 };
+		for (int i = 0; i < ids.Length; i++) MyField.setBlock(21 + 4 * i, 5, 21, ids[i]);
+		MyField.save_file_to_storage();
+		Host.Start("flexi_mine");
+		Player.Frames(1);
+		foreach (string name in new[] { "i_prefabSatellite", "i_prefabEnemySpawn", "i_prefabTntGene" })
+			Assert.NotNull(GameObject.Find(name + "(Clone)"));
+		Assert.Equal(new Vector3(28.5f, 4.5f, 20.5f), flexi_mine_controller.SP.get_player_spawn_pos());
+	}
+
+	[Fact]
 	public void Zombies_spawn_on_the_ground_even_at_the_far_edge()
 	{
 		Player.Reset();

@@ -131,6 +131,7 @@ public class MyField {
 		}
 		set_fld_blocks(flds[0, 0], level.blocks);
 		flexi_mine_controller.SP.init_start_pos = new Vector3(level.p_spawn_x, level.p_spawn_y, level.p_spawn_z);
+		flexi_mine_controller.SP.put_real_objs();
 	}
 
 	/// <summary>
