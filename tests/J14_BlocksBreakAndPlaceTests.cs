@@ -58,7 +58,11 @@ public class J14_BlocksBreakAndPlaceTests
 				seen[i] = mode.text;
 			}
 			Assert.Equal(new[] { "CHANGE", "BOX", "ADD" }, seen);
+			// CHANGE: a shot at the top of ground block (40, 3, 40) makes it the block in hand.
 			flexi_mine_controller.SP.toggle_block_mode();
+			flexi_mine_controller.set_current_weapon(5);
+			GameObject.Find("chunk_2_0_2").GetComponent<ChunkMaker>().Damage(new[] { -1f, 39.5f, 3f, 39.5f });
+			Assert.Equal(3, MyField.getBlock(40, 3, 40));
 			flexi_mine_controller.SP.toggle_block_mode();
 
 			flexi_mine_controller.set_current_weapon(4);
