@@ -87,6 +87,9 @@ public class J15_FirstPersonPlayerTests
 			Run("send FPSPlayer Damage 30", "frames 1");
 			Assert.Equal("70", Text("health_label"));
 			Assert.Equal("flexi_mine", Application.loadedLevelName);
+			// A death by a hit moves the camera away; the respawn gives it back to the player.
+			Run("send FPSPlayer Damage 70", "frames 2");
+			Assert.Equal(GameObject.Find("FPSPlayer").transform, GameObject.Find("FPSCamera").transform.parent);
 		}
 		finally { FmStatSharp.is_edit_mode = false; }
 	}

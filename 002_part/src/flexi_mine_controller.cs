@@ -843,8 +843,10 @@ public void self_player_dead(bool p_is_dead) {
   respawn_label.SetActive(true);
 }
 
-// In the editor a dead player comes back at once at the map's start.
+// In the editor a dead player comes back at once at the map's start, with the camera the death
+// took off it.
 public void self_player_dead_in_edit_mode() {
+  player_camera_obj.transform.parent = player_obj.transform;
   player_p_comp.respawn(init_start_pos + new Vector3(0,1,0));
   player_p_comp.start_from_respawn();
 }
