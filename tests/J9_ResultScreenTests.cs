@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -15,6 +16,7 @@ public class J9_ResultScreenTests
 	static void Result(string stage, bool success, params FPSPlayerNodeFm[] players)
 	{
 		flexi_mine_controller.clear_static_vals();
+		flexi_mine_controller.weapon_kills_dic = new Dictionary<int, int> { { 106, 2 } }; // two rifle kills
 		flexi_mine_controller.playerList.AddRange(players);
 		FmStatSharp.current_game_stage = stage == null ? null : GameParams.GetGameStage(stage);
 		FmStatSharp.is_mission_success = success;
@@ -51,6 +53,7 @@ public class J9_ResultScreenTests
 		Assert.Equal(240, DataController.road_int("data_total_gems", 0));
 		Assert.Equal(5, DataController.road_int("data_best_score", 0));
 		Assert.Equal(105, DataController.road_int("data_total_score", 0));
+		Assert.Equal(2, DataController.road_int("data_weapon_kills_106", 0));
 		Assert.True(FlexiDataManager.is_mission_cleared("ambush"));
 		Assert.Equal(1, DataController.road_int("ac_score_1", 0));
 		Assert.Contains("HIGH SCORER 1", GameObject.Find("contents_achivements").GetComponentsInChildren<entry_achievement>().Select(e => e.name_text.text));

@@ -102,6 +102,15 @@ public class hf_result_controller : MonoBehaviour
 		{
 			DataController.data_total_zombies = (int)(DataController.data_total_zombies + get_kills());
 			ZDatabase.instance.WriteEnc("data_total_zombies", DataController.data_total_zombies);
+			// The kills per weapon, which the weapon achievements count.
+			if (flexi_mine_controller.weapon_kills_dic != null)
+			{
+				foreach (int icon_id in flexi_mine_controller.weapon_kills_dic.Keys)
+				{
+					string key = "data_weapon_kills_" + icon_id.ToString();
+					ZDatabase.instance.WriteEnc(key, DataController.road_int(key, 0) + flexi_mine_controller.weapon_kills_dic[icon_id]);
+				}
+			}
 			Social.ReportScore(((long)DataController.data_total_zombies), "com.dordelix.dblocks3.totalZombiesKilled", delegate(bool result)
 			{
 				if (result)
