@@ -79,6 +79,17 @@ public class J14_BlocksBreakAndPlaceTests
 			FlexiPlan scanned = MyField.load_plan(plan);
 			Assert.Equal(new[] { 5, 3, 4 }, new[] { scanned.x_size, scanned.y_size, scanned.z_size });
 			Assert.Equal(2, scanned.blocks[1 + 1 * 5]);
+			// The item menu lists the plan; once picked, the plan tool copies its 24 around (40, 5, 40).
+			Host.Commands.Run("key Escape");
+			Player.Frames(2);
+			Host.Commands.Run("click plan_button(Clone)");
+			Host.Commands.Run("key Escape");
+			Player.Frames(2);
+			flexi_mine_controller.player_class_obj.weapon_slots[7] = 104;
+			flexi_mine_controller.refresh_slots();
+			flexi_mine_controller.set_current_weapon(8);
+			Hit(-1f, 40, 5, 40);
+			Assert.Equal(24, CountBlocks(35, 5, 35, 45, 7, 45));
 
 			Host.Commands.Run("key Y");
 			Player.Frames(2);

@@ -191,6 +191,8 @@ public partial class flexi_mine_controller : MonoBehaviour
 				ride_titan_button.SetActive(false);
 			show_item_menu_gui_slots();
 			active_slot_buttons();
+			if (FmStatSharp.is_edit_mode)
+				FmPlanManager.SP.gameObject.SetActive(true);
 			player_obj.SendMessage(
 				"pause_player",
 				UnityEngine.SendMessageOptions.DontRequireReceiver
