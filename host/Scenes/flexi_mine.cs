@@ -218,8 +218,14 @@ public static partial class Scenes
         chatInput.AddComponent<ChatInput>();
         GameObject killLog = Child("kill_log_win", mainPanel);
 
+        GameObject planButton = Template("plan_button");
+        Label("plan_name", planButton);
+        planButton.AddComponent<BoxCollider>();
+        planButton.AddComponent<UIButtonMessage>().functionName = "on_plan_button";
         GameObject planPanel = Child("plan_file_panel", mainPanel);
-        planPanel.AddComponent<FmPlanManager>();
+        planPanel.SetActive(false);
+        planPanel.AddComponent<FmPlanManager>().plan_button_prefab = planButton;
+        planPanel.SetActive(true);
 
         GameObject msg = MessageTemplate("i_prefabMsg");
         GameObject msgRed = MessageTemplate("i_prefabMsgRed");
