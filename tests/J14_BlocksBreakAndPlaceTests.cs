@@ -83,6 +83,7 @@ public class J14_BlocksBreakAndPlaceTests
 			Host.Commands.Run("key Escape");
 			Player.Frames(2);
 			Host.Commands.Run("click plan_button(Clone)");
+			Player.Frames(1);
 			Host.Commands.Run("key Escape");
 			Player.Frames(2);
 			flexi_mine_controller.player_class_obj.weapon_slots[7] = 104;

@@ -60,7 +60,7 @@ public class J15_FirstPersonPlayerTests
 		Run("click ZOOM_BUTTON", "frames 30", "hold Mouse0", "frames 1", "release Mouse0", "frames 1");
 		Assert.Null(GameObject.Find("sniper_scope"));
 		Assert.Equal("4", Text("ammo_label"));
-		Run("click 'Reload Button'", "frames 1");
+		Run("click 'Reload Button'", "frames 2");
 		Assert.Equal("5", Text("ammo_label"));
 
 		Run("send FPSPlayer Damage 30", "frames 1");
