@@ -127,14 +127,8 @@ public class J13_BlockWorldMatchTests
 	[Fact]
 	public void Zombies_spawn_on_the_ground_even_at_the_far_edge()
 	{
-		Player.Reset();
-		MyField.FLDMAX = 1;
-		MyField.CHUNKMAX = 4;
-		MyField.CHUNKVMAX = 2;
-		MyField.CHUNKSZ = 16;
 		MyField.is_gene_terrain = true;
-		MyField.init_flds();
-		MyField.load_fld(MyField.flds[0, 0], false);
+		J14_BlocksBreakAndPlaceTests.SmallField();
 		for (int i = 0; i < 200; i++)
 			Assert.Equal(3.5f, flexi_mine_controller.get_enemy_spawn_pos(new Vector3(60f, 5f, 60f), 50).y);
 	}

@@ -126,8 +126,8 @@ public class J14_BlocksBreakAndPlaceTests
 		Assert.Equal(1 + 3 * 16 + 2 * 256, MyField.toIndex(1, 2, 3, 16));
 	}
 
-	[Fact]
-	public void A_change_at_a_chunk_border_marks_the_chunk_beside_it()
+	// One field of 4 x 2 x 4 chunks of 16, loaded.
+	internal static void SmallField()
 	{
 		Player.Reset();
 		MyField.FLDMAX = 1;
@@ -136,6 +136,12 @@ public class J14_BlocksBreakAndPlaceTests
 		MyField.CHUNKSZ = 16;
 		MyField.init_flds();
 		MyField.load_fld(MyField.flds[0, 0], false);
+	}
+
+	[Fact]
+	public void A_change_at_a_chunk_border_marks_the_chunk_beside_it()
+	{
+		SmallField();
 		foreach (Chunk c in MyField.flds[0, 0].chunks) c.needBlockUpdate = false;
 		// Block (16, 3, 20), the first of chunk (1, 0, 1) on x, hit at its cell middle.
 		MyField.update_next_chunks(new Vector3(1, 0, 1), new float[] { 30f, 15.5f, 2.5f, 19.5f }, false, false, 3);
