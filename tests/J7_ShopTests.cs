@@ -22,6 +22,9 @@ public class J7_ShopTests
 
 	internal static string Label(string obj) { return GameObject.Find(obj).GetComponent<UILabel>().text; }
 
+	// Whether a part tab shows as the selected one.
+	static bool On(string tab) { return GameObject.Find(tab).GetComponent<UISprite>().color == Color.white; }
+
 	static string Listed()
 	{
 		return string.Join(",", GameObject.FindGameObjectsWithTag("Item").Select(i => i.GetComponent<shop_item>().name_obj.GetComponent<UILabel>().text));
@@ -55,6 +58,8 @@ public class J7_ShopTests
 		Run("click shop_btn_head", "frames 2");
 		Assert.Equal("CAP,HELMET", Listed());
 		Assert.Equal("Defence", Label("label_damage"));
+		Assert.True(On("shop_btn_head"));
+		Assert.False(On("shop_btn_weapon"));
 
 		Centre(1);
 		Run("click shop_btn_buy", "frames 2");
@@ -63,6 +68,10 @@ public class J7_ShopTests
 		Run("click shop_btn_equip", "frames 1");
 		Assert.Equal("head_default", PlayerPrefs.GetString("data_head_equipment"));
 		Assert.Equal(2700, PlayerPrefs.GetInt("data_total_gems", 0));
+
+		Run("click shop_btn_weapon", "frames 2");
+		Assert.False(On("shop_btn_head"));
+		Assert.True(On("shop_btn_weapon"));
 	}
 
 	[Fact]

@@ -55,6 +55,12 @@ public static partial class Scenes
         Button("shop_btn_body", root, shop, "select_body");
         Button("shop_btn_foot", root, shop, "select_foot");
         controller.weapon_button_obj = Button("shop_btn_weapon", root, shop, "select_weapon1");
+        // The two part tabs that ShopController turns on and off.
+        foreach (GameObject tab in new[] { controller.head_button_obj, controller.weapon_button_obj })
+        {
+            tab.AddComponent<UISprite>();
+            tab.AddComponent<shop_part_button>();
+        }
         Button("shop_btn_weapon2", root, shop, "select_weapon2");
         Button("shop_btn_buy", root, shop, "push_buy_button");
         Button("shop_btn_equip", root, shop, "push_equip_button");
