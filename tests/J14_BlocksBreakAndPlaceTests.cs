@@ -40,6 +40,10 @@ public class J14_BlocksBreakAndPlaceTests
 		Hit(-1f, 20, 28, 20);
 		Assert.Equal(new[] { 0, 0 }, new[] { MyField.getBlock(33, 5, 33), MyField.getBlock(20, 28, 20) });
 		Assert.Equal(63, slots.weapon_slots_num[2]);
+		// Another player's block lands with an empty slot in hand, turned as the sender had it.
+		slots.weapon_slots_num[2] = 0;
+		flexi_mine_controller.SP.rpc_damage(-10060f, new Vector3(39.5f, 3.5f, 39.5f));
+		Assert.Equal(10060, MyField.getBlock(40, 4, 40));
 	}
 
 	[Fact]

@@ -34,6 +34,9 @@ public class J17_CharacterModelTests
 		Assert.Equal(1.35f, titanObj.GetComponent<CapsuleCollider>().height, 3);
 		J15_FirstPersonPlayerTests.Run("send i_prefabTitan(Clone) set_weapon_skin 106");
 		Assert.True(titan.weapon_objs[1].activeSelf && titan.animator.GetBool("is_shoot"));
+		// Dead and back, the model holds the weapon it held before.
+		J15_FirstPersonPlayerTests.Run("call i_prefabTitan(Clone) PlayerMeshController.rpc_dead 0 0 0 0 0 0", "call i_prefabTitan(Clone) PlayerMeshController.rpc_respawn");
+		Assert.Equal(106, titan.current_weapon);
 		J15_FirstPersonPlayerTests.Run("send FPSPlayer set_selected_titan i_prefabTitan(Clone)", "key V", "frames 2");
 		Assert.True(titan.is_ridden && titan.is_self_mesh);
 		Assert.Equal(Vector3.one * 0.01f, titan.right_hand_obj.transform.localScale);

@@ -38,6 +38,7 @@ public class J20_RacingTests
 		Assert.All(hf_game_field.gene_field_array_index, i => Assert.Contains(i, FmStatSharp.road_array));
 		Assert.Equal(6, hf_game_field.SP.spawn_pos_objs.Length);
 		Assert.Equal(6, Named("drum(Clone)").Length);
+		Assert.All(Named("drum(Clone)"), d => Assert.Equal(270f, d.transform.eulerAngles.x, 3));
 		// The course lies free inside the move range: dropped beside each drum, the player lands on the course's ground.
 		foreach (GameObject d in Named("drum(Clone)"))
 		{
@@ -75,8 +76,16 @@ public class J20_RacingTests
 		GameObject item = Named("i_prefabItemShield(Clone)").Concat(Named("i_prefabItemSpeed(Clone)")).Single();
 		Assert.Equal(at, item.transform.position);
 
-		// A speed item boosts the player who runs into it (on the last tile, past the block world).
+		// A speed item boosts the player who runs into it (on the last tile, past the block world),
+		// and no one when another body does.
 		flexi_mine_controller c = flexi_mine_controller.SP;
+		GameObject other = new GameObject("other_player");
+		other.AddComponent<CharacterController>().transform.position = new Vector3(80, 0.5f, 25);
+		Put(c.i_prefabItemSpeed, other.transform.position);
+		Put(c.i_prefabItemCapsule, other.transform.position);
+		Player.Frames(2);
+		Assert.Equal(1f, GlobalSpeed());
+		Assert.False(hf_racing_item_button.SP.gameObject.activeSelf);
 		Transform player = flexi_mine_controller.player_obj.transform;
 		player.position = new Vector3(80, 0.5f, 15);
 		Put(c.i_prefabItemSpeed, player.position);

@@ -295,7 +295,6 @@ public class PlayerMeshController : MonoBehaviour
 	[RPC]
 	public virtual void set_weapon_skin(int weapon_type)
 	{
-		pre_invisible_weapon = current_weapon;
 		current_weapon = weapon_type;
 		hide_all_weapons();
 		if (is_self_mesh) return;
@@ -492,6 +491,7 @@ public class PlayerMeshController : MonoBehaviour
 	{
 		var comps = chara_mesh_comps;
 		foreach(SkinnedMeshRenderer ua in comps) ua.enabled = false;
+		pre_invisible_weapon = current_weapon;
 		set_weapon_skin(0);
 	}
 	

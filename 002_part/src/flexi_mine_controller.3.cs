@@ -442,10 +442,10 @@ public partial class flexi_mine_controller : MonoBehaviour
             for (int magic_range = 0; magic_range <= search_range * 2; magic_range++)
             {
                 fx = Mathf.Max(player_current_fld.x - search_range, 0);
-                while (fx < Mathf.Min(player_current_fld.x + search_range, MyField.FLDMAX))
+                while (fx < Mathf.Min(player_current_fld.x + search_range + 1, MyField.FLDMAX))
                 {
                     fz = Mathf.Max(player_current_fld.z - search_range, 0);
-                    while (fz < Mathf.Min(player_current_fld.z + search_range, MyField.FLDMAX))
+                    while (fz < Mathf.Min(player_current_fld.z + search_range + 1, MyField.FLDMAX))
                     {
                         if (Mathf.Abs(fx - player_current_fld.x) + Mathf.Abs(fz - player_current_fld.z) != magic_range){
                             fz++;

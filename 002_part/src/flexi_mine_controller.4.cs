@@ -341,7 +341,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 	{
 		if (enemy_spawn_objs != null && enemy_spawn_objs.Length > 0)
 		{
-			int num = (int)Mathf.Floor(UnityEngine.Random.Range(0f, 1f) * (float)enemy_spawn_objs.Length);
+			int num = UnityEngine.Random.Range(0, enemy_spawn_objs.Length);
 			return enemy_spawn_objs[num].transform.position;
 		}
 		return new Vector3(10f, 10f, 10f);
@@ -351,7 +351,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 	{
 		if (player_spawn_objs != null && player_spawn_objs.Length > 0)
 		{
-			int num = (int)Mathf.Floor(UnityEngine.Random.Range(0f, 1f) * (float)player_spawn_objs.Length);
+			int num = UnityEngine.Random.Range(0, player_spawn_objs.Length);
 			return player_spawn_objs[num].transform.position;
 		}
 		return new Vector3(10f, 10f, 10f);
@@ -450,7 +450,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 			MyField.setBlock((int)damage_block_pos.x, (int)damage_block_pos.y, (int)damage_block_pos.z, 0);
 			MyField.setSunlight((int)damage_block_pos.x, (int)damage_block_pos.y, (int)damage_block_pos.z, 7);
 		}
-		else if (player_class_obj.weapon_slots_num[current_cursor_index - 1] > 0)
+		else if (is_rpc || player_class_obj.weapon_slots_num[current_cursor_index - 1] > 0)
 		{
 			if (!(damage_block_pos.y < (float)(MyField.CHUNKVMAX * MyField.CHUNKSZ - 5)))
 			{
@@ -459,7 +459,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 			}
 			if (Network.peerType != NetworkPeerType.Disconnected && !is_rpc)
 			{
-				s_networkView.RPC("rpc_damage", RPCMode.Others, -1f * (float)current_set_block, new Vector3(_param[1], _param[2], _param[3]));
+				s_networkView.RPC("rpc_damage", RPCMode.Others, -1f * (float)(current_set_block + (flexi_block_util.is_rotatable(current_set_block) ? get_rot_num() * 10000 : 0)), new Vector3(_param[1], _param[2], _param[3]));
 			}
 			Vector3 currentBlockPos = MyField.getCurrentBlockPos(player_obj.transform.position);
 			Vector3 currentBlockPos2 = MyField.getCurrentBlockPos(player_obj.transform.position + new Vector3(0f, 1f, 0f));
@@ -501,7 +501,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 				num4 = Mathf.Abs(num5);
 			}
 			num = num4;
-			if (flexi_block_util.is_rotatable(num))
+			if (flexi_block_util.is_rotatable(num) && !is_rpc)
 			{
 				num += get_rot_num() * 10000;
 			}

@@ -129,9 +129,8 @@ public class flexi_weapon_win : MonoBehaviour {
 		this.damage_num_comp.text     = (cur_weapon.init_damage + cur_weapon.upd_damage * this.damage_level).ToString();
 		this.fire_late_num_comp.text  = cur_weapon.init_fire_rate;
 		this.mag_size_num_comp.text   = (cur_weapon.init_mag_size + cur_weapon.upd_mag_size * this.mag_size_level).ToString();
-		// The bracketed figure uses only the initial magazine count and size, so it does not
-		// change with either upgrade level.
-		this.mags_num_comp.text       = (cur_weapon.init_mags + cur_weapon.upd_mags * mags_level).ToString() + "(" + (cur_weapon.init_mags * cur_weapon.init_mag_size).ToString() + ")";
+		// The bracketed figure is the total ammo: upgraded magazine count times upgraded size.
+		this.mags_num_comp.text       = (cur_weapon.init_mags + cur_weapon.upd_mags * mags_level).ToString() + "(" + ((cur_weapon.init_mags + cur_weapon.upd_mags * mags_level) * (cur_weapon.init_mag_size + cur_weapon.upd_mag_size * this.mag_size_level)).ToString() + ")";
 		
 		this.damage_upd_num_comp.text = "+" + cur_weapon.upd_damage.ToString();
 		this.mag_size_upd_num_comp.text = "+" + cur_weapon.upd_mag_size.ToString();

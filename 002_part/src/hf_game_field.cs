@@ -90,7 +90,7 @@ public class hf_game_field : MonoBehaviour
 		
 		spawn_drum_objs = GameObject.FindGameObjectsWithTag ("drum_spawn_point");
 		for (int i = 0; i < UnityScript.Lang.Extensions.get_length (spawn_drum_objs); i++) {
-			GameObject drum_obj = (GameObject)(Instantiate (prefab_drum, spawn_drum_objs [i].transform.position, Quaternion.EulerAngles (-90, 0, 0)));
+			GameObject drum_obj = (GameObject)(Instantiate (prefab_drum, spawn_drum_objs [i].transform.position, Quaternion.Euler (-90, 0, 0)));
 			if (Network.peerType != NetworkPeerType.Disconnected) {
 				NetworkViewID drumViewID = Network.AllocateViewID ();
 				drum_obj.networkView.viewID = drumViewID;

@@ -44,8 +44,10 @@ public class hf_item : MonoBehaviour
 	public virtual void OnTriggerEnter (Collider other)
 	{
 		if (item_type == 1) {
-			// The boost always goes to the local player object, whoever entered the trigger.
-			flexi_mine_controller.player_obj.SendMessage ("boost_speed", SendMessageOptions.DontRequireReceiver);
+			// The boost goes to the local player, and only when it entered the trigger.
+			if (other.gameObject == flexi_mine_controller.player_obj) {
+				flexi_mine_controller.player_obj.SendMessage ("boost_speed", SendMessageOptions.DontRequireReceiver);
+			}
 		} else if ((item_type == 2)) {
 			Debug.Log ("SHIELD!!!!");
 		} else if ((item_type == 3)) {
@@ -53,7 +55,9 @@ public class hf_item : MonoBehaviour
 			other.gameObject.SendMessage ("play_item_sound", SendMessageOptions.DontRequireReceiver);
 			// Flooring 0..4.99 yields 0 to 4.
 			int randomValue = (int)(Mathf.Floor (Random.Range (0, (4.99f - 0))));
-			hf_racing_item_button.SP.set_item_sprite (randomValue);
+			if (other.gameObject == flexi_mine_controller.player_obj) {
+				hf_racing_item_button.SP.set_item_sprite (randomValue);
+			}
 		}
 		if ((!is_persistent)) {
 			destroy_item ();

@@ -117,8 +117,7 @@ public class shop_item : MonoBehaviour {
 			} else {
 				this.is_own = false;
 			}
-			// is_equiped is only ever set to true here, never cleared, so an entry reused for
-			// another item keeps the flag.
+			this.is_equiped = false;
 			if(DataController.data_head_equipment == item_name) this.is_equiped = true;
 			if(DataController.data_body_equipment == item_name) this.is_equiped = true;
 			if(DataController.data_foot_equipment == item_name) this.is_equiped = true;

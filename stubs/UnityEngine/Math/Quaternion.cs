@@ -26,13 +26,6 @@ namespace UnityEngine
 		}
 		public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
 
-		// The obsolete form takes radians.
-		[Obsolete("Use Quaternion.Euler instead. This function was deprecated because it uses radians instead of degrees")]
-		public static Quaternion EulerAngles(float x, float y, float z)
-		{
-			return Euler(x * Mathf.Rad2Deg, y * Mathf.Rad2Deg, z * Mathf.Rad2Deg);
-		}
-
 		public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
 		// Degrees in [0, 360), the inverse of Euler (z, then x, then y).
