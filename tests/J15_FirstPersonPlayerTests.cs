@@ -83,7 +83,16 @@ public class J15_FirstPersonPlayerTests
 		Assert.False(p.is_riding_titan);
 		Assert.Equal(105, flexi_mine_controller.player_class_obj.weapon_slots[0]);
 
-		Run("send FPSPlayer Damage 200", "frames 200");
+		// With no weapon in hand the player, camera and sticks still run, and a blast or a stomp
+		// shakes the camera alone.
+		StringWriter log = new StringWriter();
+		TextWriter stdout = Console.Out;
+		Console.SetOut(log);
+		try { Run("call FPSPlayer vp_FPSPlayer.SetWeapon 0", "frames 30", "call FPSCamera vp_FPSCamera.DoBomb 1", "call FPSCamera vp_FPSCamera.DoStomp 1"); }
+		finally { Console.SetOut(stdout); }
+		Assert.DoesNotContain("Error", log.ToString());
+
+		Run("call FPSPlayer vp_FPSPlayer.SetWeapon 1", "frames 30", "send FPSPlayer Damage 200", "frames 200");
 		Assert.Equal("menu_result", Application.loadedLevelName);
 	}
 

@@ -150,7 +150,7 @@ public class J21_SceneHelpersTests
 	public void calneniaScreenCapture_saves_when_C_is_released()
 	{
 		Run("platform Android", "add cap calneniaScreenCapture", "hold C", "frames 3");
-		string file = Path.Combine(Application.persistentDataPath, Time.deltaTime.ToString() + ".png");
+		string file = Path.Combine(Application.persistentDataPath, (Time.time + Time.deltaTime).ToString() + ".png");
 		Assert.False(File.Exists(file));
 		Host.Commands.Run("release C");
 		Player.Frames(1);

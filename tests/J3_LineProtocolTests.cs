@@ -37,6 +37,8 @@ public class J3_LineProtocolTests {
 			Assert.Equal("{\"a\":[1,\"x\\\"y\"],\"b\":null}", Assert.Single(got).ToString());
 			Assert.Null(RoundTrip(ps, "not json"));
 			Assert.Equal("[true]", Assert.Single(RoundTrip(ps, "[true]")).ToString());
+			ps.writeSocket("[1]");
+			Assert.Equal(2, RoundTrip(ps, "[2]").Count);
 			Assert.Equal("{\"method\":\"hogemethod\",\"params\":[1,2,\"hoge\"]}", ps.jsonFromCS().ToString());
 			ps.closeSocket();
 			Assert.False(ps.isReady());

@@ -183,6 +183,8 @@ public class FlexiJoystickController : MonoBehaviour {
 
 		if(unable) return;
 		if(is_second_stick){
+			// With no weapon in hand there is nothing to fire.
+			if(player_cont.CurrentShooter == null) return;
 			if(player_cont.CurrentShooter.is_second_fire){
 				// In second-fire mode a punch fires only on release, when the last pressed frame
 				// had squared deflection at least 0.025 (about 0.16 of stick travel).
@@ -200,9 +202,13 @@ public class FlexiJoystickController : MonoBehaviour {
 			}
 			
 			// Stored after the fire check so the next frame sees this frame's state; delta values
-			// stay from the last strong stick input.
+			// stay from the last strong stick input until the stick is let go.
 			pre_delta_amount = delta_x*delta_x + delta_y*delta_y;
 			pre_frame_on = joystick_cont.isPressed;
+			if(!pre_frame_on){
+				delta_x = 0f;
+				delta_y = 0f;
+			}
 		}
 
 	}

@@ -11,8 +11,8 @@ public class calneniaScreenCapture : MonoBehaviour {
 	void Update () {
 		if(Input.GetKeyUp(KeyCode.C))
 		{
-		 	// Named from deltaTime, so two captures can share a name and overwrite each other.
-		 	Application.CaptureScreenshot(Time.deltaTime.ToString()+ ".png");
+		 	// Named from the time since start, so each capture gets its own file.
+		 	Application.CaptureScreenshot(Time.time.ToString()+ ".png");
 		}
 	}
 }

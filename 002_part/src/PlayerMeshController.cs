@@ -653,6 +653,12 @@ public class PlayerMeshController : MonoBehaviour
 	
 	[RPC]
 	public virtual void change_skin(int[] p_skin_ind) { chara_skin_comp.change_skin(p_skin_ind); }
+
+	[RPC]
+	public virtual void rpc_change_skin(int p_skin_0, int p_skin_1, int p_skin_2, int p_skin_3, int p_skin_4, int p_skin_5)
+	{
+		chara_skin_comp.change_skin(p_skin_0, p_skin_1, p_skin_2, p_skin_3, p_skin_4, p_skin_5);
+	}
 	
 	public virtual void set_player_color(int p_color_index)
 	{

@@ -66,10 +66,15 @@ public class ProtocolScript : MonoBehaviour {
 		if (!socketReady) {
 			return String.Empty;
 		}
-		// Returns at once when nothing has arrived; ReadLine can still wait for the rest of a
-		// line.
+		// Returns at once when nothing has arrived; the read can still wait for the rest of a
+		// line. It takes one byte at a time, so a later line stays in the socket for
+		// DataAvailable to see.
 		if (theStream.DataAvailable) {
-			String result = theReader.ReadLine();
+			MemoryStream line = new MemoryStream();
+			for (int b = theStream.ReadByte(); b != '\n' && b != -1; b = theStream.ReadByte()) {
+				line.WriteByte((byte)b);
+			}
+			String result = System.Text.Encoding.UTF8.GetString(line.ToArray()).TrimEnd('\r');
 			return result;
 		}
 		return String.Empty;

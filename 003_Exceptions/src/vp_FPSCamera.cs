@@ -331,6 +331,9 @@ public class vp_FPSCamera : vp_Component
         if( !is_pause )
 		    UpdateMouseLook();
 
+        if( m_CurrentShooter == null )
+            return;
+
         if( m_CurrentShooter.AmmoMaxCount == 999999 )
         {
             if( ammo_label_comp.text != "--" )
@@ -956,7 +959,8 @@ public class vp_FPSCamera : vp_Component
 
 		AddRollForce(roll);
 		DoEarthQuake(earthQuakeForce.x, earthQuakeForce.y, earthQuakeTime, earthQuakeWeaponShakeFactor, earthQuakeCameraRollFactor);
-		CurrentWeapon.AddForce(weaponPositionForce, weaponRotationForce);
+		if (CurrentWeapon != null)
+			CurrentWeapon.AddForce(weaponPositionForce, weaponRotationForce);
 	}
 
 
@@ -965,7 +969,8 @@ public class vp_FPSCamera : vp_Component
 	public void DoStomp(float force)
 	{
 		AddForce2(new Vector3(0, -1, 0) * force);
-		CurrentWeapon.AddForce(Vector3.zero, new Vector3(-0.25f, 0, 0) * force);
+		if (CurrentWeapon != null)
+			CurrentWeapon.AddForce(Vector3.zero, new Vector3(-0.25f, 0, 0) * force);
 	}
 
 
@@ -1184,10 +1189,11 @@ public class vp_FPSCamera : vp_Component
 
             // The max ammo value 999999 marks unlimited ammo and is shown as "--". Update uses the
             // same marker.
-            if (m_CurrentShooter.AmmoMaxCount == 999999)
-                max_ammo_label_comp.text = "--";
-            else
-                max_ammo_label_comp.text = m_CurrentShooter.AmmoMaxCount.ToString();
+            if (m_CurrentShooter != null)
+                if (m_CurrentShooter.AmmoMaxCount == 999999)
+                    max_ammo_label_comp.text = "--";
+                else
+                    max_ammo_label_comp.text = m_CurrentShooter.AmmoMaxCount.ToString();
 
             if (m_CurrentWeapon != null)
             {

@@ -636,7 +636,8 @@ public class vp_FPSController : vp_Component
 
 	/// <summary>
 	/// Splits the blocked distance between external force and throttle in proportion to their
-	/// squared horizontal sizes, then converts it to speed by dividing by the frame delta.
+	/// squared horizontal sizes, then converts it to speed by dividing by the frame delta. With
+	/// neither moving sideways there is nothing to split.
 	/// </summary>
 	protected void AbsorbHorisontalForce(Vector3 impact)
 	{
@@ -646,6 +647,10 @@ public class vp_FPSController : vp_Component
 		float motorMagn = Vector3.Scale(m_MotorThrottle, new Vector3(1, 0, 1)).sqrMagnitude;
 
 		float magn = externalMagn + motorMagn;
+		if (magn == 0f)
+		{
+			return;
+		}
 
 		externalMagn /= magn;
 		motorMagn /= magn;

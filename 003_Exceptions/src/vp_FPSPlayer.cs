@@ -250,7 +250,9 @@ public class vp_FPSPlayer : MonoBehaviour
 
 		self_mesh_obj.SendMessage ("change_skin", FmStatSharp.player_skin_ind, SendMessageOptions.DontRequireReceiver);
 		if (Network.peerType != NetworkPeerType.Disconnected) {
-			networkView.RPC ("change_skin", RPCMode.OthersBuffered, FmStatSharp.player_skin_ind);
+			networkView.RPC ("rpc_change_skin", RPCMode.OthersBuffered, FmStatSharp.player_skin_ind[0], FmStatSharp.player_skin_ind[1]
+			                , FmStatSharp.player_skin_ind[2], FmStatSharp.player_skin_ind[3]
+			                , FmStatSharp.player_skin_ind[4], FmStatSharp.player_skin_ind[5]);
 		}
 
 
@@ -402,7 +404,7 @@ public class vp_FPSPlayer : MonoBehaviour
 					get_into_titan();
 				} else if (Network.peerType == NetworkPeerType.Disconnected) {
 					get_into_titan();
-				} else {
+				} else if (selected_titan_obj != null) {
 					// send the message from client(player) to server.
 					networkView.RPC ("request_get_into_titan", RPCMode.Server, Network.player, selected_titan_obj.networkView.viewID);
 				}
@@ -710,7 +712,7 @@ public class vp_FPSPlayer : MonoBehaviour
 		
 		// special case
 		// reload during firing => aiming off, enemy can see player's weapon don't aimed at enemy.
-		if (Time.time < CurrentShooter.m_NextAllowedFireTime) {		// reload or cooldown
+		if (CurrentShooter != null && Time.time < CurrentShooter.m_NextAllowedFireTime) {		// reload or cooldown
 			if (CurrentShooter.is_sniper && is_zoom) {
 				SetState ("Zoom", false);
 
@@ -1873,6 +1875,10 @@ public class vp_FPSPlayer : MonoBehaviour
 	
 	public void update_accuracy() {
 		
+		if (CurrentShooter == null) {			// no weapon in hand
+			return;
+		}
+
 		if (FmStatSharp.is_edit_mode) {
 			shoot_accuracy = 0.0f;
 
