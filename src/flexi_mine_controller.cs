@@ -1012,13 +1012,13 @@ public void get_item_coin(int p_coin) {
 }
 
 // The server sends the race course's tile indices; each client builds the same course.
-public void send_game_field_array(int[] p_array) {
-  networkView.RPC("rpc_game_field_array", RPCMode.OthersBuffered, p_array);
+public void send_game_field_array(int[] p_tile_indices) {
+  networkView.RPC("rpc_game_field_array", RPCMode.OthersBuffered, p_tile_indices);
 }
 
 [RPC]
-public void rpc_game_field_array(int[] p_array) {
-  hf_game_field.SP.generate_field_from_array(hf_game_field.field_x_num, hf_game_field.field_z_num, p_array);
+public void rpc_game_field_array(int[] p_tile_indices) {
+  hf_game_field.SP.generate_field_from_array(hf_game_field.field_x_num, hf_game_field.field_z_num, p_tile_indices);
 }
 
 // A hit from p_offset (its source less the player's position): its bearing against the way the
