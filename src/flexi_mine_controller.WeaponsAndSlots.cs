@@ -30,7 +30,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 			load_plan_to_chunk(
 				i_prefabMultiPreviewObjCube,
 				"_dbn_house1.plan",
-				new UnityEngine.Vector3((float)10, (float)10, (float)10)
+				new UnityEngine.Vector3(10f, 10f, 10f)
 			);
 		if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.M))
 		{
@@ -45,10 +45,8 @@ public partial class flexi_mine_controller : MonoBehaviour
 			yield return null;
 			StartCoroutine_Auto(
 				TakeScreenShot(
-					RuntimeServices.op_Addition(
-						"screenShot",
-						System.DateTime.Now.ToString("-MM-dd-yyyy--hh-mm-ss")
-					)
+					"screenShot"
+						+ System.DateTime.Now.ToString("-MM-dd-yyyy--hh-mm-ss")
 				)
 			);
 			yield return null;
@@ -177,7 +175,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 				UnityEngine.SendMessageOptions.DontRequireReceiver
 			);
 			// Closing the menu always restores normal time, including after an offline pause.
-			UnityEngine.Time.timeScale = (float)1;
+			UnityEngine.Time.timeScale = 1f;
 			FmPlanManager.SP.close_plan_file_panel();
 		}
 		else
@@ -204,7 +202,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 			// Time only stops offline. In a network game the world keeps running while the menu is
 			// open.
 			if (UnityEngine.Network.peerType == UnityEngine.NetworkPeerType.Disconnected)
-				UnityEngine.Time.timeScale = (float)0;
+				UnityEngine.Time.timeScale = 0f;
 		}
 	}
 
@@ -243,7 +241,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 				player_camera_comp
 					.m_Weapons[num1 - 1]
 					.GetComponent(typeof(vp_FPSShooter))).weapon_ammos =
-				(int)player_class_obj.weapon_slots_num[cwi - 1];
+				player_class_obj.weapon_slots_num[cwi - 1];
 		}
 		player_obj.SendMessage(
 			"SetWeapon",
@@ -294,12 +292,12 @@ public partial class flexi_mine_controller : MonoBehaviour
 			preview_obj = load_plan_to_chunk(
 				SP.i_prefabMultiPreviewObjCube,
 				FmStatManager.current_plan_file_path,
-				new UnityEngine.Vector3((float)10, (float)-100, (float)10)
+				new UnityEngine.Vector3(10f, -100f, 10f)
 			);
 			// The cursor rotation is reset before parenting, so the preview's local offset is
 			// applied with no rotation.
 			SP.cursor_cube_obj.transform.rotation = UnityEngine.Quaternion.Euler(
-				new UnityEngine.Vector3((float)0, (float)0, (float)0)
+				new UnityEngine.Vector3(0f, 0f, 0f)
 			);
 			preview_obj.transform.parent = SP.cursor_cube_obj.transform;
 			preview_obj.transform.localPosition = new UnityEngine.Vector3(
@@ -325,13 +323,13 @@ public partial class flexi_mine_controller : MonoBehaviour
 		// the hand skin index, and entry 2 is 1 when the item is a block weapon.
 		return new int[3]
 		{
-			!RuntimeServices.EqualityOperator(weaponFromIconId, null)
+			weaponFromIconId != null
 				? weaponFromIconId.player_model_index
 				: 5,
-			!RuntimeServices.EqualityOperator(weaponFromIconId, null)
+			weaponFromIconId != null
 				? weaponFromIconId.hand_model_index
 				: 3,
-			!RuntimeServices.EqualityOperator(weaponFromIconId, null)
+			weaponFromIconId != null
 				? weaponFromIconId.block_weapon
 				: 1
 		};
@@ -404,7 +402,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 		{
 			gameObject = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(
 				slot_button_prefab,
-				new UnityEngine.Vector3(start_x, start_y, (float)0),
+				new UnityEngine.Vector3(start_x, start_y, 0f),
 				UnityEngine.Quaternion.identity
 			);
 			// inactive_slot_buttons keeps buttons with this name visible, so the weapon row stays
@@ -422,12 +420,12 @@ public partial class flexi_mine_controller : MonoBehaviour
 			gameObject.transform.localPosition = new UnityEngine.Vector3(
 				start_x + 36 * index1,
 				start_y,
-				(float)0
+				0f
 			);
 			slot_array.Push(gameObject);
 			gameObject = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(
 				slot_num_prefab,
-				new UnityEngine.Vector3(start_x, start_y, (float)0),
+				new UnityEngine.Vector3(start_x, start_y, 0f),
 				UnityEngine.Quaternion.identity
 			);
 			gameObject.transform.parent = ui_main_panel_obj.transform;
@@ -435,7 +433,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 			gameObject.transform.localPosition = new UnityEngine.Vector3(
 				start_x + 16 + 36 * index1,
 				start_y - 18,
-				(float)0
+				0f
 			);
 			slot_num_label_array[index1] = gameObject;
 		}
@@ -445,7 +443,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 			{
 				gameObject = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(
 					slot_button_prefab,
-					new UnityEngine.Vector3(start_x, start_y, (float)0),
+					new UnityEngine.Vector3(start_x, start_y, 0f),
 					UnityEngine.Quaternion.identity
 				);
 				slotButtonStat = (slot_button_stat)gameObject.GetComponent(
@@ -460,19 +458,19 @@ public partial class flexi_mine_controller : MonoBehaviour
 				gameObject.transform.localPosition = new UnityEngine.Vector3(
 					start_x + 36 * index3,
 					start_y + 36 * (2 + index2),
-					(float)0
+					0f
 				);
 				slot_array.Push(gameObject);
 				gameObject = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(
 					slot_num_prefab,
-					new UnityEngine.Vector3(start_x, start_y, (float)0),
+					new UnityEngine.Vector3(start_x, start_y, 0f),
 					UnityEngine.Quaternion.identity
 				);
 				gameObject.transform.parent = ui_main_panel_obj.transform;
 				gameObject.transform.localPosition = new UnityEngine.Vector3(
 					start_x + 16 + 36 * index3,
 					start_y - 18 + 36 * (2 + index2),
-					(float)0
+					0f
 				);
 				slot_num_label_array[8 + index3 + index2 * 8] = gameObject;
 			}
@@ -546,7 +544,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 		if (num >= 100)
 		{
 			if (
-				RuntimeServices.op_Equality(slot_num_label_array, null)
+				slot_num_label_array == null
 				|| slot_num_label_array[num - 100] == null
 			)
 				return;
@@ -556,7 +554,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 			// items show a number.
 			if (
 				FmStatSharp.is_edit_mode
-				|| flexi_block_util.is_weapon((int)player_class_obj.weapon_slots[num - 100])
+				|| flexi_block_util.is_weapon(player_class_obj.weapon_slots[num - 100])
 				|| player_class_obj.weapon_slots[num - 100] == 0
 			)
 				uiLabel.text = string.Empty;
@@ -568,7 +566,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 		else
 		{
 			if (
-				RuntimeServices.op_Equality(slot_num_label_array, null)
+				slot_num_label_array == null
 				|| slot_num_label_array[num + 8] == null
 			)
 				return;
@@ -576,7 +574,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 			if (
 				FmStatSharp.is_edit_mode
 				|| flexi_block_util.is_weapon(
-					(int)player_class_obj.item_slots[
+					player_class_obj.item_slots[
 						num + player_class_obj.item_slot_page_index * 32
 					]
 				)
@@ -612,13 +610,13 @@ public partial class flexi_mine_controller : MonoBehaviour
 		}
 		else if (slotButtonStat.slot_id >= 100)
 			if (player_p_comp.is_riding_titan)
-				UnityEngine.Debug.Log((object)"Riding titan you cant change slots");
+				UnityEngine.Debug.Log("Riding titan you cant change slots");
 			else if (current_selected_slot == -1)
 			{
 				select_cursor_obj.transform.localPosition = new UnityEngine.Vector3(
 					start_x + 36 * (slotButtonStat.slot_id - 100),
 					start_y,
-					(float)40
+					40f
 				);
 				current_selected_slot = slotButtonStat.slot_id;
 				select_cursor_obj.SetActive(true);
@@ -677,7 +675,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 			select_cursor_obj.transform.localPosition = new UnityEngine.Vector3(
 				start_x + 36 * (slotButtonStat.slot_id % 8),
 				start_y + 36 * (2 + UnityEngine.Mathf.Floor(slotButtonStat.slot_id / 8)),
-				(float)40
+				40f
 			);
 			current_selected_slot = slotButtonStat.slot_id;
 			select_cursor_obj.SetActive(true);
@@ -736,14 +734,14 @@ public partial class flexi_mine_controller : MonoBehaviour
 		{
 			if (current_selected_slot >= 100)
 			{
-				player_class_obj.weapon_slots[current_selected_slot - 100] = (short)0;
+				player_class_obj.weapon_slots[current_selected_slot - 100] = 0;
 				player_class_obj.weapon_slots_num[current_selected_slot - 100] = 0;
 			}
 			else
 			{
 				player_class_obj.item_slots[
 					current_selected_slot + player_class_obj.item_slot_page_index * 32
-				] = (short)0;
+				] = 0;
 				player_class_obj.item_slots_num[
 					current_selected_slot + player_class_obj.item_slot_page_index * 32
 				] = 0;
@@ -768,18 +766,12 @@ public partial class flexi_mine_controller : MonoBehaviour
 		if (player_class_obj.item_slot_page_index >= 1)
 		{
 			player_class_obj.item_slot_page_index = 0;
-			uiLabel.text = RuntimeServices.op_Addition(
-				RuntimeServices.op_Addition(player_class_obj.item_slot_page_index + 1, "/"),
-				"2"
-			);
+			uiLabel.text = player_class_obj.item_slot_page_index + 1 + "/" + "2";
 		}
 		else
 		{
 			player_class_obj.item_slot_page_index = player_class_obj.item_slot_page_index + 1;
-			uiLabel.text = RuntimeServices.op_Addition(
-				RuntimeServices.op_Addition(player_class_obj.item_slot_page_index + 1, "/"),
-				"2"
-			);
+			uiLabel.text = player_class_obj.item_slot_page_index + 1 + "/" + "2";
 		}
 		refresh_slots();
 	}
