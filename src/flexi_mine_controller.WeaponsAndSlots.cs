@@ -125,10 +125,10 @@ public partial class flexi_mine_controller : MonoBehaviour
 	/// </summary>
 	public virtual void draw_bullet_line2(UnityEngine.Vector3[] p_pos)
 	{
-		UnityEngine.GameObject gameObject = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(
+		UnityEngine.GameObject lineObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(
 			SP.i_prefabBulletLine
 		);
-		UnityEngine.LineRenderer lineRenderer = (UnityEngine.LineRenderer)gameObject.GetComponent(
+		UnityEngine.LineRenderer lineRenderer = (UnityEngine.LineRenderer)lineObj.GetComponent(
 			typeof(UnityEngine.LineRenderer)
 		);
 		lineRenderer.SetPosition(0, p_pos[0]);
@@ -138,10 +138,10 @@ public partial class flexi_mine_controller : MonoBehaviour
 	[UnityEngine.RPC]
 	public virtual void rpc_dbl(UnityEngine.Vector3 s_pos, UnityEngine.Vector3 e_pos)
 	{
-		UnityEngine.GameObject gameObject = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(
+		UnityEngine.GameObject lineObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(
 			SP.i_prefabBulletLine
 		);
-		UnityEngine.LineRenderer lineRenderer = (UnityEngine.LineRenderer)gameObject.GetComponent(
+		UnityEngine.LineRenderer lineRenderer = (UnityEngine.LineRenderer)lineObj.GetComponent(
 			typeof(UnityEngine.LineRenderer)
 		);
 		lineRenderer.SetPosition(0, s_pos);
@@ -208,14 +208,14 @@ public partial class flexi_mine_controller : MonoBehaviour
 
 	public virtual void refresh_weapon_skin() => set_current_weapon(current_cursor_index);
 
-	public static void set_current_weapon(int cwi)
+	public static void set_current_weapon(int p_cursor_index)
 	{
 		// A dead player keeps the old cursor, block and weapon, because nothing below runs.
 		if (player_cont_comp.is_dead)
 			return;
 		player_obj.SendMessage("zoom_out", UnityEngine.SendMessageOptions.DontRequireReceiver);
-		int index = current_cursor_index;
-		current_cursor_index = cwi;
+		int oldCursorIndex = current_cursor_index;
+		current_cursor_index = p_cursor_index;
 		// Cursor index 1..8 maps to gui_chunk blocks 111..118, which init_gui_slots fills from
 		// weapon_slots[0..7]; cursor 3 reads blocks[113], i.e. weapon_slots[2].
 		current_set_block = gui_chunk.blocks[110 + current_cursor_index];
@@ -225,32 +225,32 @@ public partial class flexi_mine_controller : MonoBehaviour
 		UnityEngine.Vector3 cursorPos = weapon_cursor_obj.transform.localPosition;
 		cursorPos.x = cursorX;
 		weapon_cursor_obj.transform.localPosition = cursorPos;
-		int[] playerObjIndex = get_player_obj_index(gui_chunk.blocks[110 + index]);
-		int index2 = playerObjIndex[0];
-		int[] playerObjIndex2 = get_player_obj_index(current_set_block);
-		int num1 = playerObjIndex2[0];
-		int num2 = playerObjIndex2[1];
+		int[] oldObjIndex = get_player_obj_index(gui_chunk.blocks[110 + oldCursorIndex]);
+		int oldModelIndex = oldObjIndex[0];
+		int[] objIndex = get_player_obj_index(current_set_block);
+		int modelIndex = objIndex[0];
+		int skinIndex = objIndex[1];
 		// Only block weapons get the slot texture and take their ammo from this slot's count,
-		// weapon_slots_num[cwi - 1].
-		if (playerObjIndex2[2] == 1)
+		// weapon_slots_num[p_cursor_index - 1].
+		if (objIndex[2] == 1)
 		{
 			((uv_texture)weapon_cube_obj.GetComponent(typeof(uv_texture))).set_uv(
 				current_set_block
 			);
 			((vp_FPSShooter)
 				player_camera_comp
-					.m_Weapons[num1 - 1]
+					.m_Weapons[modelIndex - 1]
 					.GetComponent(typeof(vp_FPSShooter))).weapon_ammos =
-				player_class_obj.weapon_slots_num[cwi - 1];
+				player_class_obj.weapon_slots_num[p_cursor_index - 1];
 		}
 		player_obj.SendMessage(
 			"SetWeapon",
-			num1,
+			modelIndex,
 			UnityEngine.SendMessageOptions.DontRequireReceiver
 		);
 		hand_weapon_obj.SendMessage(
 			"setWeaponSkin",
-			num2,
+			skinIndex,
 			UnityEngine.SendMessageOptions.DontRequireReceiver
 		);
 		player_obj.SendMessage(
@@ -318,19 +318,19 @@ public partial class flexi_mine_controller : MonoBehaviour
 		// {5, 3, 1}.
 		if (p_current_set_block == 0)
 			p_current_set_block = 103;
-		ShopItem weaponFromIconId = GameParams.GetWeaponFromIconId(p_current_set_block);
+		ShopItem weapon = GameParams.GetWeaponFromIconId(p_current_set_block);
 		// Entry 0 is a 1-based player model index (callers subtract 1 for m_Weapons), entry 1 is
 		// the hand skin index, and entry 2 is 1 when the item is a block weapon.
 		return new int[3]
 		{
-			weaponFromIconId != null
-				? weaponFromIconId.player_model_index
+			weapon != null
+				? weapon.player_model_index
 				: 5,
-			weaponFromIconId != null
-				? weaponFromIconId.hand_model_index
+			weapon != null
+				? weapon.hand_model_index
 				: 3,
-			weaponFromIconId != null
-				? weaponFromIconId.block_weapon
+			weapon != null
+				? weapon.block_weapon
 				: 1
 		};
 	}
@@ -392,91 +392,91 @@ public partial class flexi_mine_controller : MonoBehaviour
 
 	public virtual void create_slot_buttons()
 	{
-		UnityEngine.GameObject gameObject = null;
+		UnityEngine.GameObject slotObj = null;
 		slot_button_stat slotButtonStat = null;
 		UIButtonMessage uiButtonMessage = null;
 		// Label layout: 0..7 are the weapon row, 8..39 are item buttons 0..31 (item n uses label n
 		// + 8).
 		slot_num_label_array = new UnityEngine.GameObject[40];
-		for (int index1 = 0; index1 < 8; ++index1)
+		for (int column = 0; column < 8; ++column)
 		{
-			gameObject = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(
+			slotObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(
 				slot_button_prefab,
 				new UnityEngine.Vector3(start_x, start_y, 0f),
 				UnityEngine.Quaternion.identity
 			);
 			// inactive_slot_buttons keeps buttons with this name visible, so the weapon row stays
 			// on screen while the item grid is hidden.
-			gameObject.gameObject.name = "weapon_slot";
-			slotButtonStat = (slot_button_stat)gameObject.GetComponent("slot_button_stat");
+			slotObj.gameObject.name = "weapon_slot";
+			slotButtonStat = (slot_button_stat)slotObj.GetComponent("slot_button_stat");
 			// Weapon buttons get ids 100..107 and item buttons get 0..31. on_slot_button tells the
 			// rows apart by id >= 100.
-			slotButtonStat.slot_id = 100 + index1;
-			uiButtonMessage = (UIButtonMessage)gameObject.GetComponent(
+			slotButtonStat.slot_id = 100 + column;
+			uiButtonMessage = (UIButtonMessage)slotObj.GetComponent(
 				"UIButtonMessage"
 			);
 			uiButtonMessage.target = this.gameObject;
-			gameObject.transform.parent = ui_main_panel_obj.transform;
-			gameObject.transform.localPosition = new UnityEngine.Vector3(
-				start_x + 36 * index1,
+			slotObj.transform.parent = ui_main_panel_obj.transform;
+			slotObj.transform.localPosition = new UnityEngine.Vector3(
+				start_x + 36 * column,
 				start_y,
 				0f
 			);
-			slot_array.Push(gameObject);
-			gameObject = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(
+			slot_array.Push(slotObj);
+			slotObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(
 				slot_num_prefab,
 				new UnityEngine.Vector3(start_x, start_y, 0f),
 				UnityEngine.Quaternion.identity
 			);
-			gameObject.transform.parent = ui_main_panel_obj.transform;
+			slotObj.transform.parent = ui_main_panel_obj.transform;
 			// Each count label sits 16 right and 18 below its button.
-			gameObject.transform.localPosition = new UnityEngine.Vector3(
-				start_x + 16 + 36 * index1,
+			slotObj.transform.localPosition = new UnityEngine.Vector3(
+				start_x + 16 + 36 * column,
 				start_y - 18,
 				0f
 			);
-			slot_num_label_array[index1] = gameObject;
+			slot_num_label_array[column] = slotObj;
 		}
-		for (int index2 = 0; index2 < 4; ++index2)
+		for (int row = 0; row < 4; ++row)
 		{
-			for (int index3 = 0; index3 < 8; ++index3)
+			for (int column = 0; column < 8; ++column)
 			{
-				gameObject = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(
+				slotObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(
 					slot_button_prefab,
 					new UnityEngine.Vector3(start_x, start_y, 0f),
 					UnityEngine.Quaternion.identity
 				);
-				slotButtonStat = (slot_button_stat)gameObject.GetComponent(
+				slotButtonStat = (slot_button_stat)slotObj.GetComponent(
 					"slot_button_stat"
 				);
-				slotButtonStat.slot_id = index3 + index2 * 8;
-				uiButtonMessage = (UIButtonMessage)gameObject.GetComponent(
+				slotButtonStat.slot_id = column + row * 8;
+				uiButtonMessage = (UIButtonMessage)slotObj.GetComponent(
 					"UIButtonMessage"
 				);
 				uiButtonMessage.target = this.gameObject;
-				gameObject.transform.parent = ui_main_panel_obj.transform;
-				gameObject.transform.localPosition = new UnityEngine.Vector3(
-					start_x + 36 * index3,
-					start_y + 36 * (2 + index2),
+				slotObj.transform.parent = ui_main_panel_obj.transform;
+				slotObj.transform.localPosition = new UnityEngine.Vector3(
+					start_x + 36 * column,
+					start_y + 36 * (2 + row),
 					0f
 				);
-				slot_array.Push(gameObject);
-				gameObject = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(
+				slot_array.Push(slotObj);
+				slotObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(
 					slot_num_prefab,
 					new UnityEngine.Vector3(start_x, start_y, 0f),
 					UnityEngine.Quaternion.identity
 				);
-				gameObject.transform.parent = ui_main_panel_obj.transform;
-				gameObject.transform.localPosition = new UnityEngine.Vector3(
-					start_x + 16 + 36 * index3,
-					start_y - 18 + 36 * (2 + index2),
+				slotObj.transform.parent = ui_main_panel_obj.transform;
+				slotObj.transform.localPosition = new UnityEngine.Vector3(
+					start_x + 16 + 36 * column,
+					start_y - 18 + 36 * (2 + row),
 					0f
 				);
-				slot_num_label_array[8 + index3 + index2 * 8] = gameObject;
+				slot_num_label_array[8 + column + row * 8] = slotObj;
 			}
 		}
-		for (int index4 = 8; index4 < 40; ++index4)
-			slot_num_label_array[index4].SetActive(false);
+		for (int index = 8; index < 40; ++index)
+			slot_num_label_array[index].SetActive(false);
 		inactive_slot_buttons();
 	}
 
@@ -492,11 +492,11 @@ public partial class flexi_mine_controller : MonoBehaviour
 			object current = enumerator.Current;
 			if (!(current is UnityEngine.GameObject))
 				current = RuntimeServices.Coerce(current, typeof(UnityEngine.GameObject));
-			UnityEngine.GameObject gameObject = (UnityEngine.GameObject)current;
-			if (gameObject.name != "weapon_slot")
+			UnityEngine.GameObject slotObj = (UnityEngine.GameObject)current;
+			if (slotObj.name != "weapon_slot")
 			{
-				gameObject.SetActive(false);
-				UnityRuntimeServices.Update(enumerator, gameObject);
+				slotObj.SetActive(false);
+				UnityRuntimeServices.Update(enumerator, slotObj);
 			}
 		}
 		// Item count labels are hidden with their buttons. Weapon-row labels 0..7 stay.
@@ -516,9 +516,9 @@ public partial class flexi_mine_controller : MonoBehaviour
 			object current = enumerator.Current;
 			if (!(current is UnityEngine.GameObject))
 				current = RuntimeServices.Coerce(current, typeof(UnityEngine.GameObject));
-			UnityEngine.GameObject gameObject = (UnityEngine.GameObject)current;
-			gameObject.SetActive(true);
-			UnityRuntimeServices.Update(enumerator, gameObject);
+			UnityEngine.GameObject slotObj = (UnityEngine.GameObject)current;
+			slotObj.SetActive(true);
+			UnityRuntimeServices.Update(enumerator, slotObj);
 		}
 		for (int index = 8; index < 40; ++index)
 			slot_num_label_array[index].SetActive(true);
@@ -534,52 +534,52 @@ public partial class flexi_mine_controller : MonoBehaviour
 		refresh_slot_num(105);
 		refresh_slot_num(106);
 		refresh_slot_num(107);
-		for (int num = 0; num < 32; ++num)
-			refresh_slot_num(num);
+		for (int slotId = 0; slotId < 32; ++slotId)
+			refresh_slot_num(slotId);
 	}
 
-	public static void refresh_slot_num(int num)
+	public static void refresh_slot_num(int p_slot_id)
 	{
 		UILabel uiLabel = null;
-		if (num >= 100)
+		if (p_slot_id >= 100)
 		{
 			if (
 				slot_num_label_array == null
-				|| slot_num_label_array[num - 100] == null
+				|| slot_num_label_array[p_slot_id - 100] == null
 			)
 				return;
 			uiLabel = (UILabel)
-				slot_num_label_array[num - 100].GetComponent("UILabel");
+				slot_num_label_array[p_slot_id - 100].GetComponent("UILabel");
 			// The count is blank in edit mode, for weapons and for empty slots. Only stackable
 			// items show a number.
 			if (
 				FmStatSharp.is_edit_mode
-				|| flexi_block_util.is_weapon(player_class_obj.weapon_slots[num - 100])
-				|| player_class_obj.weapon_slots[num - 100] == 0
+				|| flexi_block_util.is_weapon(player_class_obj.weapon_slots[p_slot_id - 100])
+				|| player_class_obj.weapon_slots[p_slot_id - 100] == 0
 			)
 				uiLabel.text = string.Empty;
 			else
 				uiLabel.text = player_class_obj
-					.weapon_slots_num[num - 100]
+					.weapon_slots_num[p_slot_id - 100]
 					.ToString();
 		}
 		else
 		{
 			if (
 				slot_num_label_array == null
-				|| slot_num_label_array[num + 8] == null
+				|| slot_num_label_array[p_slot_id + 8] == null
 			)
 				return;
-			uiLabel = (UILabel)slot_num_label_array[num + 8].GetComponent("UILabel");
+			uiLabel = (UILabel)slot_num_label_array[p_slot_id + 8].GetComponent("UILabel");
 			if (
 				FmStatSharp.is_edit_mode
 				|| flexi_block_util.is_weapon(
 					player_class_obj.item_slots[
-						num + player_class_obj.item_slot_page_index * 32
+						p_slot_id + player_class_obj.item_slot_page_index * 32
 					]
 				)
 				|| player_class_obj.item_slots[
-					num + player_class_obj.item_slot_page_index * 32
+					p_slot_id + player_class_obj.item_slot_page_index * 32
 				]
 					== 0
 			)
@@ -587,7 +587,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 			else
 				uiLabel.text = player_class_obj
 					.item_slots_num[
-						num + player_class_obj.item_slot_page_index * 32
+						p_slot_id + player_class_obj.item_slot_page_index * 32
 					]
 					.ToString();
 		}
@@ -595,8 +595,8 @@ public partial class flexi_mine_controller : MonoBehaviour
 
 	public virtual void on_slot_button(UnityEngine.GameObject button_obj)
 	{
-		int num1;
-		int num2;
+		int blockId;
+		int blockCount;
 		slot_button_stat slotButtonStat = (slot_button_stat)button_obj.GetComponent(
 			"slot_button_stat"
 		);
@@ -623,21 +623,21 @@ public partial class flexi_mine_controller : MonoBehaviour
 			}
 			else
 			{
-				// Second click of a two-click swap. num1/num2 hold the clicked slot's id and count
+				// Second click of a two-click swap. blockId/blockCount hold the clicked slot's id and count
 				// so both sides can be overwritten. Clicking the same slot twice writes the values
 				// back unchanged.
-				num1 = player_class_obj.weapon_slots[slotButtonStat.slot_id - 100];
-				num2 = player_class_obj.weapon_slots_num[slotButtonStat.slot_id - 100];
+				blockId = player_class_obj.weapon_slots[slotButtonStat.slot_id - 100];
+				blockCount = player_class_obj.weapon_slots_num[slotButtonStat.slot_id - 100];
 				if (current_selected_slot >= 100)
 				{
 					player_class_obj.weapon_slots[slotButtonStat.slot_id - 100] =
 						player_class_obj.weapon_slots[current_selected_slot - 100];
 					player_class_obj.weapon_slots[current_selected_slot - 100] =
-						(short)num1;
+						(short)blockId;
 					player_class_obj.weapon_slots_num[slotButtonStat.slot_id - 100] =
 						player_class_obj.weapon_slots_num[current_selected_slot - 100];
 					player_class_obj.weapon_slots_num[current_selected_slot - 100] =
-						(short)num2;
+						(short)blockCount;
 				}
 				else
 				{
@@ -650,7 +650,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 					// page 1 is item_slots[37].
 					player_class_obj.item_slots[
 						current_selected_slot + player_class_obj.item_slot_page_index * 32
-					] = (short)num1;
+					] = (short)blockId;
 					player_class_obj.weapon_slots_num[slotButtonStat.slot_id - 100] =
 						player_class_obj.item_slots_num[
 							current_selected_slot
@@ -658,7 +658,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 						];
 					player_class_obj.item_slots_num[
 						current_selected_slot + player_class_obj.item_slot_page_index * 32
-					] = (short)num2;
+					] = (short)blockCount;
 				}
 				show_item_menu_gui_slots();
 				// Re-applies the active cursor slot, because the swap may have replaced what it
@@ -682,10 +682,10 @@ public partial class flexi_mine_controller : MonoBehaviour
 		}
 		else
 		{
-			num1 = player_class_obj.item_slots[
+			blockId = player_class_obj.item_slots[
 				slotButtonStat.slot_id + player_class_obj.item_slot_page_index * 32
 			];
-			num2 = player_class_obj.item_slots_num[
+			blockCount = player_class_obj.item_slots_num[
 				slotButtonStat.slot_id + player_class_obj.item_slot_page_index * 32
 			];
 			if (current_selected_slot >= 100)
@@ -693,11 +693,11 @@ public partial class flexi_mine_controller : MonoBehaviour
 				player_class_obj.item_slots[
 					slotButtonStat.slot_id + player_class_obj.item_slot_page_index * 32
 				] = player_class_obj.weapon_slots[current_selected_slot - 100];
-				player_class_obj.weapon_slots[current_selected_slot - 100] = (short)num1;
+				player_class_obj.weapon_slots[current_selected_slot - 100] = (short)blockId;
 				player_class_obj.item_slots_num[
 					slotButtonStat.slot_id + player_class_obj.item_slot_page_index * 32
 				] = player_class_obj.weapon_slots_num[current_selected_slot - 100];
-				player_class_obj.weapon_slots_num[current_selected_slot - 100] = (short)num2;
+				player_class_obj.weapon_slots_num[current_selected_slot - 100] = (short)blockCount;
 				set_current_weapon(current_cursor_index);
 			}
 			else
@@ -709,7 +709,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 				];
 				player_class_obj.item_slots[
 					current_selected_slot + player_class_obj.item_slot_page_index * 32
-				] = (short)num1;
+				] = (short)blockId;
 				player_class_obj.item_slots_num[
 					slotButtonStat.slot_id + player_class_obj.item_slot_page_index * 32
 				] = player_class_obj.item_slots_num[
@@ -717,7 +717,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 				];
 				player_class_obj.item_slots_num[
 					current_selected_slot + player_class_obj.item_slot_page_index * 32
-				] = (short)num2;
+				] = (short)blockCount;
 			}
 			show_item_menu_gui_slots();
 			current_selected_slot = -1;
@@ -778,49 +778,49 @@ public partial class flexi_mine_controller : MonoBehaviour
 
 	public virtual void change_to_titan_weapons()
 	{
-		int index1 = 0;
-		for (; index1 < 8; ++index1)
+		int cacheSlot = 0;
+		for (; cacheSlot < 8; ++cacheSlot)
 		{
 			// The player's own slots must be copied to the cash arrays before the titan's slots
 			// overwrite them.
-			player_class_obj.cash_weapon_slots[index1] = player_class_obj.weapon_slots[index1];
-			player_class_obj.cash_weapon_slots_num[index1] = player_class_obj.weapon_slots_num[
-				index1
+			player_class_obj.cash_weapon_slots[cacheSlot] = player_class_obj.weapon_slots[cacheSlot];
+			player_class_obj.cash_weapon_slots_num[cacheSlot] = player_class_obj.weapon_slots_num[
+				cacheSlot
 			];
 		}
-		int index2 = 0;
-		for (; index2 < 8; ++index2)
+		int titanSlot = 0;
+		for (; titanSlot < 8; ++titanSlot)
 		{
-			player_class_obj.weapon_slots[index2] = (short)TitanController
-				.current_weapon_slots[index2];
-			player_class_obj.weapon_slots_num[index2] = (short)TitanController
-				.current_weapon_slots_num[index2];
+			player_class_obj.weapon_slots[titanSlot] = (short)TitanController
+				.current_weapon_slots[titanSlot];
+			player_class_obj.weapon_slots_num[titanSlot] = (short)TitanController
+				.current_weapon_slots_num[titanSlot];
 		}
 		refresh_slots();
 	}
 
 	public virtual void back_to_player_weapons()
 	{
-		int index1 = 0;
-		for (; index1 < 8; ++index1)
+		int titanSlot = 0;
+		for (; titanSlot < 8; ++titanSlot)
 		{
 			// The titan's slots, including any swaps or spent counts, are stored back to
 			// TitanController before the player's cached slots are restored.
-			TitanController.current_weapon_slots[index1] = player_class_obj.weapon_slots[
-				index1
+			TitanController.current_weapon_slots[titanSlot] = player_class_obj.weapon_slots[
+				titanSlot
 			];
-			TitanController.current_weapon_slots_num[index1] = player_class_obj.weapon_slots_num[
-				index1
+			TitanController.current_weapon_slots_num[titanSlot] = player_class_obj.weapon_slots_num[
+				titanSlot
 			];
 		}
-		int index2 = 0;
-		for (; index2 < 8; ++index2)
+		int cacheSlot = 0;
+		for (; cacheSlot < 8; ++cacheSlot)
 		{
-			player_class_obj.weapon_slots[index2] = player_class_obj.cash_weapon_slots[
-				index2
+			player_class_obj.weapon_slots[cacheSlot] = player_class_obj.cash_weapon_slots[
+				cacheSlot
 			];
-			player_class_obj.weapon_slots_num[index2] = player_class_obj.cash_weapon_slots_num[
-				index2
+			player_class_obj.weapon_slots_num[cacheSlot] = player_class_obj.cash_weapon_slots_num[
+				cacheSlot
 			];
 		}
 		refresh_slots();
