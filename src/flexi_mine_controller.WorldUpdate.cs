@@ -210,7 +210,7 @@ public partial class flexi_mine_controller : MonoBehaviour
                             // The offset of -0.5 on x and z centres the object on the block cell.
                             // The satellite also sits one unit lower than the other map objects,
                             // and the -90 degree x rotation stands it upright.
-                            obj1 = (GameObject)(GameObject)Instantiate(SP.i_prefabSatellite, new Vector3(x, y, z) + new Vector3(- 0.5f, - 1f, - 0.5f), Quaternion.identity);
+                            obj1 = (GameObject)Instantiate(SP.i_prefabSatellite, new Vector3(x, y, z) + new Vector3(- 0.5f, - 1f, - 0.5f), Quaternion.identity);
                             obj1.gameObject.transform.rotation = Quaternion.Euler(- 90, 0, 0);
                             if (Network.peerType != NetworkPeerType.Disconnected) {
                                 // The view id is allocated here and sent with the RPC so that
@@ -226,17 +226,17 @@ public partial class flexi_mine_controller : MonoBehaviour
                         }
                     } else {
                         if (current_block == 199) {
-                            obj1 = (GameObject)(GameObject)Instantiate(SP.i_prefabEnemySpawn, new Vector3(x, y, z) + new Vector3(- 0.5f, - 0.5f, - 0.5f), Quaternion.identity);
+                            obj1 = (GameObject)Instantiate(SP.i_prefabEnemySpawn, new Vector3(x, y, z) + new Vector3(- 0.5f, - 0.5f, - 0.5f), Quaternion.identity);
                             // The spawn arrays are refetched after each new spawn point, so they
                             // hold every spawn point placed so far.
                             enemy_spawn_objs = GameObject.FindGameObjectsWithTag("enemy_spawn");
                         } else {
                             if (current_block == 205) {
-                                obj1 = (GameObject)(GameObject)Instantiate(SP.i_prefabPlayerSpawn, new Vector3(x, y, z) + new Vector3(- 0.5f, - 0.5f, - 0.5f), Quaternion.identity);
+                                obj1 = (GameObject)Instantiate(SP.i_prefabPlayerSpawn, new Vector3(x, y, z) + new Vector3(- 0.5f, - 0.5f, - 0.5f), Quaternion.identity);
                                 player_spawn_objs = GameObject.FindGameObjectsWithTag("player_spawn");
                             } else {
                                 if (current_block == 204) {
-                                    obj1 = (GameObject)(GameObject)Instantiate(i_prefabTntGene, new Vector3(x, y, z) + new Vector3(- 0.5f, - 0.5f, - 0.5f), Quaternion.identity);
+                                    obj1 = (GameObject)Instantiate(i_prefabTntGene, new Vector3(x, y, z) + new Vector3(- 0.5f, - 0.5f, - 0.5f), Quaternion.identity);
                                 }
                             }
                         }
@@ -267,7 +267,7 @@ public partial class flexi_mine_controller : MonoBehaviour
     [RPC]
     public virtual void rpc_satellite(Vector3 pos, Quaternion rot, NetworkViewID id1)
     {
-        GameObject temp_satellite = (GameObject)(GameObject)Instantiate(SP.i_prefabSatellite, pos, rot);
+        GameObject temp_satellite = (GameObject)Instantiate(SP.i_prefabSatellite, pos, rot);
         // The sender's view id is reused so that network messages reach this copy.
         temp_satellite.GetComponent<NetworkView>().viewID = id1;
         // The satellite list is refetched so it includes the copy just made.
@@ -277,7 +277,7 @@ public partial class flexi_mine_controller : MonoBehaviour
     [RPC]
     public virtual void rpc_sentry_gun(Vector3 pos, Quaternion rot, NetworkViewID id1, NetworkPlayer nplayer, int s_ammo, float a_power)
     {
-        GameObject gun_obj = (GameObject)(GameObject)Instantiate(SP.i_prefabSentryGun, pos, rot);
+        GameObject gun_obj = (GameObject)Instantiate(SP.i_prefabSentryGun, pos, rot);
         gun_obj.GetComponent<NetworkView>().viewID = id1;
         sentry_gun new_gun = (sentry_gun)gun_obj.GetComponent(typeof(sentry_gun));
         new_gun.owner = nplayer;
@@ -289,7 +289,7 @@ public partial class flexi_mine_controller : MonoBehaviour
     [RPC]
     public virtual void rpc_belt(Vector3 pos, Quaternion rot)
     {
-        GameObject temp_belt = (GameObject)(GameObject)Instantiate(SP.i_prefabBELT, pos, rot);
+        GameObject temp_belt = (GameObject)Instantiate(SP.i_prefabBELT, pos, rot);
     }
     
     public virtual bool isInViewFrustum(int bx, int by, int bz)
@@ -536,7 +536,7 @@ public partial class flexi_mine_controller : MonoBehaviour
                     // Each chunk's block object is created once, on first use, at its world
                     // position of local chunk * CHUNKSZ plus field * CHUNKMAX * CHUNKSZ.
                     if (((bool)target_chunk.block_obj) == false) {
-                        GameObject temp_obj = (GameObject)(GameObject)Instantiate(SP.i_prefabMultiCube, new Vector3(target_chunk.chx * MyField.CHUNKSZ + target_chunk.f_x * (MyField.CHUNKMAX * MyField.CHUNKSZ), target_chunk.chy * MyField.CHUNKSZ, target_chunk.chz * MyField.CHUNKSZ + target_chunk.f_z * (MyField.CHUNKMAX * MyField.CHUNKSZ)), Quaternion.identity);
+                        GameObject temp_obj = (GameObject)Instantiate(SP.i_prefabMultiCube, new Vector3(target_chunk.chx * MyField.CHUNKSZ + target_chunk.f_x * (MyField.CHUNKMAX * MyField.CHUNKSZ), target_chunk.chy * MyField.CHUNKSZ, target_chunk.chz * MyField.CHUNKSZ + target_chunk.f_z * (MyField.CHUNKMAX * MyField.CHUNKSZ)), Quaternion.identity);
                         temp_obj.name = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("chunk_", (target_chunk.chx + target_chunk.f_x * MyField.CHUNKMAX)), "_"), target_chunk.chy), "_"), (target_chunk.chz + target_chunk.f_z * MyField.CHUNKMAX));
                         target_chunk.block_obj = temp_obj;
                     }
@@ -556,7 +556,7 @@ public partial class flexi_mine_controller : MonoBehaviour
                     // cleared in other worlds so those chunks stop showing as pending.
                     if (FmStatSharp.world_type == 2) {
                         if (((bool)target_chunk.item_obj) == false) {
-                            GameObject temp_obj = (GameObject)(GameObject)Instantiate(SP.i_prefabMultiObjCube, new Vector3(target_chunk.chx * MyField.CHUNKSZ + target_chunk.f_x * (MyField.CHUNKMAX * MyField.CHUNKSZ), target_chunk.chy * MyField.CHUNKSZ, target_chunk.chz * MyField.CHUNKSZ + target_chunk.f_z * (MyField.CHUNKMAX * MyField.CHUNKSZ)), Quaternion.identity);
+                            GameObject temp_obj = (GameObject)Instantiate(SP.i_prefabMultiObjCube, new Vector3(target_chunk.chx * MyField.CHUNKSZ + target_chunk.f_x * (MyField.CHUNKMAX * MyField.CHUNKSZ), target_chunk.chy * MyField.CHUNKSZ, target_chunk.chz * MyField.CHUNKSZ + target_chunk.f_z * (MyField.CHUNKMAX * MyField.CHUNKSZ)), Quaternion.identity);
                             temp_obj.name = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("obj_", (target_chunk.chx + target_chunk.f_x * MyField.CHUNKMAX)), "_"), target_chunk.chy), "_"), (target_chunk.chz + target_chunk.f_z * MyField.CHUNKMAX));
                             target_chunk.item_obj = temp_obj;
                         }
@@ -574,7 +574,7 @@ public partial class flexi_mine_controller : MonoBehaviour
                     if (!is_just_update || is_imd == flag) {
                         if (FmStatSharp.world_type == 2) {
                             if (((bool)target_chunk.water_obj) == false) {
-                                GameObject temp_obj = (GameObject)(GameObject)Instantiate(SP.i_prefabMultiWaterCube, new Vector3(target_chunk.chx * MyField.CHUNKSZ + target_chunk.f_x * (MyField.CHUNKMAX * MyField.CHUNKSZ), target_chunk.chy * MyField.CHUNKSZ, target_chunk.chz * MyField.CHUNKSZ + target_chunk.f_z * (MyField.CHUNKMAX * MyField.CHUNKSZ)), Quaternion.identity);
+                                GameObject temp_obj = (GameObject)Instantiate(SP.i_prefabMultiWaterCube, new Vector3(target_chunk.chx * MyField.CHUNKSZ + target_chunk.f_x * (MyField.CHUNKMAX * MyField.CHUNKSZ), target_chunk.chy * MyField.CHUNKSZ, target_chunk.chz * MyField.CHUNKSZ + target_chunk.f_z * (MyField.CHUNKMAX * MyField.CHUNKSZ)), Quaternion.identity);
                                 temp_obj.name = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("water_", (target_chunk.chx + target_chunk.f_x * MyField.CHUNKMAX)), "_"), target_chunk.chy), "_"), (target_chunk.chz + target_chunk.f_z * MyField.CHUNKMAX));
                                 target_chunk.water_obj = temp_obj;
                             }
