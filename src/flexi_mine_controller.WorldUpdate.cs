@@ -176,7 +176,7 @@ public partial class flexi_mine_controller : MonoBehaviour
         if (FmStatSharp.is_edit_mode) {return ;}
         int valid_number = 0;
         int current_block = 0;
-        GameObject obj1 = null;
+        GameObject placed_obj = null;
         NetworkViewID view_id = default(NetworkViewID);
         // The bounds checks skip the last index on every axis, so blocks in the top layer and on
         // the far x and z faces are never read here.
@@ -210,33 +210,33 @@ public partial class flexi_mine_controller : MonoBehaviour
                             // The offset of -0.5 on x and z centres the object on the block cell.
                             // The satellite also sits one unit lower than the other map objects,
                             // and the -90 degree x rotation stands it upright.
-                            obj1 = (GameObject)Instantiate(SP.i_prefabSatellite, new Vector3(x, y, z) + new Vector3(- 0.5f, - 1f, - 0.5f), Quaternion.identity);
-                            obj1.gameObject.transform.rotation = Quaternion.Euler(- 90, 0, 0);
+                            placed_obj = (GameObject)Instantiate(SP.i_prefabSatellite, new Vector3(x, y, z) + new Vector3(- 0.5f, - 1f, - 0.5f), Quaternion.identity);
+                            placed_obj.gameObject.transform.rotation = Quaternion.Euler(- 90, 0, 0);
                             if (Network.peerType != NetworkPeerType.Disconnected) {
                                 // The view id is allocated here and sent with the RPC so that
                                 // every peer's copy shares the same NetworkView. Because of
                                 // OthersBuffered, players who join later still receive the
                                 // satellite.
                                 view_id = Network.AllocateViewID();
-                                obj1.GetComponent<NetworkView>().viewID = view_id;
-                                GetComponent<NetworkView>().RPC("rpc_satellite", RPCMode.OthersBuffered, new object[] {obj1.transform.position, obj1.transform.rotation, view_id});
+                                placed_obj.GetComponent<NetworkView>().viewID = view_id;
+                                GetComponent<NetworkView>().RPC("rpc_satellite", RPCMode.OthersBuffered, new object[] {placed_obj.transform.position, placed_obj.transform.rotation, view_id});
                             }
                         } else {
                             Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Satellite did not set : ", FmStatSharp.current_game_stage.game_mode.ToString()), " : "), FmStatSharp.current_game_stage.name));
                         }
                     } else {
                         if (current_block == 199) {
-                            obj1 = (GameObject)Instantiate(SP.i_prefabEnemySpawn, new Vector3(x, y, z) + new Vector3(- 0.5f, - 0.5f, - 0.5f), Quaternion.identity);
+                            placed_obj = (GameObject)Instantiate(SP.i_prefabEnemySpawn, new Vector3(x, y, z) + new Vector3(- 0.5f, - 0.5f, - 0.5f), Quaternion.identity);
                             // The spawn arrays are refetched after each new spawn point, so they
                             // hold every spawn point placed so far.
                             enemy_spawn_objs = GameObject.FindGameObjectsWithTag("enemy_spawn");
                         } else {
                             if (current_block == 205) {
-                                obj1 = (GameObject)Instantiate(SP.i_prefabPlayerSpawn, new Vector3(x, y, z) + new Vector3(- 0.5f, - 0.5f, - 0.5f), Quaternion.identity);
+                                placed_obj = (GameObject)Instantiate(SP.i_prefabPlayerSpawn, new Vector3(x, y, z) + new Vector3(- 0.5f, - 0.5f, - 0.5f), Quaternion.identity);
                                 player_spawn_objs = GameObject.FindGameObjectsWithTag("player_spawn");
                             } else {
                                 if (current_block == 204) {
-                                    obj1 = (GameObject)Instantiate(i_prefabTntGene, new Vector3(x, y, z) + new Vector3(- 0.5f, - 0.5f, - 0.5f), Quaternion.identity);
+                                    placed_obj = (GameObject)Instantiate(i_prefabTntGene, new Vector3(x, y, z) + new Vector3(- 0.5f, - 0.5f, - 0.5f), Quaternion.identity);
                                 }
                             }
                         }
@@ -265,20 +265,20 @@ public partial class flexi_mine_controller : MonoBehaviour
     }
     
     [RPC]
-    public virtual void rpc_satellite(Vector3 pos, Quaternion rot, NetworkViewID id1)
+    public virtual void rpc_satellite(Vector3 pos, Quaternion rot, NetworkViewID view_id)
     {
         GameObject temp_satellite = (GameObject)Instantiate(SP.i_prefabSatellite, pos, rot);
         // The sender's view id is reused so that network messages reach this copy.
-        temp_satellite.GetComponent<NetworkView>().viewID = id1;
+        temp_satellite.GetComponent<NetworkView>().viewID = view_id;
         // The satellite list is refetched so it includes the copy just made.
         satellite_objs = GameObject.FindGameObjectsWithTag("satellite");
     }
     
     [RPC]
-    public virtual void rpc_sentry_gun(Vector3 pos, Quaternion rot, NetworkViewID id1, NetworkPlayer nplayer, int s_ammo, float a_power)
+    public virtual void rpc_sentry_gun(Vector3 pos, Quaternion rot, NetworkViewID view_id, NetworkPlayer nplayer, int s_ammo, float a_power)
     {
         GameObject gun_obj = (GameObject)Instantiate(SP.i_prefabSentryGun, pos, rot);
-        gun_obj.GetComponent<NetworkView>().viewID = id1;
+        gun_obj.GetComponent<NetworkView>().viewID = view_id;
         sentry_gun new_gun = (sentry_gun)gun_obj.GetComponent(typeof(sentry_gun));
         new_gun.owner = nplayer;
         new_gun.stock_ammo = s_ammo;
@@ -325,7 +325,7 @@ public partial class flexi_mine_controller : MonoBehaviour
     
     public static Chunk findUpdatedChunk(MyField p_fld)
     {
-        bool flag = true;
+        bool true_value = true;
         Chunk result;
         if (!p_fld.loaded){
             result = null;
@@ -344,7 +344,7 @@ public partial class flexi_mine_controller : MonoBehaviour
                     // A chunk counts as pending if it needs any of the block, water or item
                     // rebuilds, and chunks are only picked while is_load_map is set.
                     if ((!RuntimeServices.EqualityOperator(p_fld.chunks[index], null) && is_load_map) && !RuntimeServices.EqualityOperator(p_fld.chunks[index], null)) {
-                        if ((((Chunk)p_fld.chunks[index]).needBlockUpdate == flag || ((Chunk)p_fld.chunks[index]).needWaterUpdate == flag) || ((Chunk)p_fld.chunks[index]).needItemUpdate == flag) {
+                        if ((((Chunk)p_fld.chunks[index]).needBlockUpdate == true_value || ((Chunk)p_fld.chunks[index]).needWaterUpdate == true_value) || ((Chunk)p_fld.chunks[index]).needItemUpdate == true_value) {
                             if (!(range_number > 6)) {
                                 ((Chunk)p_fld.chunks[index]).loaded = true;
                                 result = p_fld.chunks[index];
@@ -364,7 +364,7 @@ public partial class flexi_mine_controller : MonoBehaviour
                     // The item grid shows one page of 32 item slots, four rows of eight, so page
                     // index p covers item_slots[32p] to item_slots[32p + 31]. Page 1 fills these
                     // cells from item_slots[32] through item_slots[63].
-                    if ((((Chunk)p_fld.chunks[index]).needBlockUpdate == flag || ((Chunk)p_fld.chunks[index]).needWaterUpdate == flag) || ((Chunk)p_fld.chunks[index]).needItemUpdate == flag) {
+                    if ((((Chunk)p_fld.chunks[index]).needBlockUpdate == true_value || ((Chunk)p_fld.chunks[index]).needWaterUpdate == true_value) || ((Chunk)p_fld.chunks[index]).needItemUpdate == true_value) {
                         if (!(range_number > chunk_view_range)) {
                             // A chunk with priority 0 is returned at once. Otherwise the pending
                             // chunk with the lowest priority is kept as the fallback.
@@ -389,7 +389,7 @@ public partial class flexi_mine_controller : MonoBehaviour
                 // With nothing left to build, a map scan runs the first time through. After that
                 // it runs only when a scan is requested and map_scan_interval has passed, and
                 // never in edit mode.
-                if ((last_map_scan_time == 0 || (need_scan == flag && passed_time > last_map_scan_time + map_scan_interval)) && !FmStatSharp.is_edit_mode) {
+                if ((last_map_scan_time == 0 || (need_scan == true_value && passed_time > last_map_scan_time + map_scan_interval)) && !FmStatSharp.is_edit_mode) {
                     exec_map_scan();
                 }
                 result = null;
@@ -429,7 +429,7 @@ public partial class flexi_mine_controller : MonoBehaviour
     {
         while (true)
         {
-            bool flag = true;
+            bool true_value = true;
             Chunk target_chunk = null;
             int fx = default(int), fz = default(int);
             MyField player_current_fld = MyField.getFieldWithPos(player_obj.transform.position);
@@ -571,7 +571,7 @@ public partial class flexi_mine_controller : MonoBehaviour
                     // Outside immediate mode, water is not rebuilt in the same pass as the block
                     // mesh. It waits for a later call, so one call does no more than a block
                     // rebuild plus an item rebuild.
-                    if (!is_just_update || is_imd == flag) {
+                    if (!is_just_update || is_imd == true_value) {
                         if (FmStatSharp.world_type == 2) {
                             if (((bool)target_chunk.water_obj) == false) {
                                 GameObject temp_obj = (GameObject)Instantiate(SP.i_prefabMultiWaterCube, new Vector3(target_chunk.chx * MyField.CHUNKSZ + target_chunk.f_x * (MyField.CHUNKMAX * MyField.CHUNKSZ), target_chunk.chy * MyField.CHUNKSZ, target_chunk.chz * MyField.CHUNKSZ + target_chunk.f_z * (MyField.CHUNKMAX * MyField.CHUNKSZ)), Quaternion.identity);
