@@ -132,12 +132,12 @@ public partial class flexi_mine_controller : MonoBehaviour
         float thisSec = Mathf.Floor(thisTime % 60);
         string secText = string.Empty;
         if (!(thisSec >= 10)){
-            secText = RuntimeServices.op_Addition("0", Mathf.Floor(thisTime % 60).ToString());
+            secText = "0" + Mathf.Floor(thisTime % 60).ToString();
         }
         else{
             secText = Mathf.Floor(thisTime % 60).ToString();
         }
-        return RuntimeServices.op_Addition(RuntimeServices.op_Addition(Mathf.Floor(thisTime / 60).ToString(), ":"), secText);
+        return Mathf.Floor(thisTime / 60).ToString() + ":" + secText;
     }
     
     public static string get_race_time_text(float p_time)
@@ -149,7 +149,7 @@ public partial class flexi_mine_controller : MonoBehaviour
         float thisSec = Mathf.Floor(thisTime % 60);
         string secText = string.Empty;
         if (!(thisSec >= 10)){
-            secText = RuntimeServices.op_Addition("0", Mathf.Floor(thisTime % 60).ToString());
+            secText = "0" + Mathf.Floor(thisTime % 60).ToString();
         }
         else{
             secText = Mathf.Floor(thisTime % 60).ToString();
@@ -158,17 +158,17 @@ public partial class flexi_mine_controller : MonoBehaviour
         // Values under 10 get two zeros and values under 100 get one, so the field is always three
         // digits wide.
         if (!(thisMSec >= 10)){
-            mSecText = RuntimeServices.op_Addition("00", thisMSec.ToString());
+            mSecText = "00" + thisMSec.ToString();
         }
         else{
             if (!(thisMSec >= 100)){
-                mSecText = RuntimeServices.op_Addition("0", thisMSec.ToString());
+                mSecText = "0" + thisMSec.ToString();
             }
             else{
                 mSecText = thisMSec.ToString();
             }
         }
-        return RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Mathf.Floor(thisTime / 60).ToString(), ":"), secText), ":"), mSecText);
+        return Mathf.Floor(thisTime / 60).ToString() + ":" + secText + ":" + mSecText;
     }
     
     public virtual void put_real_objs()
@@ -222,7 +222,7 @@ public partial class flexi_mine_controller : MonoBehaviour
                                 GetComponent<NetworkView>().RPC("rpc_satellite", RPCMode.OthersBuffered, new object[] {placed_obj.transform.position, placed_obj.transform.rotation, view_id});
                             }
                         } else {
-                            Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Satellite did not set : ", FmStatSharp.current_game_stage.game_mode.ToString()), " : "), FmStatSharp.current_game_stage.name));
+                            Debug.Log("Satellite did not set : " + FmStatSharp.current_game_stage.game_mode.ToString() + " : " + FmStatSharp.current_game_stage.name);
                         }
                     } else {
                         if (current_block == 199) {
@@ -248,7 +248,7 @@ public partial class flexi_mine_controller : MonoBehaviour
         // that is neither custom multiplayer nor custom. These are exactly the cases where
         // valid_number was summed above.
         if ((FmStatSharp.is_dedicated && FmStatSharp.is_custom_multi) || (Application.platform == RuntimePlatform.Android && !FmStatSharp.is_custom_multi && !FmStatSharp.is_custom_map)) {
-            Debug.Log(RuntimeServices.op_Addition("valid_number : ", valid_number.ToString()));
+            Debug.Log("valid_number : " + valid_number.ToString());
             if (GameParams.is_valid_file(FmStatManager.current_fm_file_path, valid_number)) {
                 Debug.Log("This is a valid file.");
             } else {
@@ -312,7 +312,7 @@ public partial class flexi_mine_controller : MonoBehaviour
     {
         float result;
         // A null chunk returns 9999, so it never passes any range limit.
-        if (RuntimeServices.EqualityOperator(from_pos, null) || RuntimeServices.EqualityOperator(to_chunk, null)){
+        if (RuntimeServices.EqualityOperator(from_pos, null) || to_chunk == null){
             result = 9999;
         } else {
             // Distance is |dx| + |dz| in chunks, with the chunk position made global by adding
@@ -343,7 +343,7 @@ public partial class flexi_mine_controller : MonoBehaviour
                     range_number = is_range_chunk(player_chunk_pos, p_fld.chunks[index]);
                     // A chunk counts as pending if it needs any of the block, water or item
                     // rebuilds, and chunks are only picked while is_load_map is set.
-                    if ((!RuntimeServices.EqualityOperator(p_fld.chunks[index], null) && is_load_map) && !RuntimeServices.EqualityOperator(p_fld.chunks[index], null)) {
+                    if ((p_fld.chunks[index] != null && is_load_map) && p_fld.chunks[index] != null) {
                         if ((((Chunk)p_fld.chunks[index]).needBlockUpdate == true_value || ((Chunk)p_fld.chunks[index]).needWaterUpdate == true_value) || ((Chunk)p_fld.chunks[index]).needItemUpdate == true_value) {
                             if (!(range_number > 6)) {
                                 ((Chunk)p_fld.chunks[index]).loaded = true;
@@ -360,7 +360,7 @@ public partial class flexi_mine_controller : MonoBehaviour
             while (index < p_fld.chunks.Length)
             {
                 range_number = 3;
-                if ((!RuntimeServices.EqualityOperator(p_fld.chunks[index], null) && is_load_map) && !RuntimeServices.EqualityOperator(p_fld.chunks[index], null)) {
+                if ((p_fld.chunks[index] != null && is_load_map) && p_fld.chunks[index] != null) {
                     // The item grid shows one page of 32 item slots, four rows of eight, so page
                     // index p covers item_slots[32p] to item_slots[32p + 31]. Page 1 fills these
                     // cells from item_slots[32] through item_slots[63].
@@ -373,7 +373,7 @@ public partial class flexi_mine_controller : MonoBehaviour
                                 result = p_fld.chunks[index];
                                 return result;
                             } else {
-                                if (RuntimeServices.EqualityOperator(secondary_chunk, null) || secondary_chunk.update_priority > p_fld.chunks[index].update_priority) {
+                                if (secondary_chunk == null || secondary_chunk.update_priority > p_fld.chunks[index].update_priority) {
                                     secondary_chunk = p_fld.chunks[index];
                                 }
                             }
@@ -382,7 +382,7 @@ public partial class flexi_mine_controller : MonoBehaviour
                 }
                 index++;
             }
-            if (!RuntimeServices.EqualityOperator(secondary_chunk, null)) {
+            if (secondary_chunk != null) {
                 secondary_chunk.loaded = true;
                 result = secondary_chunk;
             } else {
@@ -403,14 +403,14 @@ public partial class flexi_mine_controller : MonoBehaviour
         MyField player_current_fld = MyField.getFieldWithPos(p_pos);
         // A field is in load range when |dx| + |dz| from the player's field is at most 3. A null
         // field never is.
-        return ((!RuntimeServices.EqualityOperator(player_current_fld, null) && Mathf.Abs(p_fx - player_current_fld.x) + Mathf.Abs(p_fz - player_current_fld.z) <= 3) ? 1 : 0) != 0;
+        return ((player_current_fld != null && Mathf.Abs(p_fx - player_current_fld.x) + Mathf.Abs(p_fz - player_current_fld.z) <= 3) ? 1 : 0) != 0;
     }
     
     public static bool is_destroy_range_fld(int p_fx, int p_fz, Vector3 p_pos)
     {
         MyField player_current_fld = MyField.getFieldWithPos(p_pos);
         int result;
-        if (RuntimeServices.EqualityOperator(player_current_fld, null)){
+        if (player_current_fld == null){
             result = 0;
         } else {
             // Unloading uses the square limit instead. A field is kept while both |dx| and |dz|
@@ -434,7 +434,7 @@ public partial class flexi_mine_controller : MonoBehaviour
             int fx = default(int), fz = default(int);
             MyField player_current_fld = MyField.getFieldWithPos(player_obj.transform.position);
             int search_range = 3;
-            if (RuntimeServices.EqualityOperator(player_current_fld, null)){
+            if (player_current_fld == null){
                 return ;
             }
             // Fields are visited in rings of growing |dx| + |dz| around the player, so loading and
@@ -454,28 +454,28 @@ public partial class flexi_mine_controller : MonoBehaviour
                         // The disk load only starts for fields that are neither loaded nor already
                         // loading, so a field is never queued twice.
                         if (!MyField.flds[fx,fz].loaded && !MyField.flds[fx,fz].is_loading) {
-                            Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Disk load start : ", fx), "/"), fz));
+                            Debug.Log("Disk load start : " + fx + "/" + fz);
                             MyField.load_fld(MyField.flds[fx,fz], true);
                         }
                         if (MyField.flds[fx,fz].loaded && ((MyField)MyField.flds[fx,fz]).need_update) {
                             target_chunk = findUpdatedChunk(MyField.flds[fx,fz]);
                             // When a loaded field has no pending chunk left, its need_update flag
                             // is cleared so later passes skip it.
-                            if (RuntimeServices.EqualityOperator(target_chunk, null)) {
+                            if (target_chunk == null) {
                                 ((MyField)MyField.flds[fx,fz]).need_update = false;
                             }
                         }
-                        if (!RuntimeServices.EqualityOperator(target_chunk, null)){
+                        if (target_chunk != null){
                             break;
                         }
                         fz++;
                     }
-                    if (!RuntimeServices.EqualityOperator(target_chunk, null)){
+                    if (target_chunk != null){
                         break;
                     }
                     fx++;
                 }
-                if (!RuntimeServices.EqualityOperator(target_chunk, null)){
+                if (target_chunk != null){
                     break;
                 }
             }
@@ -489,15 +489,15 @@ public partial class flexi_mine_controller : MonoBehaviour
                     // Only one field is unloaded per pass to spread the cost across frames.
                     // Servers never unload, because they must keep the whole map.
                     if (!loop_break && !Network.isServer && MyField.flds[fx,fz].loaded && is_destroy_range_fld(fx, fz, player_obj.transform.position)) {
-                        Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("unload start : ", fx), "/"), fz));
+                        Debug.Log("unload start : " + fx + "/" + fz);
                         MyField.unload_fld(MyField.flds[fx,fz], true);
                         loop_break = true;
                     }
                     // This full sweep finds pending chunks in loaded fields that the ring search
                     // did not reach.
-                    if (RuntimeServices.EqualityOperator(target_chunk, null) && MyField.flds[fx,fz].loaded && ((MyField)MyField.flds[fx,fz]).need_update) {
+                    if (target_chunk == null && MyField.flds[fx,fz].loaded && ((MyField)MyField.flds[fx,fz]).need_update) {
                         target_chunk = findUpdatedChunk(MyField.flds[fx,fz]);
-                        if (RuntimeServices.EqualityOperator(target_chunk, null)) {
+                        if (target_chunk == null) {
                             ((MyField)MyField.flds[fx,fz]).need_update = false;
                         }
                     }
@@ -505,7 +505,7 @@ public partial class flexi_mine_controller : MonoBehaviour
                 }
                 fx++;
             }
-            if (!RuntimeServices.EqualityOperator(target_chunk, null)) {
+            if (target_chunk != null) {
                 // A client builds a chunk only after the server sends it. State 0 sends the
                 // request and stops, state 1 waits for the reply, state 2 builds, and state 3
                 // resets to 0 so the chunk is requested again next pass.
