@@ -344,9 +344,9 @@ public partial class flexi_mine_controller : MonoBehaviour
                     // A chunk counts as pending if it needs any of the block, water or item
                     // rebuilds, and chunks are only picked while is_load_map is set.
                     if ((p_fld.chunks[index] != null && is_load_map) && p_fld.chunks[index] != null) {
-                        if ((((Chunk)p_fld.chunks[index]).needBlockUpdate == true_value || ((Chunk)p_fld.chunks[index]).needWaterUpdate == true_value) || ((Chunk)p_fld.chunks[index]).needItemUpdate == true_value) {
+                        if ((p_fld.chunks[index].needBlockUpdate == true_value || p_fld.chunks[index].needWaterUpdate == true_value) || p_fld.chunks[index].needItemUpdate == true_value) {
                             if (!(range_number > 6)) {
-                                ((Chunk)p_fld.chunks[index]).loaded = true;
+                                p_fld.chunks[index].loaded = true;
                                 result = p_fld.chunks[index];
                                 return result;
                             }
@@ -364,12 +364,12 @@ public partial class flexi_mine_controller : MonoBehaviour
                     // The item grid shows one page of 32 item slots, four rows of eight, so page
                     // index p covers item_slots[32p] to item_slots[32p + 31]. Page 1 fills these
                     // cells from item_slots[32] through item_slots[63].
-                    if ((((Chunk)p_fld.chunks[index]).needBlockUpdate == true_value || ((Chunk)p_fld.chunks[index]).needWaterUpdate == true_value) || ((Chunk)p_fld.chunks[index]).needItemUpdate == true_value) {
+                    if ((p_fld.chunks[index].needBlockUpdate == true_value || p_fld.chunks[index].needWaterUpdate == true_value) || p_fld.chunks[index].needItemUpdate == true_value) {
                         if (!(range_number > chunk_view_range)) {
                             // A chunk with priority 0 is returned at once. Otherwise the pending
                             // chunk with the lowest priority is kept as the fallback.
                             if (p_fld.chunks[index].update_priority == 0) {
-                                ((Chunk)p_fld.chunks[index]).loaded = true;
+                                p_fld.chunks[index].loaded = true;
                                 result = p_fld.chunks[index];
                                 return result;
                             } else {
@@ -457,12 +457,12 @@ public partial class flexi_mine_controller : MonoBehaviour
                             Debug.Log("Disk load start : " + fx + "/" + fz);
                             MyField.load_fld(MyField.flds[fx,fz], true);
                         }
-                        if (MyField.flds[fx,fz].loaded && ((MyField)MyField.flds[fx,fz]).need_update) {
+                        if (MyField.flds[fx,fz].loaded && MyField.flds[fx,fz].need_update) {
                             target_chunk = findUpdatedChunk(MyField.flds[fx,fz]);
                             // When a loaded field has no pending chunk left, its need_update flag
                             // is cleared so later passes skip it.
                             if (target_chunk == null) {
-                                ((MyField)MyField.flds[fx,fz]).need_update = false;
+                                MyField.flds[fx,fz].need_update = false;
                             }
                         }
                         if (target_chunk != null){
@@ -495,10 +495,10 @@ public partial class flexi_mine_controller : MonoBehaviour
                     }
                     // This full sweep finds pending chunks in loaded fields that the ring search
                     // did not reach.
-                    if (target_chunk == null && MyField.flds[fx,fz].loaded && ((MyField)MyField.flds[fx,fz]).need_update) {
+                    if (target_chunk == null && MyField.flds[fx,fz].loaded && MyField.flds[fx,fz].need_update) {
                         target_chunk = findUpdatedChunk(MyField.flds[fx,fz]);
                         if (target_chunk == null) {
-                            ((MyField)MyField.flds[fx,fz]).need_update = false;
+                            MyField.flds[fx,fz].need_update = false;
                         }
                     }
                     fz++;
