@@ -221,12 +221,12 @@ public partial class flexi_mine_controller : MonoBehaviour
 		Vector3 enemy_spawn_pos = get_enemy_spawn_pos(new Vector3(15f, 0f, 15f), 14);
 		if (!(enemy_spawn_pos.y >= 3f))
 		{
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(i_prefabItemCapsule, enemy_spawn_pos + new Vector3(-1f, -0.5f, -1f), Quaternion.identity);
+			GameObject capsule_obj = (GameObject)UnityEngine.Object.Instantiate(i_prefabItemCapsule, enemy_spawn_pos + new Vector3(-1f, -0.5f, -1f), Quaternion.identity);
 			if (Network.isServer)
 			{
 				NetworkViewID allocatedViewID = Network.AllocateViewID();
-				gameObject.networkView.viewID = allocatedViewID;
-				networkView.RPC("rpc_spawn_item_capsule", RPCMode.Others, gameObject.transform.position, allocatedViewID);
+				capsule_obj.networkView.viewID = allocatedViewID;
+				networkView.RPC("rpc_spawn_item_capsule", RPCMode.Others, capsule_obj.transform.position, allocatedViewID);
 			}
 		}
 	}
@@ -234,32 +234,32 @@ public partial class flexi_mine_controller : MonoBehaviour
 	[RPC]
 	public virtual void rpc_spawn_item_capsule(Vector3 p_pos, NetworkViewID p_id)
 	{
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(i_prefabItemCapsule, p_pos, Quaternion.identity);
-		gameObject.networkView.viewID = p_id;
+		GameObject capsule_obj = (GameObject)UnityEngine.Object.Instantiate(i_prefabItemCapsule, p_pos, Quaternion.identity);
+		capsule_obj.networkView.viewID = p_id;
 	}
 
 	public virtual void spawn_titan(Vector3 spawn_pos)
 	{
 		int t_type = 1;
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(i_prefabTitan, spawn_pos, Quaternion.identity);
-		gameObject.transform.eulerAngles = new Vector3(0f, 180f, 0f);
-		TitanController titanController = (TitanController)gameObject.GetComponent(typeof(TitanController));
+		GameObject titan_obj = (GameObject)UnityEngine.Object.Instantiate(i_prefabTitan, spawn_pos, Quaternion.identity);
+		titan_obj.transform.eulerAngles = new Vector3(0f, 180f, 0f);
+		TitanController titanController = (TitanController)titan_obj.GetComponent(typeof(TitanController));
 		titanController.hp = 200f;
 		if (Network.peerType != NetworkPeerType.Disconnected)
 		{
 			NetworkViewID allocatedViewID = Network.AllocateViewID();
-			gameObject.networkView.viewID = allocatedViewID;
-			networkView.RPC("rpc_stitan", RPCMode.Others, t_type, spawn_pos, allocatedViewID, titanController.hp, false, gameObject.networkView.viewID);
+			titan_obj.networkView.viewID = allocatedViewID;
+			networkView.RPC("rpc_stitan", RPCMode.Others, t_type, spawn_pos, allocatedViewID, titanController.hp, false, titan_obj.networkView.viewID);
 		}
 	}
 
 	[RPC]
-	public virtual void rpc_stitan(int t_type, Vector3 s_pos, NetworkViewID id1, float hp, bool p_ridden, NetworkViewID p_net_id)
+	public virtual void rpc_stitan(int t_type, Vector3 s_pos, NetworkViewID view_id, float hp, bool p_ridden, NetworkViewID p_net_id)
 	{
 		Debug.Log("RPC spawn titan");
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(i_prefabTitan, s_pos, Quaternion.identity);
-		gameObject.networkView.viewID = id1;
-		TitanController titanController = (TitanController)gameObject.GetComponent(typeof(TitanController));
+		GameObject titan_obj = (GameObject)UnityEngine.Object.Instantiate(i_prefabTitan, s_pos, Quaternion.identity);
+		titan_obj.networkView.viewID = view_id;
+		TitanController titanController = (TitanController)titan_obj.GetComponent(typeof(TitanController));
 		titanController.hp = hp;
 		if (p_ridden)
 		{
@@ -270,7 +270,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 			{
 				if (array2[i].networkView != null && array2[i].networkView.viewID == p_net_id)
 				{
-					array2[i].SendMessage("rpc_get_into_titan", id1);
+					array2[i].SendMessage("rpc_get_into_titan", view_id);
 					break;
 				}
 			}
@@ -288,39 +288,39 @@ public partial class flexi_mine_controller : MonoBehaviour
 		{
 			t_pos = get_enemy_spawn_pos(player_obj.transform.position, 50);
 		}
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(get_zombie_prefab(zombie_type), t_pos, Quaternion.identity);
-		flexi_chara_controller flexi_chara_controller = (flexi_chara_controller)gameObject.GetComponent(typeof(flexi_chara_controller));
+		GameObject zombie_obj = (GameObject)UnityEngine.Object.Instantiate(get_zombie_prefab(zombie_type), t_pos, Quaternion.identity);
+		flexi_chara_controller zombie_ctrl = (flexi_chara_controller)zombie_obj.GetComponent(typeof(flexi_chara_controller));
 		ZombieInfo zombieInfo = ZombieInfoData.GetZombieInfo(zombie_type);
-		flexi_chara_controller.hp = zombieInfo.get_zombie_hp(p_game_level);
-		flexi_chara_controller.max_hp = flexi_chara_controller.hp;
-		flexi_chara_controller.attack_damage = zombieInfo.get_zombie_attack_damage(p_game_level);
-		flexi_chara_controller.ExpDamage = zombieInfo.get_zombie_exp_damage(p_game_level);
-		flexi_chara_controller.zombie_type = zombie_type;
-		flexi_chara_controller.level_text = Mathf.Ceil((float)ZombieInfo.get_real_zombie_level(p_game_level) / 10f).ToString();
-		Target target = (Target)gameObject.GetComponent(typeof(Target));
+		zombie_ctrl.hp = zombieInfo.get_zombie_hp(p_game_level);
+		zombie_ctrl.max_hp = zombie_ctrl.hp;
+		zombie_ctrl.attack_damage = zombieInfo.get_zombie_attack_damage(p_game_level);
+		zombie_ctrl.ExpDamage = zombieInfo.get_zombie_exp_damage(p_game_level);
+		zombie_ctrl.zombie_type = zombie_type;
+		zombie_ctrl.level_text = Mathf.Ceil((float)ZombieInfo.get_real_zombie_level(p_game_level) / 10f).ToString();
+		Target target = (Target)zombie_obj.GetComponent(typeof(Target));
 		target.TargetName = zombieInfo.show_name;
 		if (Network.peerType != NetworkPeerType.Disconnected)
 		{
 			NetworkViewID allocatedViewID = Network.AllocateViewID();
-			gameObject.networkView.viewID = allocatedViewID;
-			networkView.RPC("rpc_sz", RPCMode.Others, zombie_type, t_pos, allocatedViewID, flexi_chara_controller.hp, flexi_chara_controller.attack_damage, flexi_chara_controller.ExpDamage, flexi_chara_controller.level_text);
+			zombie_obj.networkView.viewID = allocatedViewID;
+			networkView.RPC("rpc_sz", RPCMode.Others, zombie_type, t_pos, allocatedViewID, zombie_ctrl.hp, zombie_ctrl.attack_damage, zombie_ctrl.ExpDamage, zombie_ctrl.level_text);
 		}
 	}
 
 	[RPC]
-	public virtual void rpc_sz(int zombie_type, Vector3 s_pos, NetworkViewID id1, float hp, float ad, float ed, string p_level)
+	public virtual void rpc_sz(int zombie_type, Vector3 s_pos, NetworkViewID view_id, float hp, float attack_damage, float exp_damage, string p_level)
 	{
 		Debug.Log("RPC sz");
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(get_zombie_prefab(zombie_type), s_pos, Quaternion.identity);
-		flexi_chara_controller flexi_chara_controller = (flexi_chara_controller)gameObject.GetComponent(typeof(flexi_chara_controller));
-		flexi_chara_controller.networkView.viewID = id1;
-		flexi_chara_controller.hp = hp;
-		flexi_chara_controller.max_hp = hp;
-		flexi_chara_controller.attack_damage = ad;
-		flexi_chara_controller.ExpDamage = ed;
-		flexi_chara_controller.level_text = p_level;
+		GameObject zombie_obj = (GameObject)UnityEngine.Object.Instantiate(get_zombie_prefab(zombie_type), s_pos, Quaternion.identity);
+		flexi_chara_controller zombie_ctrl = (flexi_chara_controller)zombie_obj.GetComponent(typeof(flexi_chara_controller));
+		zombie_ctrl.networkView.viewID = view_id;
+		zombie_ctrl.hp = hp;
+		zombie_ctrl.max_hp = hp;
+		zombie_ctrl.attack_damage = attack_damage;
+		zombie_ctrl.ExpDamage = exp_damage;
+		zombie_ctrl.level_text = p_level;
 		ZombieInfo zombieInfo = ZombieInfoData.GetZombieInfo(zombie_type);
-		Target target = (Target)gameObject.GetComponent(typeof(Target));
+		Target target = (Target)zombie_obj.GetComponent(typeof(Target));
 		target.TargetName = zombieInfo.show_name;
 	}
 
@@ -359,7 +359,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 
 	public virtual void titan_spawn_eff(Vector3 p_pos)
 	{
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(i_prefabTitanSpawn, p_pos, Quaternion.identity);
+		GameObject spawn_eff = (GameObject)UnityEngine.Object.Instantiate(i_prefabTitanSpawn, p_pos, Quaternion.identity);
 		if (Network.peerType != NetworkPeerType.Disconnected)
 		{
 			networkView.RPC("rpc_titan_spawn_eff", RPCMode.Others, p_pos);
@@ -369,7 +369,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 	[RPC]
 	public virtual void rpc_titan_spawn_eff(Vector3 p_pos)
 	{
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(i_prefabTitanSpawn, p_pos, Quaternion.identity);
+		GameObject spawn_eff = (GameObject)UnityEngine.Object.Instantiate(i_prefabTitanSpawn, p_pos, Quaternion.identity);
 	}
 
 	public static void chunk_damage(float dmg, Vector3 pos, bool is_rpc)
@@ -441,9 +441,9 @@ public partial class flexi_mine_controller : MonoBehaviour
 			}
 			field.damages[num] = 0;
 			need_scan = true;
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(SP.i_prefabBlockDebri, damage_block_pos - new Vector3(0.5f, 0.5f, 0.5f), Quaternion.identity);
-			bk_debri bk_debri = (bk_debri)gameObject.GetComponent("bk_debri");
-			bk_debri.gene_debris(num2);
+			GameObject debri_obj = (GameObject)UnityEngine.Object.Instantiate(SP.i_prefabBlockDebri, damage_block_pos - new Vector3(0.5f, 0.5f, 0.5f), Quaternion.identity);
+			bk_debri debri = (bk_debri)debri_obj.GetComponent("bk_debri");
+			debri.gene_debris(num2);
 		}
 		if (!(_param[0] < 0f))
 		{
@@ -558,17 +558,17 @@ public partial class flexi_mine_controller : MonoBehaviour
 			{
 				if (!is_rpc)
 				{
-					GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(SP.i_prefabSentryGun, new Vector3(damage_block_pos.x, damage_block_pos.y, damage_block_pos.z) + new Vector3(-0.5f, -1f, -0.5f), Quaternion.identity);
-					sentry_gun sentry_gun = (sentry_gun)gameObject.GetComponent(typeof(sentry_gun));
-					sentry_gun.stock_ammo = FmStatSharp.sentry_stock_ammo;
-					sentry_gun.attack_power = FmStatSharp.sentry_attack_power;
+					GameObject gun_obj = (GameObject)UnityEngine.Object.Instantiate(SP.i_prefabSentryGun, new Vector3(damage_block_pos.x, damage_block_pos.y, damage_block_pos.z) + new Vector3(-0.5f, -1f, -0.5f), Quaternion.identity);
+					sentry_gun gun = (sentry_gun)gun_obj.GetComponent(typeof(sentry_gun));
+					gun.stock_ammo = FmStatSharp.sentry_stock_ammo;
+					gun.attack_power = FmStatSharp.sentry_attack_power;
 					satellite_objs = GameObject.FindGameObjectsWithTag("satellite");
 					if (Network.peerType != NetworkPeerType.Disconnected)
 					{
 						NetworkViewID allocatedViewID = Network.AllocateViewID();
-						gameObject.networkView.viewID = allocatedViewID;
-						sentry_gun.owner = Network.player;
-						s_networkView.RPC("rpc_sentry_gun", RPCMode.Others, gameObject.transform.position, gameObject.transform.rotation, allocatedViewID, Network.player, sentry_gun.stock_ammo, sentry_gun.attack_power);
+						gun_obj.networkView.viewID = allocatedViewID;
+						gun.owner = Network.player;
+						s_networkView.RPC("rpc_sentry_gun", RPCMode.Others, gun_obj.transform.position, gun_obj.transform.rotation, allocatedViewID, Network.player, gun.stock_ammo, gun.attack_power);
 					}
 				}
 			}
