@@ -177,20 +177,20 @@ public partial class flexi_mine_controller : MonoBehaviour
 			Debug.Log("zombie spawn start");
 			game_level++;
 			Debug.Log(RuntimeServices.op_Addition("Game Level : ", game_level.ToString()));
-			int[][] array = FmStatSharp.current_game_stage.zombie_preset;
-			float num = Mathf.Floor((float)game_level / FmStatSharp.current_game_stage.z_preset_interval);
-			int[] array2 = null;
-			if (!(num > (float)array.Length - 1f))
+			int[][] zombie_presets = FmStatSharp.current_game_stage.zombie_preset;
+			float preset_index = Mathf.Floor((float)game_level / FmStatSharp.current_game_stage.z_preset_interval);
+			int[] zombie_types = null;
+			if (!(preset_index > (float)zombie_presets.Length - 1f))
 			{
-				array2 = array[(int)num];
+				zombie_types = zombie_presets[(int)preset_index];
 			}
 			else
 			{
-				int index = (int)Mathf.Floor(UnityEngine.Random.Range(0f, (float)array.Length - 0.01f));
-				array2 = array[index];
+				int index = (int)Mathf.Floor(UnityEngine.Random.Range(0f, (float)zombie_presets.Length - 0.01f));
+				zombie_types = zombie_presets[index];
 			}
-			float num2 = Mathf.Floor(UnityEngine.Random.Range(0f, (float)array2.Length - 0.01f));
-			spawn_zombie(array2[(int)num2], game_level);
+			float type_index = Mathf.Floor(UnityEngine.Random.Range(0f, (float)zombie_types.Length - 0.01f));
+			spawn_zombie(zombie_types[(int)type_index], game_level);
 		}
 	}
 
@@ -263,14 +263,13 @@ public partial class flexi_mine_controller : MonoBehaviour
 		titanController.hp = hp;
 		if (p_ridden)
 		{
-			GameObject[] array = GameObject.FindGameObjectsWithTag("other_player");
-			GameObject[] array2 = array;
+			GameObject[] other_players = GameObject.FindGameObjectsWithTag("other_player");
 			int i = 0;
-			for (int length = array2.Length; i < length; i = checked(i + 1))
+			for (int length = other_players.Length; i < length; i = checked(i + 1))
 			{
-				if (array2[i].networkView != null && array2[i].networkView.viewID == p_net_id)
+				if (other_players[i].networkView != null && other_players[i].networkView.viewID == p_net_id)
 				{
-					array2[i].SendMessage("rpc_get_into_titan", view_id);
+					other_players[i].SendMessage("rpc_get_into_titan", view_id);
 					break;
 				}
 			}
@@ -332,17 +331,17 @@ public partial class flexi_mine_controller : MonoBehaviour
 	public static Vector3 get_enemy_spawn_pos(Vector3 p_pos, int offset)
 	{
 		Vector3 currentBlockPos = MyField.getCurrentBlockPos(p_pos);
-		float num = Mathf.Min(Mathf.Max(currentBlockPos.x + Mathf.Floor(UnityEngine.Random.Range(-offset, offset)), 0f), (float)(MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX) - 1f);
-		float num2 = Mathf.Min(Mathf.Max(currentBlockPos.z + Mathf.Floor(UnityEngine.Random.Range(-offset, offset)), 0f), (float)(MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX) - 1f);
-		return MyField.getBlockRealPos(MyField.getFloorPos((int)num, (int)num2));
+		float spawn_x = Mathf.Min(Mathf.Max(currentBlockPos.x + Mathf.Floor(UnityEngine.Random.Range(-offset, offset)), 0f), (float)(MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX) - 1f);
+		float spawn_z = Mathf.Min(Mathf.Max(currentBlockPos.z + Mathf.Floor(UnityEngine.Random.Range(-offset, offset)), 0f), (float)(MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX) - 1f);
+		return MyField.getBlockRealPos(MyField.getFloorPos((int)spawn_x, (int)spawn_z));
 	}
 
 	public virtual Vector3 get_enemy_spawn_pos2()
 	{
 		if (enemy_spawn_objs != null && enemy_spawn_objs.Length > 0)
 		{
-			int num = UnityEngine.Random.Range(0, enemy_spawn_objs.Length);
-			return enemy_spawn_objs[num].transform.position;
+			int spawn_index = UnityEngine.Random.Range(0, enemy_spawn_objs.Length);
+			return enemy_spawn_objs[spawn_index].transform.position;
 		}
 		return new Vector3(10f, 10f, 10f);
 	}
@@ -351,8 +350,8 @@ public partial class flexi_mine_controller : MonoBehaviour
 	{
 		if (player_spawn_objs != null && player_spawn_objs.Length > 0)
 		{
-			int num = UnityEngine.Random.Range(0, player_spawn_objs.Length);
-			return player_spawn_objs[num].transform.position;
+			int spawn_index = UnityEngine.Random.Range(0, player_spawn_objs.Length);
+			return player_spawn_objs[spawn_index].transform.position;
 		}
 		return new Vector3(10f, 10f, 10f);
 	}
@@ -374,22 +373,22 @@ public partial class flexi_mine_controller : MonoBehaviour
 
 	public static void chunk_damage(float dmg, Vector3 pos, bool is_rpc)
 	{
-		float[] array = new float[4];
-		array[0] = dmg;
-		array[1] = pos.x;
-		array[2] = pos.y;
-		array[3] = pos.z;
-		chunk_damage(array, is_rpc);
+		float[] param = new float[4];
+		param[0] = dmg;
+		param[1] = pos.x;
+		param[2] = pos.y;
+		param[3] = pos.z;
+		chunk_damage(param, is_rpc);
 	}
 
 	public static void chunk_damage(float dmg, Vector3 pos)
 	{
-		float[] array = new float[4];
-		array[0] = dmg;
-		array[1] = pos.x;
-		array[2] = pos.y;
-		array[3] = pos.z;
-		chunk_damage(array);
+		float[] param = new float[4];
+		param[0] = dmg;
+		param[1] = pos.x;
+		param[2] = pos.y;
+		param[3] = pos.z;
+		chunk_damage(param);
 	}
 
 	public static void chunk_damage(float[] _param)
@@ -411,17 +410,17 @@ public partial class flexi_mine_controller : MonoBehaviour
 		}
 		Vector3 chunk_pos = MyField.get_chunk_pos(new Vector3(damage_block_pos.x, damage_block_pos.y, damage_block_pos.z));
 		Chunk chunk = MyField.getChunk((int)chunk_pos.x, (int)chunk_pos.y, (int)chunk_pos.z);
-		bool flag = false;
-		bool flag2 = false;
-		int num = MyField.toIndex((int)(damage_block_pos.x - (float)field.x * (float)MyField.CHUNKMAX * (float)MyField.CHUNKSZ), (int)damage_block_pos.y, (int)(damage_block_pos.z - (float)field.z * (float)MyField.CHUNKMAX * (float)MyField.CHUNKSZ), MyField.CHUNKMAX * MyField.CHUNKSZ);
-		if (num > MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX * MyField.CHUNKVMAX * MyField.CHUNKSZ * MyField.FLDMAX * MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX || num < 0)
+		bool is_water = false;
+		bool is_item = false;
+		int block_index = MyField.toIndex((int)(damage_block_pos.x - (float)field.x * (float)MyField.CHUNKMAX * (float)MyField.CHUNKSZ), (int)damage_block_pos.y, (int)(damage_block_pos.z - (float)field.z * (float)MyField.CHUNKMAX * (float)MyField.CHUNKSZ), MyField.CHUNKMAX * MyField.CHUNKSZ);
+		if (block_index > MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX * MyField.CHUNKVMAX * MyField.CHUNKSZ * MyField.FLDMAX * MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX || block_index < 0)
 		{
 			return;
 		}
-		short num2 = field.blocks[num];
+		short damaged_block = field.blocks[block_index];
 		if (!(_param[0] < 0f))
 		{
-			if (num2 == 0 || num2 == 8 || flexi_block_util.is_unbreakable(num2))
+			if (damaged_block == 0 || damaged_block == 8 || flexi_block_util.is_unbreakable(damaged_block))
 			{
 				return;
 			}
@@ -429,21 +428,21 @@ public partial class flexi_mine_controller : MonoBehaviour
 			{
 				s_networkView.RPC("rpc_damage", RPCMode.Others, _param[0], new Vector3(_param[1], _param[2], _param[3]));
 			}
-			field.damages[num] = (byte)Mathf.Min(field.damages[num] + _param[0], 255f);
-			if ((int)field.damages[num] < flexi_block_util.block_hps[field.blocks[num] % 10000])
+			field.damages[block_index] = (byte)Mathf.Min(field.damages[block_index] + _param[0], 255f);
+			if ((int)field.damages[block_index] < flexi_block_util.block_hps[field.blocks[block_index] % 10000])
 			{
 				return;
 			}
-			if (flexi_block_util.is_object(num2))
+			if (flexi_block_util.is_object(damaged_block))
 			{
 				chunk.needItemUpdate = true;
-				flag2 = true;
+				is_item = true;
 			}
-			field.damages[num] = 0;
+			field.damages[block_index] = 0;
 			need_scan = true;
 			GameObject debri_obj = (GameObject)UnityEngine.Object.Instantiate(SP.i_prefabBlockDebri, damage_block_pos - new Vector3(0.5f, 0.5f, 0.5f), Quaternion.identity);
 			bk_debri debri = (bk_debri)debri_obj.GetComponent("bk_debri");
-			debri.gene_debris(num2);
+			debri.gene_debris(damaged_block);
 		}
 		if (!(_param[0] < 0f))
 		{
@@ -472,53 +471,51 @@ public partial class flexi_mine_controller : MonoBehaviour
 			{
 				return;
 			}
-			int num3 = MyField.getBlock((int)damage_block_pos.x, (int)damage_block_pos.y, (int)damage_block_pos.z);
-			if (num3 == 8)
+			int existing_block = MyField.getBlock((int)damage_block_pos.x, (int)damage_block_pos.y, (int)damage_block_pos.z);
+			if (existing_block == 8)
 			{
 				chunk.needWaterUpdate = true;
-				flag = true;
+				is_water = true;
 			}
 			else if (FmStatSharp.is_edit_mode && FmStatSharp.block_mode == 1)
 			{
-				if (num3 == 0)
+				if (existing_block == 0)
 				{
 					return;
 				}
 			}
-			else if (num3 != 0 && !flexi_block_util.is_object(num3))
+			else if (existing_block != 0 && !flexi_block_util.is_object(existing_block))
 			{
 				Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("change Block bug : ", _param[1].ToString()), " : "), _param[2].ToString()), " : "), _param[3].ToString()));
 				return;
 			}
-			int num4;
+			int new_block;
 			if (is_rpc)
 			{
-				num4 = (int)Mathf.Abs(_param[0]);
+				new_block = (int)Mathf.Abs(_param[0]);
 			}
 			else
 			{
-				int num5 = current_set_block;
-				num4 = Mathf.Abs(num5);
+				new_block = Mathf.Abs(current_set_block);
 			}
-			num = num4;
-			if (flexi_block_util.is_rotatable(num) && !is_rpc)
+			if (flexi_block_util.is_rotatable(new_block) && !is_rpc)
 			{
-				num += get_rot_num() * 10000;
+				new_block += get_rot_num() * 10000;
 			}
-			if (num == 8)
+			if (new_block == 8)
 			{
 				chunk.needWaterUpdate = true;
-				flag = true;
+				is_water = true;
 			}
-			if (num == 207)
+			if (new_block == 207)
 			{
-				num = 0;
+				new_block = 0;
 			}
-			if (num == 104)
+			if (new_block == 104)
 			{
 				MyField.LoadPlanFile(FmStatManager.current_plan_file_path, damage_block_pos, false, true, get_rot_num());
 			}
-			else if (flexi_block_util.is_weapon(num))
+			else if (flexi_block_util.is_weapon(new_block))
 			{
 				return;
 			}
@@ -527,12 +524,12 @@ public partial class flexi_mine_controller : MonoBehaviour
 				if (SP.edit_start_block_pos == Vector3.zero)
 				{
 					SP.edit_start_block_pos = damage_block_pos;
-					if (num != 208)
+					if (new_block != 208)
 					{
-						MyField.setBlock((int)damage_block_pos.x, (int)damage_block_pos.y, (int)damage_block_pos.z, (short)num);
+						MyField.setBlock((int)damage_block_pos.x, (int)damage_block_pos.y, (int)damage_block_pos.z, (short)new_block);
 					}
 				}
-				else if (num == 208)
+				else if (new_block == 208)
 				{
 					Debug.Log("Scan area for preset");
 					DateTime now = DateTime.Now;
@@ -541,12 +538,12 @@ public partial class flexi_mine_controller : MonoBehaviour
 				}
 				else
 				{
-					MyField.fill2((int)SP.edit_start_block_pos.x, (int)SP.edit_start_block_pos.y, (int)SP.edit_start_block_pos.z, (int)damage_block_pos.x, (int)damage_block_pos.y, (int)damage_block_pos.z, num);
+					MyField.fill2((int)SP.edit_start_block_pos.x, (int)SP.edit_start_block_pos.y, (int)SP.edit_start_block_pos.z, (int)damage_block_pos.x, (int)damage_block_pos.y, (int)damage_block_pos.z, new_block);
 					SP.edit_start_block_pos = Vector3.zero;
 					MyField.update_all_chunks();
 				}
 			}
-			else if (num == 206)
+			else if (new_block == 206)
 			{
 				if (!is_rpc)
 				{
@@ -554,7 +551,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 					SP.titan_spawn_eff(new Vector3(damage_block_pos.x, damage_block_pos.y, damage_block_pos.z) + new Vector3(-0.5f, -0.5f, -0.5f));
 				}
 			}
-			else if (num == 110)
+			else if (new_block == 110)
 			{
 				if (!is_rpc)
 				{
@@ -574,7 +571,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 			}
 			else
 			{
-				MyField.setBlock((int)damage_block_pos.x, (int)damage_block_pos.y, (int)damage_block_pos.z, (short)num);
+				MyField.setBlock((int)damage_block_pos.x, (int)damage_block_pos.y, (int)damage_block_pos.z, (short)new_block);
 			}
 			if (!FmStatSharp.is_edit_mode && !is_rpc)
 			{
@@ -596,7 +593,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 		chunk.update_priority = 0;
 		field.need_update = true;
 		field.need_save = true;
-		MyField.update_next_chunks(chunk_pos, _param, flag, flag2, CHUNK_UPD_DIS);
+		MyField.update_next_chunks(chunk_pos, _param, is_water, is_item, CHUNK_UPD_DIS);
 	}
 
 	[RPC]
