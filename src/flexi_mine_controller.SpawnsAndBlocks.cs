@@ -178,18 +178,18 @@ public partial class flexi_mine_controller : MonoBehaviour
 			game_level++;
 			Debug.Log(RuntimeServices.op_Addition("Game Level : ", game_level.ToString()));
 			int[][] zombie_presets = FmStatSharp.current_game_stage.zombie_preset;
-			float preset_index = Mathf.Floor((float)game_level / FmStatSharp.current_game_stage.z_preset_interval);
+			float preset_index = Mathf.Floor(game_level / FmStatSharp.current_game_stage.z_preset_interval);
 			int[] zombie_types = null;
-			if (!(preset_index > (float)zombie_presets.Length - 1f))
+			if (!(preset_index > zombie_presets.Length - 1f))
 			{
 				zombie_types = zombie_presets[(int)preset_index];
 			}
 			else
 			{
-				int index = (int)Mathf.Floor(UnityEngine.Random.Range(0f, (float)zombie_presets.Length - 0.01f));
+				int index = (int)Mathf.Floor(UnityEngine.Random.Range(0f, zombie_presets.Length - 0.01f));
 				zombie_types = zombie_presets[index];
 			}
-			float type_index = Mathf.Floor(UnityEngine.Random.Range(0f, (float)zombie_types.Length - 0.01f));
+			float type_index = Mathf.Floor(UnityEngine.Random.Range(0f, zombie_types.Length - 0.01f));
 			spawn_zombie(zombie_types[(int)type_index], game_level);
 		}
 	}
@@ -295,7 +295,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 		zombie_ctrl.attack_damage = zombieInfo.get_zombie_attack_damage(p_game_level);
 		zombie_ctrl.ExpDamage = zombieInfo.get_zombie_exp_damage(p_game_level);
 		zombie_ctrl.zombie_type = zombie_type;
-		zombie_ctrl.level_text = Mathf.Ceil((float)ZombieInfo.get_real_zombie_level(p_game_level) / 10f).ToString();
+		zombie_ctrl.level_text = Mathf.Ceil(ZombieInfo.get_real_zombie_level(p_game_level) / 10f).ToString();
 		Target target = (Target)zombie_obj.GetComponent(typeof(Target));
 		target.TargetName = zombieInfo.show_name;
 		if (Network.peerType != NetworkPeerType.Disconnected)
@@ -331,8 +331,8 @@ public partial class flexi_mine_controller : MonoBehaviour
 	public static Vector3 get_enemy_spawn_pos(Vector3 p_pos, int offset)
 	{
 		Vector3 currentBlockPos = MyField.getCurrentBlockPos(p_pos);
-		float spawn_x = Mathf.Min(Mathf.Max(currentBlockPos.x + Mathf.Floor(UnityEngine.Random.Range(-offset, offset)), 0f), (float)(MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX) - 1f);
-		float spawn_z = Mathf.Min(Mathf.Max(currentBlockPos.z + Mathf.Floor(UnityEngine.Random.Range(-offset, offset)), 0f), (float)(MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX) - 1f);
+		float spawn_x = Mathf.Min(Mathf.Max(currentBlockPos.x + Mathf.Floor(UnityEngine.Random.Range(-offset, offset)), 0f), MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX - 1f);
+		float spawn_z = Mathf.Min(Mathf.Max(currentBlockPos.z + Mathf.Floor(UnityEngine.Random.Range(-offset, offset)), 0f), MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX - 1f);
 		return MyField.getBlockRealPos(MyField.getFloorPos((int)spawn_x, (int)spawn_z));
 	}
 
@@ -412,7 +412,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 		Chunk chunk = MyField.getChunk((int)chunk_pos.x, (int)chunk_pos.y, (int)chunk_pos.z);
 		bool is_water = false;
 		bool is_item = false;
-		int block_index = MyField.toIndex((int)(damage_block_pos.x - (float)field.x * (float)MyField.CHUNKMAX * (float)MyField.CHUNKSZ), (int)damage_block_pos.y, (int)(damage_block_pos.z - (float)field.z * (float)MyField.CHUNKMAX * (float)MyField.CHUNKSZ), MyField.CHUNKMAX * MyField.CHUNKSZ);
+		int block_index = MyField.toIndex((int)(damage_block_pos.x - field.x * MyField.CHUNKMAX * MyField.CHUNKSZ), (int)damage_block_pos.y, (int)(damage_block_pos.z - field.z * MyField.CHUNKMAX * MyField.CHUNKSZ), MyField.CHUNKMAX * MyField.CHUNKSZ);
 		if (block_index > MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX * MyField.CHUNKVMAX * MyField.CHUNKSZ * MyField.FLDMAX * MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX || block_index < 0)
 		{
 			return;
@@ -429,7 +429,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 				s_networkView.RPC("rpc_damage", RPCMode.Others, _param[0], new Vector3(_param[1], _param[2], _param[3]));
 			}
 			field.damages[block_index] = (byte)Mathf.Min(field.damages[block_index] + _param[0], 255f);
-			if ((int)field.damages[block_index] < flexi_block_util.block_hps[field.blocks[block_index] % 10000])
+			if (field.damages[block_index] < flexi_block_util.block_hps[field.blocks[block_index] % 10000])
 			{
 				return;
 			}
@@ -451,19 +451,19 @@ public partial class flexi_mine_controller : MonoBehaviour
 		}
 		else if (is_rpc || player_class_obj.weapon_slots_num[current_cursor_index - 1] > 0)
 		{
-			if (!(damage_block_pos.y < (float)(MyField.CHUNKVMAX * MyField.CHUNKSZ - 5)))
+			if (!(damage_block_pos.y < MyField.CHUNKVMAX * MyField.CHUNKSZ - 5))
 			{
 				Debug.Log("block v limit");
 				return;
 			}
 			if (Network.peerType != NetworkPeerType.Disconnected && !is_rpc)
 			{
-				s_networkView.RPC("rpc_damage", RPCMode.Others, -1f * (float)(current_set_block + (flexi_block_util.is_rotatable(current_set_block) ? get_rot_num() * 10000 : 0)), new Vector3(_param[1], _param[2], _param[3]));
+				s_networkView.RPC("rpc_damage", RPCMode.Others, -1f * (current_set_block + (flexi_block_util.is_rotatable(current_set_block) ? get_rot_num() * 10000 : 0)), new Vector3(_param[1], _param[2], _param[3]));
 			}
 			Vector3 currentBlockPos = MyField.getCurrentBlockPos(player_obj.transform.position);
 			Vector3 currentBlockPos2 = MyField.getCurrentBlockPos(player_obj.transform.position + new Vector3(0f, 1f, 0f));
 			Vector3 currentBlockPos3 = MyField.getCurrentBlockPos(player_obj.transform.position + new Vector3(0f, 2f, 0f));
-			if ((currentBlockPos == damage_block_pos || currentBlockPos2 == damage_block_pos) && ((int)MyField.getBlock((int)currentBlockPos2.x, (int)currentBlockPos2.y, (int)currentBlockPos2.z) != 0 || (int)MyField.getBlock((int)currentBlockPos3.x, (int)currentBlockPos3.y, (int)currentBlockPos3.z) != 0))
+			if ((currentBlockPos == damage_block_pos || currentBlockPos2 == damage_block_pos) && (MyField.getBlock((int)currentBlockPos2.x, (int)currentBlockPos2.y, (int)currentBlockPos2.z) != 0 || MyField.getBlock((int)currentBlockPos3.x, (int)currentBlockPos3.y, (int)currentBlockPos3.z) != 0))
 			{
 				return;
 			}
