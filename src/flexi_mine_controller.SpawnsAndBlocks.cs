@@ -176,7 +176,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 			}
 			Debug.Log("zombie spawn start");
 			game_level++;
-			Debug.Log(RuntimeServices.op_Addition("Game Level : ", game_level.ToString()));
+			Debug.Log("Game Level : " + game_level.ToString());
 			int[][] zombie_presets = FmStatSharp.current_game_stage.zombie_preset;
 			float preset_index = Mathf.Floor(game_level / FmStatSharp.current_game_stage.z_preset_interval);
 			int[] zombie_types = null;
@@ -196,7 +196,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 
 	public virtual void all_zombies_cleared()
 	{
-		Debug.Log(RuntimeServices.op_Addition("all_zombies_cleared : ", will_prepare_for_next_wave.ToString()));
+		Debug.Log("all_zombies_cleared : " + will_prepare_for_next_wave.ToString());
 		if (FmStatSharp.current_game_stage.wave_mode == 1 && will_prepare_for_next_wave)
 		{
 			start_wave_ready_time();
@@ -404,7 +404,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 		int y = (int)damage_block_pos.y;
 		int z = (int)damage_block_pos.z;
 		MyField field = MyField.getField(x, y, z);
-		if (RuntimeServices.EqualityOperator(field, null))
+		if (field == null)
 		{
 			return;
 		}
@@ -486,7 +486,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 			}
 			else if (existing_block != 0 && !flexi_block_util.is_object(existing_block))
 			{
-				Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("change Block bug : ", _param[1].ToString()), " : "), _param[2].ToString()), " : "), _param[3].ToString()));
+				Debug.Log("change Block bug : " + _param[1].ToString() + " : " + _param[2].ToString() + " : " + _param[3].ToString());
 				return;
 			}
 			int new_block;
@@ -533,7 +533,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 				{
 					Debug.Log("Scan area for preset");
 					DateTime now = DateTime.Now;
-					MyField.scan_area((int)SP.edit_start_block_pos.x, (int)SP.edit_start_block_pos.y, (int)SP.edit_start_block_pos.z, (int)damage_block_pos.x, (int)damage_block_pos.y, (int)damage_block_pos.z, FlexiDataManager.get_file_name(RuntimeServices.op_Addition(now.ToString("s").Replace(":", string.Empty), ".plan")));
+					MyField.scan_area((int)SP.edit_start_block_pos.x, (int)SP.edit_start_block_pos.y, (int)SP.edit_start_block_pos.z, (int)damage_block_pos.x, (int)damage_block_pos.y, (int)damage_block_pos.z, FlexiDataManager.get_file_name(now.ToString("s").Replace(":", string.Empty) + ".plan"));
 					SP.edit_start_block_pos = Vector3.zero;
 				}
 				else
@@ -605,7 +605,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 	public static void chunk_set_block(int p_block, int x, int y, int z, bool is_rpc)
 	{
 		MyField field = MyField.getField(x, y, z);
-		if (!RuntimeServices.EqualityOperator(field, null) && (Network.isClient || field.loaded))
+		if (field != null && (Network.isClient || field.loaded))
 		{
 			Vector3 chunk_pos = MyField.get_chunk_pos(new Vector3(x, y, z));
 			Chunk chunk = MyField.getChunk((int)chunk_pos.x, (int)chunk_pos.y, (int)chunk_pos.z);
