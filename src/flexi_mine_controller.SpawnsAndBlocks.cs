@@ -176,27 +176,27 @@ public partial class flexi_mine_controller : MonoBehaviour
 			}
 			Debug.Log("zombie spawn start");
 			game_level++;
-			Debug.Log(RuntimeServices.op_Addition("Game Level : ", game_level.ToString()));
-			int[][] array = FmStatSharp.current_game_stage.zombie_preset;
-			float num = Mathf.Floor((float)game_level / FmStatSharp.current_game_stage.z_preset_interval);
-			int[] array2 = null;
-			if (!(num > (float)array.Length - 1f))
+			Debug.Log("Game Level : " + game_level.ToString());
+			int[][] zombie_presets = FmStatSharp.current_game_stage.zombie_preset;
+			float preset_index = Mathf.Floor(game_level / FmStatSharp.current_game_stage.z_preset_interval);
+			int[] zombie_types = null;
+			if (!(preset_index > zombie_presets.Length - 1f))
 			{
-				array2 = array[(int)num];
+				zombie_types = zombie_presets[(int)preset_index];
 			}
 			else
 			{
-				int index = (int)Mathf.Floor(UnityEngine.Random.Range(0f, (float)array.Length - 0.01f));
-				array2 = array[index];
+				int index = (int)Mathf.Floor(UnityEngine.Random.Range(0f, zombie_presets.Length - 0.01f));
+				zombie_types = zombie_presets[index];
 			}
-			float num2 = Mathf.Floor(UnityEngine.Random.Range(0f, (float)array2.Length - 0.01f));
-			spawn_zombie(array2[(int)num2], game_level);
+			float type_index = Mathf.Floor(UnityEngine.Random.Range(0f, zombie_types.Length - 0.01f));
+			spawn_zombie(zombie_types[(int)type_index], game_level);
 		}
 	}
 
 	public virtual void all_zombies_cleared()
 	{
-		Debug.Log(RuntimeServices.op_Addition("all_zombies_cleared : ", will_prepare_for_next_wave.ToString()));
+		Debug.Log("all_zombies_cleared : " + will_prepare_for_next_wave.ToString());
 		if (FmStatSharp.current_game_stage.wave_mode == 1 && will_prepare_for_next_wave)
 		{
 			start_wave_ready_time();
@@ -221,12 +221,12 @@ public partial class flexi_mine_controller : MonoBehaviour
 		Vector3 enemy_spawn_pos = get_enemy_spawn_pos(new Vector3(15f, 0f, 15f), 14);
 		if (!(enemy_spawn_pos.y >= 3f))
 		{
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(i_prefabItemCapsule, enemy_spawn_pos + new Vector3(-1f, -0.5f, -1f), Quaternion.identity);
+			GameObject capsule_obj = (GameObject)UnityEngine.Object.Instantiate(i_prefabItemCapsule, enemy_spawn_pos + new Vector3(-1f, -0.5f, -1f), Quaternion.identity);
 			if (Network.isServer)
 			{
 				NetworkViewID allocatedViewID = Network.AllocateViewID();
-				gameObject.networkView.viewID = allocatedViewID;
-				networkView.RPC("rpc_spawn_item_capsule", RPCMode.Others, gameObject.transform.position, allocatedViewID);
+				capsule_obj.networkView.viewID = allocatedViewID;
+				networkView.RPC("rpc_spawn_item_capsule", RPCMode.Others, capsule_obj.transform.position, allocatedViewID);
 			}
 		}
 	}
@@ -234,43 +234,42 @@ public partial class flexi_mine_controller : MonoBehaviour
 	[RPC]
 	public virtual void rpc_spawn_item_capsule(Vector3 p_pos, NetworkViewID p_id)
 	{
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(i_prefabItemCapsule, p_pos, Quaternion.identity);
-		gameObject.networkView.viewID = p_id;
+		GameObject capsule_obj = (GameObject)UnityEngine.Object.Instantiate(i_prefabItemCapsule, p_pos, Quaternion.identity);
+		capsule_obj.networkView.viewID = p_id;
 	}
 
 	public virtual void spawn_titan(Vector3 spawn_pos)
 	{
 		int t_type = 1;
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(i_prefabTitan, spawn_pos, Quaternion.identity);
-		gameObject.transform.eulerAngles = new Vector3(0f, 180f, 0f);
-		TitanController titanController = (TitanController)gameObject.GetComponent(typeof(TitanController));
+		GameObject titan_obj = (GameObject)UnityEngine.Object.Instantiate(i_prefabTitan, spawn_pos, Quaternion.identity);
+		titan_obj.transform.eulerAngles = new Vector3(0f, 180f, 0f);
+		TitanController titanController = (TitanController)titan_obj.GetComponent(typeof(TitanController));
 		titanController.hp = 200f;
 		if (Network.peerType != NetworkPeerType.Disconnected)
 		{
 			NetworkViewID allocatedViewID = Network.AllocateViewID();
-			gameObject.networkView.viewID = allocatedViewID;
-			networkView.RPC("rpc_stitan", RPCMode.Others, t_type, spawn_pos, allocatedViewID, titanController.hp, false, gameObject.networkView.viewID);
+			titan_obj.networkView.viewID = allocatedViewID;
+			networkView.RPC("rpc_stitan", RPCMode.Others, t_type, spawn_pos, allocatedViewID, titanController.hp, false, titan_obj.networkView.viewID);
 		}
 	}
 
 	[RPC]
-	public virtual void rpc_stitan(int t_type, Vector3 s_pos, NetworkViewID id1, float hp, bool p_ridden, NetworkViewID p_net_id)
+	public virtual void rpc_stitan(int t_type, Vector3 s_pos, NetworkViewID view_id, float hp, bool p_ridden, NetworkViewID p_net_id)
 	{
 		Debug.Log("RPC spawn titan");
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(i_prefabTitan, s_pos, Quaternion.identity);
-		gameObject.networkView.viewID = id1;
-		TitanController titanController = (TitanController)gameObject.GetComponent(typeof(TitanController));
+		GameObject titan_obj = (GameObject)UnityEngine.Object.Instantiate(i_prefabTitan, s_pos, Quaternion.identity);
+		titan_obj.networkView.viewID = view_id;
+		TitanController titanController = (TitanController)titan_obj.GetComponent(typeof(TitanController));
 		titanController.hp = hp;
 		if (p_ridden)
 		{
-			GameObject[] array = GameObject.FindGameObjectsWithTag("other_player");
-			GameObject[] array2 = array;
+			GameObject[] other_players = GameObject.FindGameObjectsWithTag("other_player");
 			int i = 0;
-			for (int length = array2.Length; i < length; i = checked(i + 1))
+			for (int length = other_players.Length; i < length; i = checked(i + 1))
 			{
-				if (array2[i].networkView != null && array2[i].networkView.viewID == p_net_id)
+				if (other_players[i].networkView != null && other_players[i].networkView.viewID == p_net_id)
 				{
-					array2[i].SendMessage("rpc_get_into_titan", id1);
+					other_players[i].SendMessage("rpc_get_into_titan", view_id);
 					break;
 				}
 			}
@@ -288,39 +287,39 @@ public partial class flexi_mine_controller : MonoBehaviour
 		{
 			t_pos = get_enemy_spawn_pos(player_obj.transform.position, 50);
 		}
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(get_zombie_prefab(zombie_type), t_pos, Quaternion.identity);
-		flexi_chara_controller flexi_chara_controller = (flexi_chara_controller)gameObject.GetComponent(typeof(flexi_chara_controller));
+		GameObject zombie_obj = (GameObject)UnityEngine.Object.Instantiate(get_zombie_prefab(zombie_type), t_pos, Quaternion.identity);
+		flexi_chara_controller zombie_ctrl = (flexi_chara_controller)zombie_obj.GetComponent(typeof(flexi_chara_controller));
 		ZombieInfo zombieInfo = ZombieInfoData.GetZombieInfo(zombie_type);
-		flexi_chara_controller.hp = zombieInfo.get_zombie_hp(p_game_level);
-		flexi_chara_controller.max_hp = flexi_chara_controller.hp;
-		flexi_chara_controller.attack_damage = zombieInfo.get_zombie_attack_damage(p_game_level);
-		flexi_chara_controller.ExpDamage = zombieInfo.get_zombie_exp_damage(p_game_level);
-		flexi_chara_controller.zombie_type = zombie_type;
-		flexi_chara_controller.level_text = Mathf.Ceil((float)ZombieInfo.get_real_zombie_level(p_game_level) / 10f).ToString();
-		Target target = (Target)gameObject.GetComponent(typeof(Target));
+		zombie_ctrl.hp = zombieInfo.get_zombie_hp(p_game_level);
+		zombie_ctrl.max_hp = zombie_ctrl.hp;
+		zombie_ctrl.attack_damage = zombieInfo.get_zombie_attack_damage(p_game_level);
+		zombie_ctrl.ExpDamage = zombieInfo.get_zombie_exp_damage(p_game_level);
+		zombie_ctrl.zombie_type = zombie_type;
+		zombie_ctrl.level_text = Mathf.Ceil(ZombieInfo.get_real_zombie_level(p_game_level) / 10f).ToString();
+		Target target = (Target)zombie_obj.GetComponent(typeof(Target));
 		target.TargetName = zombieInfo.show_name;
 		if (Network.peerType != NetworkPeerType.Disconnected)
 		{
 			NetworkViewID allocatedViewID = Network.AllocateViewID();
-			gameObject.networkView.viewID = allocatedViewID;
-			networkView.RPC("rpc_sz", RPCMode.Others, zombie_type, t_pos, allocatedViewID, flexi_chara_controller.hp, flexi_chara_controller.attack_damage, flexi_chara_controller.ExpDamage, flexi_chara_controller.level_text);
+			zombie_obj.networkView.viewID = allocatedViewID;
+			networkView.RPC("rpc_sz", RPCMode.Others, zombie_type, t_pos, allocatedViewID, zombie_ctrl.hp, zombie_ctrl.attack_damage, zombie_ctrl.ExpDamage, zombie_ctrl.level_text);
 		}
 	}
 
 	[RPC]
-	public virtual void rpc_sz(int zombie_type, Vector3 s_pos, NetworkViewID id1, float hp, float ad, float ed, string p_level)
+	public virtual void rpc_sz(int zombie_type, Vector3 s_pos, NetworkViewID view_id, float hp, float attack_damage, float exp_damage, string p_level)
 	{
 		Debug.Log("RPC sz");
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(get_zombie_prefab(zombie_type), s_pos, Quaternion.identity);
-		flexi_chara_controller flexi_chara_controller = (flexi_chara_controller)gameObject.GetComponent(typeof(flexi_chara_controller));
-		flexi_chara_controller.networkView.viewID = id1;
-		flexi_chara_controller.hp = hp;
-		flexi_chara_controller.max_hp = hp;
-		flexi_chara_controller.attack_damage = ad;
-		flexi_chara_controller.ExpDamage = ed;
-		flexi_chara_controller.level_text = p_level;
+		GameObject zombie_obj = (GameObject)UnityEngine.Object.Instantiate(get_zombie_prefab(zombie_type), s_pos, Quaternion.identity);
+		flexi_chara_controller zombie_ctrl = (flexi_chara_controller)zombie_obj.GetComponent(typeof(flexi_chara_controller));
+		zombie_ctrl.networkView.viewID = view_id;
+		zombie_ctrl.hp = hp;
+		zombie_ctrl.max_hp = hp;
+		zombie_ctrl.attack_damage = attack_damage;
+		zombie_ctrl.ExpDamage = exp_damage;
+		zombie_ctrl.level_text = p_level;
 		ZombieInfo zombieInfo = ZombieInfoData.GetZombieInfo(zombie_type);
-		Target target = (Target)gameObject.GetComponent(typeof(Target));
+		Target target = (Target)zombie_obj.GetComponent(typeof(Target));
 		target.TargetName = zombieInfo.show_name;
 	}
 
@@ -332,17 +331,17 @@ public partial class flexi_mine_controller : MonoBehaviour
 	public static Vector3 get_enemy_spawn_pos(Vector3 p_pos, int offset)
 	{
 		Vector3 currentBlockPos = MyField.getCurrentBlockPos(p_pos);
-		float num = Mathf.Min(Mathf.Max(currentBlockPos.x + Mathf.Floor(UnityEngine.Random.Range(-offset, offset)), 0f), (float)(MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX) - 1f);
-		float num2 = Mathf.Min(Mathf.Max(currentBlockPos.z + Mathf.Floor(UnityEngine.Random.Range(-offset, offset)), 0f), (float)(MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX) - 1f);
-		return MyField.getBlockRealPos(MyField.getFloorPos((int)num, (int)num2));
+		float spawn_x = Mathf.Min(Mathf.Max(currentBlockPos.x + Mathf.Floor(UnityEngine.Random.Range(-offset, offset)), 0f), MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX - 1f);
+		float spawn_z = Mathf.Min(Mathf.Max(currentBlockPos.z + Mathf.Floor(UnityEngine.Random.Range(-offset, offset)), 0f), MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX - 1f);
+		return MyField.getBlockRealPos(MyField.getFloorPos((int)spawn_x, (int)spawn_z));
 	}
 
 	public virtual Vector3 get_enemy_spawn_pos2()
 	{
 		if (enemy_spawn_objs != null && enemy_spawn_objs.Length > 0)
 		{
-			int num = UnityEngine.Random.Range(0, enemy_spawn_objs.Length);
-			return enemy_spawn_objs[num].transform.position;
+			int spawn_index = UnityEngine.Random.Range(0, enemy_spawn_objs.Length);
+			return enemy_spawn_objs[spawn_index].transform.position;
 		}
 		return new Vector3(10f, 10f, 10f);
 	}
@@ -351,15 +350,15 @@ public partial class flexi_mine_controller : MonoBehaviour
 	{
 		if (player_spawn_objs != null && player_spawn_objs.Length > 0)
 		{
-			int num = UnityEngine.Random.Range(0, player_spawn_objs.Length);
-			return player_spawn_objs[num].transform.position;
+			int spawn_index = UnityEngine.Random.Range(0, player_spawn_objs.Length);
+			return player_spawn_objs[spawn_index].transform.position;
 		}
 		return new Vector3(10f, 10f, 10f);
 	}
 
 	public virtual void titan_spawn_eff(Vector3 p_pos)
 	{
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(i_prefabTitanSpawn, p_pos, Quaternion.identity);
+		GameObject spawn_eff = (GameObject)UnityEngine.Object.Instantiate(i_prefabTitanSpawn, p_pos, Quaternion.identity);
 		if (Network.peerType != NetworkPeerType.Disconnected)
 		{
 			networkView.RPC("rpc_titan_spawn_eff", RPCMode.Others, p_pos);
@@ -369,27 +368,27 @@ public partial class flexi_mine_controller : MonoBehaviour
 	[RPC]
 	public virtual void rpc_titan_spawn_eff(Vector3 p_pos)
 	{
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(i_prefabTitanSpawn, p_pos, Quaternion.identity);
+		GameObject spawn_eff = (GameObject)UnityEngine.Object.Instantiate(i_prefabTitanSpawn, p_pos, Quaternion.identity);
 	}
 
 	public static void chunk_damage(float dmg, Vector3 pos, bool is_rpc)
 	{
-		float[] array = new float[4];
-		array[0] = dmg;
-		array[1] = pos.x;
-		array[2] = pos.y;
-		array[3] = pos.z;
-		chunk_damage(array, is_rpc);
+		float[] param = new float[4];
+		param[0] = dmg;
+		param[1] = pos.x;
+		param[2] = pos.y;
+		param[3] = pos.z;
+		chunk_damage(param, is_rpc);
 	}
 
 	public static void chunk_damage(float dmg, Vector3 pos)
 	{
-		float[] array = new float[4];
-		array[0] = dmg;
-		array[1] = pos.x;
-		array[2] = pos.y;
-		array[3] = pos.z;
-		chunk_damage(array);
+		float[] param = new float[4];
+		param[0] = dmg;
+		param[1] = pos.x;
+		param[2] = pos.y;
+		param[3] = pos.z;
+		chunk_damage(param);
 	}
 
 	public static void chunk_damage(float[] _param)
@@ -405,23 +404,23 @@ public partial class flexi_mine_controller : MonoBehaviour
 		int y = (int)damage_block_pos.y;
 		int z = (int)damage_block_pos.z;
 		MyField field = MyField.getField(x, y, z);
-		if (RuntimeServices.EqualityOperator(field, null))
+		if (field == null)
 		{
 			return;
 		}
 		Vector3 chunk_pos = MyField.get_chunk_pos(new Vector3(damage_block_pos.x, damage_block_pos.y, damage_block_pos.z));
 		Chunk chunk = MyField.getChunk((int)chunk_pos.x, (int)chunk_pos.y, (int)chunk_pos.z);
-		bool flag = false;
-		bool flag2 = false;
-		int num = MyField.toIndex((int)(damage_block_pos.x - (float)field.x * (float)MyField.CHUNKMAX * (float)MyField.CHUNKSZ), (int)damage_block_pos.y, (int)(damage_block_pos.z - (float)field.z * (float)MyField.CHUNKMAX * (float)MyField.CHUNKSZ), MyField.CHUNKMAX * MyField.CHUNKSZ);
-		if (num > MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX * MyField.CHUNKVMAX * MyField.CHUNKSZ * MyField.FLDMAX * MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX || num < 0)
+		bool is_water = false;
+		bool is_item = false;
+		int block_index = MyField.toIndex((int)(damage_block_pos.x - field.x * MyField.CHUNKMAX * MyField.CHUNKSZ), (int)damage_block_pos.y, (int)(damage_block_pos.z - field.z * MyField.CHUNKMAX * MyField.CHUNKSZ), MyField.CHUNKMAX * MyField.CHUNKSZ);
+		if (block_index > MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX * MyField.CHUNKVMAX * MyField.CHUNKSZ * MyField.FLDMAX * MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX || block_index < 0)
 		{
 			return;
 		}
-		short num2 = field.blocks[num];
+		short damaged_block = field.blocks[block_index];
 		if (!(_param[0] < 0f))
 		{
-			if (num2 == 0 || num2 == 8 || flexi_block_util.is_unbreakable(num2))
+			if (damaged_block == 0 || damaged_block == 8 || flexi_block_util.is_unbreakable(damaged_block))
 			{
 				return;
 			}
@@ -429,21 +428,21 @@ public partial class flexi_mine_controller : MonoBehaviour
 			{
 				s_networkView.RPC("rpc_damage", RPCMode.Others, _param[0], new Vector3(_param[1], _param[2], _param[3]));
 			}
-			field.damages[num] = (byte)Mathf.Min(field.damages[num] + _param[0], 255f);
-			if ((int)field.damages[num] < flexi_block_util.block_hps[field.blocks[num] % 10000])
+			field.damages[block_index] = (byte)Mathf.Min(field.damages[block_index] + _param[0], 255f);
+			if (field.damages[block_index] < flexi_block_util.block_hps[field.blocks[block_index] % 10000])
 			{
 				return;
 			}
-			if (flexi_block_util.is_object(num2))
+			if (flexi_block_util.is_object(damaged_block))
 			{
 				chunk.needItemUpdate = true;
-				flag2 = true;
+				is_item = true;
 			}
-			field.damages[num] = 0;
+			field.damages[block_index] = 0;
 			need_scan = true;
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(SP.i_prefabBlockDebri, damage_block_pos - new Vector3(0.5f, 0.5f, 0.5f), Quaternion.identity);
-			bk_debri bk_debri = (bk_debri)gameObject.GetComponent("bk_debri");
-			bk_debri.gene_debris(num2);
+			GameObject debri_obj = (GameObject)UnityEngine.Object.Instantiate(SP.i_prefabBlockDebri, damage_block_pos - new Vector3(0.5f, 0.5f, 0.5f), Quaternion.identity);
+			bk_debri debri = (bk_debri)debri_obj.GetComponent("bk_debri");
+			debri.gene_debris(damaged_block);
 		}
 		if (!(_param[0] < 0f))
 		{
@@ -452,19 +451,19 @@ public partial class flexi_mine_controller : MonoBehaviour
 		}
 		else if (is_rpc || player_class_obj.weapon_slots_num[current_cursor_index - 1] > 0)
 		{
-			if (!(damage_block_pos.y < (float)(MyField.CHUNKVMAX * MyField.CHUNKSZ - 5)))
+			if (!(damage_block_pos.y < MyField.CHUNKVMAX * MyField.CHUNKSZ - 5))
 			{
 				Debug.Log("block v limit");
 				return;
 			}
 			if (Network.peerType != NetworkPeerType.Disconnected && !is_rpc)
 			{
-				s_networkView.RPC("rpc_damage", RPCMode.Others, -1f * (float)(current_set_block + (flexi_block_util.is_rotatable(current_set_block) ? get_rot_num() * 10000 : 0)), new Vector3(_param[1], _param[2], _param[3]));
+				s_networkView.RPC("rpc_damage", RPCMode.Others, -1f * (current_set_block + (flexi_block_util.is_rotatable(current_set_block) ? get_rot_num() * 10000 : 0)), new Vector3(_param[1], _param[2], _param[3]));
 			}
 			Vector3 currentBlockPos = MyField.getCurrentBlockPos(player_obj.transform.position);
 			Vector3 currentBlockPos2 = MyField.getCurrentBlockPos(player_obj.transform.position + new Vector3(0f, 1f, 0f));
 			Vector3 currentBlockPos3 = MyField.getCurrentBlockPos(player_obj.transform.position + new Vector3(0f, 2f, 0f));
-			if ((currentBlockPos == damage_block_pos || currentBlockPos2 == damage_block_pos) && ((int)MyField.getBlock((int)currentBlockPos2.x, (int)currentBlockPos2.y, (int)currentBlockPos2.z) != 0 || (int)MyField.getBlock((int)currentBlockPos3.x, (int)currentBlockPos3.y, (int)currentBlockPos3.z) != 0))
+			if ((currentBlockPos == damage_block_pos || currentBlockPos2 == damage_block_pos) && (MyField.getBlock((int)currentBlockPos2.x, (int)currentBlockPos2.y, (int)currentBlockPos2.z) != 0 || MyField.getBlock((int)currentBlockPos3.x, (int)currentBlockPos3.y, (int)currentBlockPos3.z) != 0))
 			{
 				return;
 			}
@@ -472,53 +471,51 @@ public partial class flexi_mine_controller : MonoBehaviour
 			{
 				return;
 			}
-			int num3 = MyField.getBlock((int)damage_block_pos.x, (int)damage_block_pos.y, (int)damage_block_pos.z);
-			if (num3 == 8)
+			int existing_block = MyField.getBlock((int)damage_block_pos.x, (int)damage_block_pos.y, (int)damage_block_pos.z);
+			if (existing_block == 8)
 			{
 				chunk.needWaterUpdate = true;
-				flag = true;
+				is_water = true;
 			}
 			else if (FmStatSharp.is_edit_mode && FmStatSharp.block_mode == 1)
 			{
-				if (num3 == 0)
+				if (existing_block == 0)
 				{
 					return;
 				}
 			}
-			else if (num3 != 0 && !flexi_block_util.is_object(num3))
+			else if (existing_block != 0 && !flexi_block_util.is_object(existing_block))
 			{
-				Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("change Block bug : ", _param[1].ToString()), " : "), _param[2].ToString()), " : "), _param[3].ToString()));
+				Debug.Log("change Block bug : " + _param[1].ToString() + " : " + _param[2].ToString() + " : " + _param[3].ToString());
 				return;
 			}
-			int num4;
+			int new_block;
 			if (is_rpc)
 			{
-				num4 = (int)Mathf.Abs(_param[0]);
+				new_block = (int)Mathf.Abs(_param[0]);
 			}
 			else
 			{
-				int num5 = current_set_block;
-				num4 = Mathf.Abs(num5);
+				new_block = Mathf.Abs(current_set_block);
 			}
-			num = num4;
-			if (flexi_block_util.is_rotatable(num) && !is_rpc)
+			if (flexi_block_util.is_rotatable(new_block) && !is_rpc)
 			{
-				num += get_rot_num() * 10000;
+				new_block += get_rot_num() * 10000;
 			}
-			if (num == 8)
+			if (new_block == 8)
 			{
 				chunk.needWaterUpdate = true;
-				flag = true;
+				is_water = true;
 			}
-			if (num == 207)
+			if (new_block == 207)
 			{
-				num = 0;
+				new_block = 0;
 			}
-			if (num == 104)
+			if (new_block == 104)
 			{
 				MyField.LoadPlanFile(FmStatManager.current_plan_file_path, damage_block_pos, false, true, get_rot_num());
 			}
-			else if (flexi_block_util.is_weapon(num))
+			else if (flexi_block_util.is_weapon(new_block))
 			{
 				return;
 			}
@@ -527,26 +524,26 @@ public partial class flexi_mine_controller : MonoBehaviour
 				if (SP.edit_start_block_pos == Vector3.zero)
 				{
 					SP.edit_start_block_pos = damage_block_pos;
-					if (num != 208)
+					if (new_block != 208)
 					{
-						MyField.setBlock((int)damage_block_pos.x, (int)damage_block_pos.y, (int)damage_block_pos.z, (short)num);
+						MyField.setBlock((int)damage_block_pos.x, (int)damage_block_pos.y, (int)damage_block_pos.z, (short)new_block);
 					}
 				}
-				else if (num == 208)
+				else if (new_block == 208)
 				{
 					Debug.Log("Scan area for preset");
 					DateTime now = DateTime.Now;
-					MyField.scan_area((int)SP.edit_start_block_pos.x, (int)SP.edit_start_block_pos.y, (int)SP.edit_start_block_pos.z, (int)damage_block_pos.x, (int)damage_block_pos.y, (int)damage_block_pos.z, FlexiDataManager.get_file_name(RuntimeServices.op_Addition(now.ToString("s").Replace(":", string.Empty), ".plan")));
+					MyField.scan_area((int)SP.edit_start_block_pos.x, (int)SP.edit_start_block_pos.y, (int)SP.edit_start_block_pos.z, (int)damage_block_pos.x, (int)damage_block_pos.y, (int)damage_block_pos.z, FlexiDataManager.get_file_name(now.ToString("s").Replace(":", string.Empty) + ".plan"));
 					SP.edit_start_block_pos = Vector3.zero;
 				}
 				else
 				{
-					MyField.fill2((int)SP.edit_start_block_pos.x, (int)SP.edit_start_block_pos.y, (int)SP.edit_start_block_pos.z, (int)damage_block_pos.x, (int)damage_block_pos.y, (int)damage_block_pos.z, num);
+					MyField.fill2((int)SP.edit_start_block_pos.x, (int)SP.edit_start_block_pos.y, (int)SP.edit_start_block_pos.z, (int)damage_block_pos.x, (int)damage_block_pos.y, (int)damage_block_pos.z, new_block);
 					SP.edit_start_block_pos = Vector3.zero;
 					MyField.update_all_chunks();
 				}
 			}
-			else if (num == 206)
+			else if (new_block == 206)
 			{
 				if (!is_rpc)
 				{
@@ -554,27 +551,27 @@ public partial class flexi_mine_controller : MonoBehaviour
 					SP.titan_spawn_eff(new Vector3(damage_block_pos.x, damage_block_pos.y, damage_block_pos.z) + new Vector3(-0.5f, -0.5f, -0.5f));
 				}
 			}
-			else if (num == 110)
+			else if (new_block == 110)
 			{
 				if (!is_rpc)
 				{
-					GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(SP.i_prefabSentryGun, new Vector3(damage_block_pos.x, damage_block_pos.y, damage_block_pos.z) + new Vector3(-0.5f, -1f, -0.5f), Quaternion.identity);
-					sentry_gun sentry_gun = (sentry_gun)gameObject.GetComponent(typeof(sentry_gun));
-					sentry_gun.stock_ammo = FmStatSharp.sentry_stock_ammo;
-					sentry_gun.attack_power = FmStatSharp.sentry_attack_power;
+					GameObject gun_obj = (GameObject)UnityEngine.Object.Instantiate(SP.i_prefabSentryGun, new Vector3(damage_block_pos.x, damage_block_pos.y, damage_block_pos.z) + new Vector3(-0.5f, -1f, -0.5f), Quaternion.identity);
+					sentry_gun gun = (sentry_gun)gun_obj.GetComponent(typeof(sentry_gun));
+					gun.stock_ammo = FmStatSharp.sentry_stock_ammo;
+					gun.attack_power = FmStatSharp.sentry_attack_power;
 					satellite_objs = GameObject.FindGameObjectsWithTag("satellite");
 					if (Network.peerType != NetworkPeerType.Disconnected)
 					{
 						NetworkViewID allocatedViewID = Network.AllocateViewID();
-						gameObject.networkView.viewID = allocatedViewID;
-						sentry_gun.owner = Network.player;
-						s_networkView.RPC("rpc_sentry_gun", RPCMode.Others, gameObject.transform.position, gameObject.transform.rotation, allocatedViewID, Network.player, sentry_gun.stock_ammo, sentry_gun.attack_power);
+						gun_obj.networkView.viewID = allocatedViewID;
+						gun.owner = Network.player;
+						s_networkView.RPC("rpc_sentry_gun", RPCMode.Others, gun_obj.transform.position, gun_obj.transform.rotation, allocatedViewID, Network.player, gun.stock_ammo, gun.attack_power);
 					}
 				}
 			}
 			else
 			{
-				MyField.setBlock((int)damage_block_pos.x, (int)damage_block_pos.y, (int)damage_block_pos.z, (short)num);
+				MyField.setBlock((int)damage_block_pos.x, (int)damage_block_pos.y, (int)damage_block_pos.z, (short)new_block);
 			}
 			if (!FmStatSharp.is_edit_mode && !is_rpc)
 			{
@@ -596,7 +593,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 		chunk.update_priority = 0;
 		field.need_update = true;
 		field.need_save = true;
-		MyField.update_next_chunks(chunk_pos, _param, flag, flag2, CHUNK_UPD_DIS);
+		MyField.update_next_chunks(chunk_pos, _param, is_water, is_item, CHUNK_UPD_DIS);
 	}
 
 	[RPC]
@@ -608,7 +605,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 	public static void chunk_set_block(int p_block, int x, int y, int z, bool is_rpc)
 	{
 		MyField field = MyField.getField(x, y, z);
-		if (!RuntimeServices.EqualityOperator(field, null) && (Network.isClient || field.loaded))
+		if (field != null && (Network.isClient || field.loaded))
 		{
 			Vector3 chunk_pos = MyField.get_chunk_pos(new Vector3(x, y, z));
 			Chunk chunk = MyField.getChunk((int)chunk_pos.x, (int)chunk_pos.y, (int)chunk_pos.z);

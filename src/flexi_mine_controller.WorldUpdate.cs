@@ -132,12 +132,12 @@ public partial class flexi_mine_controller : MonoBehaviour
         float thisSec = Mathf.Floor(thisTime % 60);
         string secText = string.Empty;
         if (!(thisSec >= 10)){
-            secText = RuntimeServices.op_Addition("0", Mathf.Floor(thisTime % 60).ToString());
+            secText = "0" + Mathf.Floor(thisTime % 60).ToString();
         }
         else{
             secText = Mathf.Floor(thisTime % 60).ToString();
         }
-        return RuntimeServices.op_Addition(RuntimeServices.op_Addition(Mathf.Floor(thisTime / 60).ToString(), ":"), secText);
+        return Mathf.Floor(thisTime / 60).ToString() + ":" + secText;
     }
     
     public static string get_race_time_text(float p_time)
@@ -149,7 +149,7 @@ public partial class flexi_mine_controller : MonoBehaviour
         float thisSec = Mathf.Floor(thisTime % 60);
         string secText = string.Empty;
         if (!(thisSec >= 10)){
-            secText = RuntimeServices.op_Addition("0", Mathf.Floor(thisTime % 60).ToString());
+            secText = "0" + Mathf.Floor(thisTime % 60).ToString();
         }
         else{
             secText = Mathf.Floor(thisTime % 60).ToString();
@@ -158,17 +158,17 @@ public partial class flexi_mine_controller : MonoBehaviour
         // Values under 10 get two zeros and values under 100 get one, so the field is always three
         // digits wide.
         if (!(thisMSec >= 10)){
-            mSecText = RuntimeServices.op_Addition("00", thisMSec.ToString());
+            mSecText = "00" + thisMSec.ToString();
         }
         else{
             if (!(thisMSec >= 100)){
-                mSecText = RuntimeServices.op_Addition("0", thisMSec.ToString());
+                mSecText = "0" + thisMSec.ToString();
             }
             else{
                 mSecText = thisMSec.ToString();
             }
         }
-        return RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Mathf.Floor(thisTime / 60).ToString(), ":"), secText), ":"), mSecText);
+        return Mathf.Floor(thisTime / 60).ToString() + ":" + secText + ":" + mSecText;
     }
     
     public virtual void put_real_objs()
@@ -176,7 +176,7 @@ public partial class flexi_mine_controller : MonoBehaviour
         if (FmStatSharp.is_edit_mode) {return ;}
         int valid_number = 0;
         int current_block = 0;
-        GameObject obj1 = null;
+        GameObject placed_obj = null;
         NetworkViewID view_id = default(NetworkViewID);
         // The bounds checks skip the last index on every axis, so blocks in the top layer and on
         // the far x and z faces are never read here.
@@ -210,33 +210,33 @@ public partial class flexi_mine_controller : MonoBehaviour
                             // The offset of -0.5 on x and z centres the object on the block cell.
                             // The satellite also sits one unit lower than the other map objects,
                             // and the -90 degree x rotation stands it upright.
-                            obj1 = (GameObject)(GameObject)Instantiate(SP.i_prefabSatellite, new Vector3(x, y, z) + new Vector3(- 0.5f, - 1f, - 0.5f), Quaternion.identity);
-                            obj1.gameObject.transform.rotation = Quaternion.Euler(- 90, 0, 0);
+                            placed_obj = (GameObject)Instantiate(SP.i_prefabSatellite, new Vector3(x, y, z) + new Vector3(- 0.5f, - 1f, - 0.5f), Quaternion.identity);
+                            placed_obj.gameObject.transform.rotation = Quaternion.Euler(- 90, 0, 0);
                             if (Network.peerType != NetworkPeerType.Disconnected) {
                                 // The view id is allocated here and sent with the RPC so that
                                 // every peer's copy shares the same NetworkView. Because of
                                 // OthersBuffered, players who join later still receive the
                                 // satellite.
                                 view_id = Network.AllocateViewID();
-                                obj1.GetComponent<NetworkView>().viewID = view_id;
-                                GetComponent<NetworkView>().RPC("rpc_satellite", RPCMode.OthersBuffered, new object[] {obj1.transform.position, obj1.transform.rotation, view_id});
+                                placed_obj.GetComponent<NetworkView>().viewID = view_id;
+                                GetComponent<NetworkView>().RPC("rpc_satellite", RPCMode.OthersBuffered, new object[] {placed_obj.transform.position, placed_obj.transform.rotation, view_id});
                             }
                         } else {
-                            Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Satellite did not set : ", FmStatSharp.current_game_stage.game_mode.ToString()), " : "), FmStatSharp.current_game_stage.name));
+                            Debug.Log("Satellite did not set : " + FmStatSharp.current_game_stage.game_mode.ToString() + " : " + FmStatSharp.current_game_stage.name);
                         }
                     } else {
                         if (current_block == 199) {
-                            obj1 = (GameObject)(GameObject)Instantiate(SP.i_prefabEnemySpawn, new Vector3(x, y, z) + new Vector3(- 0.5f, - 0.5f, - 0.5f), Quaternion.identity);
+                            placed_obj = (GameObject)Instantiate(SP.i_prefabEnemySpawn, new Vector3(x, y, z) + new Vector3(- 0.5f, - 0.5f, - 0.5f), Quaternion.identity);
                             // The spawn arrays are refetched after each new spawn point, so they
                             // hold every spawn point placed so far.
                             enemy_spawn_objs = GameObject.FindGameObjectsWithTag("enemy_spawn");
                         } else {
                             if (current_block == 205) {
-                                obj1 = (GameObject)(GameObject)Instantiate(SP.i_prefabPlayerSpawn, new Vector3(x, y, z) + new Vector3(- 0.5f, - 0.5f, - 0.5f), Quaternion.identity);
+                                placed_obj = (GameObject)Instantiate(SP.i_prefabPlayerSpawn, new Vector3(x, y, z) + new Vector3(- 0.5f, - 0.5f, - 0.5f), Quaternion.identity);
                                 player_spawn_objs = GameObject.FindGameObjectsWithTag("player_spawn");
                             } else {
                                 if (current_block == 204) {
-                                    obj1 = (GameObject)(GameObject)Instantiate(i_prefabTntGene, new Vector3(x, y, z) + new Vector3(- 0.5f, - 0.5f, - 0.5f), Quaternion.identity);
+                                    placed_obj = (GameObject)Instantiate(i_prefabTntGene, new Vector3(x, y, z) + new Vector3(- 0.5f, - 0.5f, - 0.5f), Quaternion.identity);
                                 }
                             }
                         }
@@ -248,7 +248,7 @@ public partial class flexi_mine_controller : MonoBehaviour
         // that is neither custom multiplayer nor custom. These are exactly the cases where
         // valid_number was summed above.
         if ((FmStatSharp.is_dedicated && FmStatSharp.is_custom_multi) || (Application.platform == RuntimePlatform.Android && !FmStatSharp.is_custom_multi && !FmStatSharp.is_custom_map)) {
-            Debug.Log(RuntimeServices.op_Addition("valid_number : ", valid_number.ToString()));
+            Debug.Log("valid_number : " + valid_number.ToString());
             if (GameParams.is_valid_file(FmStatManager.current_fm_file_path, valid_number)) {
                 Debug.Log("This is a valid file.");
             } else {
@@ -265,20 +265,20 @@ public partial class flexi_mine_controller : MonoBehaviour
     }
     
     [RPC]
-    public virtual void rpc_satellite(Vector3 pos, Quaternion rot, NetworkViewID id1)
+    public virtual void rpc_satellite(Vector3 pos, Quaternion rot, NetworkViewID view_id)
     {
-        GameObject temp_satellite = (GameObject)(GameObject)Instantiate(SP.i_prefabSatellite, pos, rot);
+        GameObject temp_satellite = (GameObject)Instantiate(SP.i_prefabSatellite, pos, rot);
         // The sender's view id is reused so that network messages reach this copy.
-        temp_satellite.GetComponent<NetworkView>().viewID = id1;
+        temp_satellite.GetComponent<NetworkView>().viewID = view_id;
         // The satellite list is refetched so it includes the copy just made.
         satellite_objs = GameObject.FindGameObjectsWithTag("satellite");
     }
     
     [RPC]
-    public virtual void rpc_sentry_gun(Vector3 pos, Quaternion rot, NetworkViewID id1, NetworkPlayer nplayer, int s_ammo, float a_power)
+    public virtual void rpc_sentry_gun(Vector3 pos, Quaternion rot, NetworkViewID view_id, NetworkPlayer nplayer, int s_ammo, float a_power)
     {
-        GameObject gun_obj = (GameObject)(GameObject)Instantiate(SP.i_prefabSentryGun, pos, rot);
-        gun_obj.GetComponent<NetworkView>().viewID = id1;
+        GameObject gun_obj = (GameObject)Instantiate(SP.i_prefabSentryGun, pos, rot);
+        gun_obj.GetComponent<NetworkView>().viewID = view_id;
         sentry_gun new_gun = (sentry_gun)gun_obj.GetComponent(typeof(sentry_gun));
         new_gun.owner = nplayer;
         new_gun.stock_ammo = s_ammo;
@@ -289,7 +289,7 @@ public partial class flexi_mine_controller : MonoBehaviour
     [RPC]
     public virtual void rpc_belt(Vector3 pos, Quaternion rot)
     {
-        GameObject temp_belt = (GameObject)(GameObject)Instantiate(SP.i_prefabBELT, pos, rot);
+        GameObject temp_belt = (GameObject)Instantiate(SP.i_prefabBELT, pos, rot);
     }
     
     public virtual bool isInViewFrustum(int bx, int by, int bz)
@@ -312,7 +312,7 @@ public partial class flexi_mine_controller : MonoBehaviour
     {
         float result;
         // A null chunk returns 9999, so it never passes any range limit.
-        if (RuntimeServices.EqualityOperator(from_pos, null) || RuntimeServices.EqualityOperator(to_chunk, null)){
+        if (RuntimeServices.EqualityOperator(from_pos, null) || to_chunk == null){
             result = 9999;
         } else {
             // Distance is |dx| + |dz| in chunks, with the chunk position made global by adding
@@ -325,7 +325,7 @@ public partial class flexi_mine_controller : MonoBehaviour
     
     public static Chunk findUpdatedChunk(MyField p_fld)
     {
-        bool flag = true;
+        bool true_value = true;
         Chunk result;
         if (!p_fld.loaded){
             result = null;
@@ -343,10 +343,10 @@ public partial class flexi_mine_controller : MonoBehaviour
                     range_number = is_range_chunk(player_chunk_pos, p_fld.chunks[index]);
                     // A chunk counts as pending if it needs any of the block, water or item
                     // rebuilds, and chunks are only picked while is_load_map is set.
-                    if ((!RuntimeServices.EqualityOperator(p_fld.chunks[index], null) && is_load_map) && !RuntimeServices.EqualityOperator(p_fld.chunks[index], null)) {
-                        if ((((Chunk)p_fld.chunks[index]).needBlockUpdate == flag || ((Chunk)p_fld.chunks[index]).needWaterUpdate == flag) || ((Chunk)p_fld.chunks[index]).needItemUpdate == flag) {
+                    if ((p_fld.chunks[index] != null && is_load_map) && p_fld.chunks[index] != null) {
+                        if ((p_fld.chunks[index].needBlockUpdate == true_value || p_fld.chunks[index].needWaterUpdate == true_value) || p_fld.chunks[index].needItemUpdate == true_value) {
                             if (!(range_number > 6)) {
-                                ((Chunk)p_fld.chunks[index]).loaded = true;
+                                p_fld.chunks[index].loaded = true;
                                 result = p_fld.chunks[index];
                                 return result;
                             }
@@ -360,20 +360,20 @@ public partial class flexi_mine_controller : MonoBehaviour
             while (index < p_fld.chunks.Length)
             {
                 range_number = 3;
-                if ((!RuntimeServices.EqualityOperator(p_fld.chunks[index], null) && is_load_map) && !RuntimeServices.EqualityOperator(p_fld.chunks[index], null)) {
+                if ((p_fld.chunks[index] != null && is_load_map) && p_fld.chunks[index] != null) {
                     // The item grid shows one page of 32 item slots, four rows of eight, so page
                     // index p covers item_slots[32p] to item_slots[32p + 31]. Page 1 fills these
                     // cells from item_slots[32] through item_slots[63].
-                    if ((((Chunk)p_fld.chunks[index]).needBlockUpdate == flag || ((Chunk)p_fld.chunks[index]).needWaterUpdate == flag) || ((Chunk)p_fld.chunks[index]).needItemUpdate == flag) {
+                    if ((p_fld.chunks[index].needBlockUpdate == true_value || p_fld.chunks[index].needWaterUpdate == true_value) || p_fld.chunks[index].needItemUpdate == true_value) {
                         if (!(range_number > chunk_view_range)) {
                             // A chunk with priority 0 is returned at once. Otherwise the pending
                             // chunk with the lowest priority is kept as the fallback.
                             if (p_fld.chunks[index].update_priority == 0) {
-                                ((Chunk)p_fld.chunks[index]).loaded = true;
+                                p_fld.chunks[index].loaded = true;
                                 result = p_fld.chunks[index];
                                 return result;
                             } else {
-                                if (RuntimeServices.EqualityOperator(secondary_chunk, null) || secondary_chunk.update_priority > p_fld.chunks[index].update_priority) {
+                                if (secondary_chunk == null || secondary_chunk.update_priority > p_fld.chunks[index].update_priority) {
                                     secondary_chunk = p_fld.chunks[index];
                                 }
                             }
@@ -382,14 +382,14 @@ public partial class flexi_mine_controller : MonoBehaviour
                 }
                 index++;
             }
-            if (!RuntimeServices.EqualityOperator(secondary_chunk, null)) {
+            if (secondary_chunk != null) {
                 secondary_chunk.loaded = true;
                 result = secondary_chunk;
             } else {
                 // With nothing left to build, a map scan runs the first time through. After that
                 // it runs only when a scan is requested and map_scan_interval has passed, and
                 // never in edit mode.
-                if ((last_map_scan_time == 0 || (need_scan == flag && passed_time > last_map_scan_time + map_scan_interval)) && !FmStatSharp.is_edit_mode) {
+                if ((last_map_scan_time == 0 || (need_scan == true_value && passed_time > last_map_scan_time + map_scan_interval)) && !FmStatSharp.is_edit_mode) {
                     exec_map_scan();
                 }
                 result = null;
@@ -403,14 +403,14 @@ public partial class flexi_mine_controller : MonoBehaviour
         MyField player_current_fld = MyField.getFieldWithPos(p_pos);
         // A field is in load range when |dx| + |dz| from the player's field is at most 3. A null
         // field never is.
-        return ((!RuntimeServices.EqualityOperator(player_current_fld, null) && Mathf.Abs(p_fx - player_current_fld.x) + Mathf.Abs(p_fz - player_current_fld.z) <= 3) ? 1 : 0) != 0;
+        return ((player_current_fld != null && Mathf.Abs(p_fx - player_current_fld.x) + Mathf.Abs(p_fz - player_current_fld.z) <= 3) ? 1 : 0) != 0;
     }
     
     public static bool is_destroy_range_fld(int p_fx, int p_fz, Vector3 p_pos)
     {
         MyField player_current_fld = MyField.getFieldWithPos(p_pos);
         int result;
-        if (RuntimeServices.EqualityOperator(player_current_fld, null)){
+        if (player_current_fld == null){
             result = 0;
         } else {
             // Unloading uses the square limit instead. A field is kept while both |dx| and |dz|
@@ -429,12 +429,12 @@ public partial class flexi_mine_controller : MonoBehaviour
     {
         while (true)
         {
-            bool flag = true;
+            bool true_value = true;
             Chunk target_chunk = null;
             int fx = default(int), fz = default(int);
             MyField player_current_fld = MyField.getFieldWithPos(player_obj.transform.position);
             int search_range = 3;
-            if (RuntimeServices.EqualityOperator(player_current_fld, null)){
+            if (player_current_fld == null){
                 return ;
             }
             // Fields are visited in rings of growing |dx| + |dz| around the player, so loading and
@@ -454,28 +454,28 @@ public partial class flexi_mine_controller : MonoBehaviour
                         // The disk load only starts for fields that are neither loaded nor already
                         // loading, so a field is never queued twice.
                         if (!MyField.flds[fx,fz].loaded && !MyField.flds[fx,fz].is_loading) {
-                            Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Disk load start : ", fx), "/"), fz));
+                            Debug.Log("Disk load start : " + fx + "/" + fz);
                             MyField.load_fld(MyField.flds[fx,fz], true);
                         }
-                        if (MyField.flds[fx,fz].loaded && ((MyField)MyField.flds[fx,fz]).need_update) {
+                        if (MyField.flds[fx,fz].loaded && MyField.flds[fx,fz].need_update) {
                             target_chunk = findUpdatedChunk(MyField.flds[fx,fz]);
                             // When a loaded field has no pending chunk left, its need_update flag
                             // is cleared so later passes skip it.
-                            if (RuntimeServices.EqualityOperator(target_chunk, null)) {
-                                ((MyField)MyField.flds[fx,fz]).need_update = false;
+                            if (target_chunk == null) {
+                                MyField.flds[fx,fz].need_update = false;
                             }
                         }
-                        if (!RuntimeServices.EqualityOperator(target_chunk, null)){
+                        if (target_chunk != null){
                             break;
                         }
                         fz++;
                     }
-                    if (!RuntimeServices.EqualityOperator(target_chunk, null)){
+                    if (target_chunk != null){
                         break;
                     }
                     fx++;
                 }
-                if (!RuntimeServices.EqualityOperator(target_chunk, null)){
+                if (target_chunk != null){
                     break;
                 }
             }
@@ -489,23 +489,23 @@ public partial class flexi_mine_controller : MonoBehaviour
                     // Only one field is unloaded per pass to spread the cost across frames.
                     // Servers never unload, because they must keep the whole map.
                     if (!loop_break && !Network.isServer && MyField.flds[fx,fz].loaded && is_destroy_range_fld(fx, fz, player_obj.transform.position)) {
-                        Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("unload start : ", fx), "/"), fz));
+                        Debug.Log("unload start : " + fx + "/" + fz);
                         MyField.unload_fld(MyField.flds[fx,fz], true);
                         loop_break = true;
                     }
                     // This full sweep finds pending chunks in loaded fields that the ring search
                     // did not reach.
-                    if (RuntimeServices.EqualityOperator(target_chunk, null) && MyField.flds[fx,fz].loaded && ((MyField)MyField.flds[fx,fz]).need_update) {
+                    if (target_chunk == null && MyField.flds[fx,fz].loaded && MyField.flds[fx,fz].need_update) {
                         target_chunk = findUpdatedChunk(MyField.flds[fx,fz]);
-                        if (RuntimeServices.EqualityOperator(target_chunk, null)) {
-                            ((MyField)MyField.flds[fx,fz]).need_update = false;
+                        if (target_chunk == null) {
+                            MyField.flds[fx,fz].need_update = false;
                         }
                     }
                     fz++;
                 }
                 fx++;
             }
-            if (!RuntimeServices.EqualityOperator(target_chunk, null)) {
+            if (target_chunk != null) {
                 // A client builds a chunk only after the server sends it. State 0 sends the
                 // request and stops, state 1 waits for the reply, state 2 builds, and state 3
                 // resets to 0 so the chunk is requested again next pass.
@@ -536,7 +536,7 @@ public partial class flexi_mine_controller : MonoBehaviour
                     // Each chunk's block object is created once, on first use, at its world
                     // position of local chunk * CHUNKSZ plus field * CHUNKMAX * CHUNKSZ.
                     if (((bool)target_chunk.block_obj) == false) {
-                        GameObject temp_obj = (GameObject)(GameObject)Instantiate(SP.i_prefabMultiCube, new Vector3(target_chunk.chx * MyField.CHUNKSZ + target_chunk.f_x * (MyField.CHUNKMAX * MyField.CHUNKSZ), target_chunk.chy * MyField.CHUNKSZ, target_chunk.chz * MyField.CHUNKSZ + target_chunk.f_z * (MyField.CHUNKMAX * MyField.CHUNKSZ)), Quaternion.identity);
+                        GameObject temp_obj = (GameObject)Instantiate(SP.i_prefabMultiCube, new Vector3(target_chunk.chx * MyField.CHUNKSZ + target_chunk.f_x * (MyField.CHUNKMAX * MyField.CHUNKSZ), target_chunk.chy * MyField.CHUNKSZ, target_chunk.chz * MyField.CHUNKSZ + target_chunk.f_z * (MyField.CHUNKMAX * MyField.CHUNKSZ)), Quaternion.identity);
                         temp_obj.name = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("chunk_", (target_chunk.chx + target_chunk.f_x * MyField.CHUNKMAX)), "_"), target_chunk.chy), "_"), (target_chunk.chz + target_chunk.f_z * MyField.CHUNKMAX));
                         target_chunk.block_obj = temp_obj;
                     }
@@ -556,7 +556,7 @@ public partial class flexi_mine_controller : MonoBehaviour
                     // cleared in other worlds so those chunks stop showing as pending.
                     if (FmStatSharp.world_type == 2) {
                         if (((bool)target_chunk.item_obj) == false) {
-                            GameObject temp_obj = (GameObject)(GameObject)Instantiate(SP.i_prefabMultiObjCube, new Vector3(target_chunk.chx * MyField.CHUNKSZ + target_chunk.f_x * (MyField.CHUNKMAX * MyField.CHUNKSZ), target_chunk.chy * MyField.CHUNKSZ, target_chunk.chz * MyField.CHUNKSZ + target_chunk.f_z * (MyField.CHUNKMAX * MyField.CHUNKSZ)), Quaternion.identity);
+                            GameObject temp_obj = (GameObject)Instantiate(SP.i_prefabMultiObjCube, new Vector3(target_chunk.chx * MyField.CHUNKSZ + target_chunk.f_x * (MyField.CHUNKMAX * MyField.CHUNKSZ), target_chunk.chy * MyField.CHUNKSZ, target_chunk.chz * MyField.CHUNKSZ + target_chunk.f_z * (MyField.CHUNKMAX * MyField.CHUNKSZ)), Quaternion.identity);
                             temp_obj.name = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("obj_", (target_chunk.chx + target_chunk.f_x * MyField.CHUNKMAX)), "_"), target_chunk.chy), "_"), (target_chunk.chz + target_chunk.f_z * MyField.CHUNKMAX));
                             target_chunk.item_obj = temp_obj;
                         }
@@ -571,10 +571,10 @@ public partial class flexi_mine_controller : MonoBehaviour
                     // Outside immediate mode, water is not rebuilt in the same pass as the block
                     // mesh. It waits for a later call, so one call does no more than a block
                     // rebuild plus an item rebuild.
-                    if (!is_just_update || is_imd == flag) {
+                    if (!is_just_update || is_imd == true_value) {
                         if (FmStatSharp.world_type == 2) {
                             if (((bool)target_chunk.water_obj) == false) {
-                                GameObject temp_obj = (GameObject)(GameObject)Instantiate(SP.i_prefabMultiWaterCube, new Vector3(target_chunk.chx * MyField.CHUNKSZ + target_chunk.f_x * (MyField.CHUNKMAX * MyField.CHUNKSZ), target_chunk.chy * MyField.CHUNKSZ, target_chunk.chz * MyField.CHUNKSZ + target_chunk.f_z * (MyField.CHUNKMAX * MyField.CHUNKSZ)), Quaternion.identity);
+                                GameObject temp_obj = (GameObject)Instantiate(SP.i_prefabMultiWaterCube, new Vector3(target_chunk.chx * MyField.CHUNKSZ + target_chunk.f_x * (MyField.CHUNKMAX * MyField.CHUNKSZ), target_chunk.chy * MyField.CHUNKSZ, target_chunk.chz * MyField.CHUNKSZ + target_chunk.f_z * (MyField.CHUNKMAX * MyField.CHUNKSZ)), Quaternion.identity);
                                 temp_obj.name = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("water_", (target_chunk.chx + target_chunk.f_x * MyField.CHUNKMAX)), "_"), target_chunk.chy), "_"), (target_chunk.chz + target_chunk.f_z * MyField.CHUNKMAX));
                                 target_chunk.water_obj = temp_obj;
                             }
