@@ -614,12 +614,12 @@ public class vp_FPSCamera : vp_Component
                 for (int i = 0; i < Input.touchCount; i++)
                 {
                     Touch touch = Input.GetTouch(i);
-                    Vector2 v2 = touch.position;
+                    Vector2 touchPosition = touch.position;
                     // Touch positions count y from the bottom, while the Rect uses y from the top,
                     // so y is flipped before the Contains test.
-                    Vector2 v1 = new Vector2(v2.x, Screen.height - v2.y);
+                    Vector2 guiPosition = new Vector2(touchPosition.x, Screen.height - touchPosition.y);
 
-					if(rpan.Contains(v1))
+					if(rpan.Contains(guiPosition))
 					{
 						{
 		                    Vector2 tdeltaPosition = Input.touches[ i ].deltaPosition;
@@ -1229,16 +1229,16 @@ public class vp_FPSCamera : vp_Component
                 {
 					if(CurrentWeapon != null && CurrentWeapon.transform.parent.gameObject == t.gameObject)
                     {
-						Renderer[] rends = t.GetComponentsInChildren<Renderer>();
-						foreach(Renderer r in rends)
+						Renderer[] shownRenderers = t.GetComponentsInChildren<Renderer>();
+						foreach(Renderer r in shownRenderers)
                         {
 							r.enabled = true;
 						}
 						return;
 					}
 
-					Renderer[] rends1 = t.GetComponentsInChildren<Renderer>();
-					foreach(Renderer r in rends1)
+					Renderer[] hiddenRenderers = t.GetComponentsInChildren<Renderer>();
+					foreach(Renderer r in hiddenRenderers)
                     {
 						r.enabled = false;
 					}
@@ -1252,8 +1252,8 @@ public class vp_FPSCamera : vp_Component
 			}
 		}
 
-		Renderer[] rends2 = t.GetComponentsInChildren<Renderer>();
-		foreach(Renderer r in rends2)
+		Renderer[] renderers = t.GetComponentsInChildren<Renderer>();
+		foreach(Renderer r in renderers)
 		{
 			r.enabled = true;
 		}
