@@ -884,14 +884,14 @@ public class vp_FPSPlayer : MonoBehaviour
 		if (i < 1)
 			i = WeaponCount;
 			
-		int k = 0;
+		int tries = 0;
 		while(!SetWeapon(i))		// change current weapon.
 		{
 			i--;
 			if(i < 1)
 				i = WeaponCount;
-			k++;
-			if(k > WeaponCount)
+			tries++;
+			if(tries > WeaponCount)
 				break;		// no weapon is ready
 		}
 	
@@ -903,7 +903,7 @@ public class vp_FPSPlayer : MonoBehaviour
 			
 		int i = CurrentWeaponID + 1;
 		
-		int k = 0;
+		int tries = 0;
 		while(!SetWeapon(i))
 		{
 			if(i > WeaponCount)
@@ -911,8 +911,8 @@ public class vp_FPSPlayer : MonoBehaviour
 				i = 0;
 			}
 			i++;
-			k++;
-			if(k > WeaponCount)
+			tries++;
+			if(tries > WeaponCount)
 				break;		// no weapon is ready
 		}
 	
@@ -947,12 +947,12 @@ public class vp_FPSPlayer : MonoBehaviour
 	public void SetWeaponMesh(int weapon) {
 
 
-		ShopItem sho = ShopItem.get_shop_item (weapon);
+		ShopItem shop_item = ShopItem.get_shop_item (weapon);
 
-		if (sho != null) {
-			zoom_pos = new Vector3 (sho.zoom_x, sho.zoom_y, sho.zoom_z);
-			zoom_fov = FmStatSharp.basic_fov / sho.zoom_fov;
-			can_zoom = sho.can_zoom;
+		if (shop_item != null) {
+			zoom_pos = new Vector3 (shop_item.zoom_x, shop_item.zoom_y, shop_item.zoom_z);
+			zoom_fov = FmStatSharp.basic_fov / shop_item.zoom_fov;
+			can_zoom = shop_item.can_zoom;
 
 		}
 		if (Network.peerType != NetworkPeerType.Disconnected) {
@@ -1215,7 +1215,7 @@ public class vp_FPSPlayer : MonoBehaviour
 			if (p_weapon_id == 116 || p_weapon_id == 255) {
 				p_damage = Mathf.Max(p_damage, 0);
 			} else {
-				p_damage = Mathf.Max (p_damage - (float)armor_defence, 0);
+				p_damage = Mathf.Max (p_damage - armor_defence, 0);
 			}
 
 			if (p_damage <= 0) {		// above is the defence of armor
