@@ -45,11 +45,9 @@ public class hf_hover_move : MonoBehaviour
 		// Abs keeps the bob above center_y and halves the period to pi/cycle_speed (about 1.57 s
 		// at 2). Real time keeps it moving when timeScale is 0.
 		float new_y = center_y + Mathf.Abs (move_width * Mathf.Sin (cycle_speed * Time.realtimeSinceStartup));
-		float _local0 = new_y;
 		Vector3 temp_v3 = my_transform.localPosition;
-		temp_v3.y = _local0;
-		Vector3 _local1 = temp_v3;
-		my_transform.localPosition = _local1;
+		temp_v3.y = new_y;
+		my_transform.localPosition = temp_v3;
 	}
 	
 	public virtual void hide_mesh ()

@@ -18,11 +18,9 @@ public class hf_item : MonoBehaviour
 		if (is_persistent) {
 			return;
 		}
-		float _local0 = 1.5f;
 		Vector3 temp_v3 = transform.position;
-		temp_v3.y = _local0;
-		Vector3 _local1 = temp_v3;
-		transform.position = _local1;
+		temp_v3.y = 1.5f;
+		transform.position = temp_v3;
 		destroy_time = 10f;
 	}
 
