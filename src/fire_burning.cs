@@ -39,14 +39,14 @@ public class fire_burning : MonoBehaviour
             this.last_damage_time = this.cur_time;
             // This needs a parent; the player receives mes_Damage, every other parent receives
             // Damage, both carrying the same message.
-            if (this.transform.parent.tag == "Player" || ((Object) this.transform.parent).name == "FPSPlayer")
-                this.transform.parent.SendMessage("mes_Damage", (object) this.b_mes, SendMessageOptions.DontRequireReceiver);
+            if (this.transform.parent.tag == "Player" || this.transform.parent.name == "FPSPlayer")
+                this.transform.parent.SendMessage("mes_Damage", this.b_mes, SendMessageOptions.DontRequireReceiver);
             else
-                this.transform.parent.SendMessage("Damage", (object) this.b_mes, SendMessageOptions.DontRequireReceiver);
+                this.transform.parent.SendMessage("Damage", this.b_mes, SendMessageOptions.DontRequireReceiver);
         }
-        if ((double) this.cur_time < 3.0)
+        if (this.cur_time < 3f)
             return;
-        Object.Destroy((Object) this.gameObject);
+        Object.Destroy(this.gameObject);
     }
 
     public virtual void set_weapon_id(int p_weapon_id)
