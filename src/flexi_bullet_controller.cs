@@ -32,7 +32,7 @@ public class flexi_bullet_controller : MonoBehaviour
         if (Network.isClient && hit.collider.tag == "Box")
             return;
         Object.Instantiate((Object) this.explosion, this.transform.position, this.transform.rotation);
-        float[] numArray = new float[4];
+        float[] playerParams = new float[4];
         BulletMes bulletMes = null;
         // Hits on other_player or titan still explode and destroy the projectile but send no
         // damage from here.
@@ -43,25 +43,25 @@ public class flexi_bullet_controller : MonoBehaviour
         {
             // Layout is damage then x, y, z; the player gets the projectile's own position wrapped
             // with the owner, others get the first contact point.
-            numArray[0] = this.Damage;
-            numArray[1] = this.transform.position.x;
-            numArray[2] = this.transform.position.y;
-            numArray[3] = this.transform.position.z;
+            playerParams[0] = this.Damage;
+            playerParams[1] = this.transform.position.x;
+            playerParams[2] = this.transform.position.y;
+            playerParams[3] = this.transform.position.z;
             bulletMes = new BulletMes();
             bulletMes.owner = this.owner;
-            bulletMes.bullet_params = numArray;
-            hit.collider.SendMessage("mes_Damage", (object) bulletMes, SendMessageOptions.DontRequireReceiver);
+            bulletMes.bullet_params = playerParams;
+            hit.collider.SendMessage("mes_Damage", bulletMes, SendMessageOptions.DontRequireReceiver);
         }
         else
         {
-            float[] objArray = new float[4];
-            objArray[0] = this.Damage;
-            objArray[1] = hit.contacts[0].point.x;
-            objArray[2] = hit.contacts[0].point.y;
-            objArray[3] = hit.contacts[0].point.z;
-            hit.gameObject.SendMessage("Damage", (object) objArray, SendMessageOptions.DontRequireReceiver);
+            float[] contactParams = new float[4];
+            contactParams[0] = this.Damage;
+            contactParams[1] = hit.contacts[0].point.x;
+            contactParams[2] = hit.contacts[0].point.y;
+            contactParams[3] = hit.contacts[0].point.z;
+            hit.gameObject.SendMessage("Damage", contactParams, SendMessageOptions.DontRequireReceiver);
         }
-        Object.Destroy((Object) this.gameObject);
+        Object.Destroy(this.gameObject);
     }
 
     [RPC]

@@ -43,7 +43,7 @@ public class flexi_camera_ray : MonoBehaviour
                 {
                     // Outside edit mode, blocks farther than 6 units hide the cursor, limiting
                     // reach during play.
-                    if (!FmStatSharp.is_edit_mode && (double) raycastHit.distance > 6.0)
+                    if (!FmStatSharp.is_edit_mode && raycastHit.distance > 6f)
                     {
                         this.cursor_cube_obj.SetActive(false);
                     }
@@ -106,14 +106,14 @@ public class flexi_camera_ray : MonoBehaviour
     {
         // Rotation numbers 0 to 3 map to fixed yaw angles; any other value leaves the cursor
         // rotation unchanged.
-        int num = flexi_mine_controller.get_rot_num();
-        if (num == 2)
+        int rot_num = flexi_mine_controller.get_rot_num();
+        if (rot_num == 2)
             this.cube_transform.rotation = Quaternion.Euler(new Vector3(0.0f, 0.0f, 0.0f));
-        else if (num == 3)
+        else if (rot_num == 3)
             this.cube_transform.rotation = Quaternion.Euler(new Vector3(0.0f, 90f, 0.0f));
-        else if (num == 0)
+        else if (rot_num == 0)
             this.cube_transform.rotation = Quaternion.Euler(new Vector3(0.0f, 180f, 0.0f));
-        else if (num == 1)
+        else if (rot_num == 1)
             this.cube_transform.rotation = Quaternion.Euler(new Vector3(0.0f, 270f, 0.0f));
     }
 
