@@ -176,16 +176,14 @@ public class PlayerMeshController : MonoBehaviour
 	[RPC]
 	public virtual void crouch_on()
 	{
-		bool t = true;
-		if (is_crouch == t) return;
+		if (is_crouch) return;
 		is_crouch = true;
 		animator.SetBool("is_crouch", true);
 		if (collider_comp)
 		{
 			collider_comp.height = normal_height * 0.75f;
-			float num = normal_center * 0.75f - 0.05f;
 			Vector3 center = collider_comp.center;
-			center.y = num;
+			center.y = normal_center * 0.75f - 0.05f;
 			collider_comp.center = center;
 		}
 	}
@@ -199,9 +197,8 @@ public class PlayerMeshController : MonoBehaviour
 		if (collider_comp)
 		{
 			collider_comp.height = normal_height;
-			float num = normal_center;
 			Vector3 center = collider_comp.center;
-			center.y = num;
+			center.y = normal_center;
 			collider_comp.center = center;
 		}
 	}
@@ -299,7 +296,7 @@ public class PlayerMeshController : MonoBehaviour
 		hide_all_weapons();
 		if (is_self_mesh) return;
 		ShopItem q = GameParams.GetWeaponFromIconId(weapon_type);
-		if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(q, null))
+		if (q != null)
 		{
 			if (q.third_skin_index != -1 && weapon_objs[q.third_skin_index])
 				weapon_objs[q.third_skin_index].SetActive(true);
@@ -317,7 +314,7 @@ public class PlayerMeshController : MonoBehaviour
 			}
 
 			shoot_audio_index = q.shoot_audio_index;
-			mflash_transform.localPosition = new Vector3((float) q.muzzle_flash_pos_x, (float) q.muzzle_flash_pos_y, (float) q.muzzle_flash_pos_z);
+			mflash_transform.localPosition = new Vector3(q.muzzle_flash_pos_x, q.muzzle_flash_pos_y, q.muzzle_flash_pos_z);
 		}
 		else
 		{
@@ -331,9 +328,8 @@ public class PlayerMeshController : MonoBehaviour
 	[RPC]
 	public virtual void rpc_shoot()
 	{
-		bool a = true;
 		if (is_self_mesh) return;
-		if (is_muzzle_flash == a) mflash_obj.SendMessage("Shoot");
+		if (is_muzzle_flash) mflash_obj.SendMessage("Shoot");
 		if (current_weapon == 103 || current_weapon == 118) animator.SetBool("is_attack", true);
 		if (shoot_audio_index != -1) play_sound(sound_objs[shoot_audio_index]);
 	}
@@ -354,8 +350,7 @@ public class PlayerMeshController : MonoBehaviour
 		Destroy(rigidbody);
 		Destroy(comp);
 		Destroy(animator);
-		var comps = GetComponentsInChildren(typeof(Collider));
-		foreach(Collider ua in comps) ua.enabled = true;
+		foreach(Collider child_collider in GetComponentsInChildren(typeof(Collider))) child_collider.enabled = true;
 		gameObject.layer = 29;
 	}
 	
@@ -390,7 +385,7 @@ public class PlayerMeshController : MonoBehaviour
 		gameObject.layer = 18;
 		gameObject.tag = "dead_player";
 		invisible_mesh();
-		var obj = (GameObject) Instantiate(prefab_ragdoll, my_transform.position, my_transform.rotation);
+		var ragdoll = (GameObject) Instantiate(prefab_ragdoll, my_transform.position, my_transform.rotation);
 	}
 
 	[RPC]
@@ -489,16 +484,14 @@ public class PlayerMeshController : MonoBehaviour
 	
 	public virtual void invisible_mesh()
 	{
-		var comps = chara_mesh_comps;
-		foreach(SkinnedMeshRenderer ua in comps) ua.enabled = false;
+		foreach(SkinnedMeshRenderer skin_renderer in chara_mesh_comps) skin_renderer.enabled = false;
 		pre_invisible_weapon = current_weapon;
 		set_weapon_skin(0);
 	}
 	
 	public virtual void visible_mesh()
 	{
-		var comps = chara_mesh_comps;
-		foreach(SkinnedMeshRenderer ua in comps) ua.enabled = true;
+		foreach(SkinnedMeshRenderer skin_renderer in chara_mesh_comps) skin_renderer.enabled = true;
 		set_weapon_skin(pre_invisible_weapon);
 	}
 	
@@ -565,10 +558,10 @@ public class PlayerMeshController : MonoBehaviour
 	public virtual void request_get_into_titan(NetworkPlayer p_np, NetworkViewID t_nid)
 	{
 		var titans = GameObject.FindGameObjectsWithTag("titan");
-		foreach(GameObject ua in titans)
-			if (ua.GetComponent<NetworkView>().viewID == t_nid)
+		foreach(GameObject titan in titans)
+			if (titan.GetComponent<NetworkView>().viewID == t_nid)
 		{
-			PlayerMeshController pmc = (PlayerMeshController) ua.GetComponent(typeof(PlayerMeshController));
+			PlayerMeshController pmc = (PlayerMeshController) titan.GetComponent(typeof(PlayerMeshController));
 			if (!pmc.is_ridden && !pmc.is_reserved)
 		    {
 		        is_reserved = true;
@@ -589,23 +582,23 @@ public class PlayerMeshController : MonoBehaviour
 		Debug.Log("rpc_get_into_titan called");
 		gameObject.layer = 18;
 		gameObject.tag = "dead_player";
-		foreach(SkinnedMeshRenderer ua in chara_mesh_comps) ua.enabled = false;
+		foreach(SkinnedMeshRenderer skin_renderer in chara_mesh_comps) skin_renderer.enabled = false;
 		var titans = GameObject.FindGameObjectsWithTag("titan");
-		foreach(GameObject ub in titans)
-			if (ub.GetComponent<NetworkView>().viewID == p_id)
+		foreach(GameObject titan in titans)
+			if (titan.GetComponent<NetworkView>().viewID == p_id)
 		{
-			ub.tag = "other_player";
-			PlayerMeshController p = (PlayerMeshController) ub.GetComponent(typeof(PlayerMeshController));
+			titan.tag = "other_player";
+			PlayerMeshController p = (PlayerMeshController) titan.GetComponent(typeof(PlayerMeshController));
 		    p.is_ridden = true;
-			p.titan_network_id = ub.GetComponent<NetworkView>().viewID;
+			p.titan_network_id = titan.GetComponent<NetworkView>().viewID;
 			p.rider_network_id = GetComponent<NetworkView>().viewID;
 			p.target_comp.TargetName = target_comp.TargetName;
 			p.target_comp.SelectCounter = 0;
 			p.target_comp.Redraw(-1);
-			ub.GetComponent<NetworkView>().viewID = GetComponent<NetworkView>().viewID;
+			titan.GetComponent<NetworkView>().viewID = GetComponent<NetworkView>().viewID;
 			GetComponent<NetworkView>().viewID = p_id;
-			ub.SendMessage("stand_titan", SendMessageOptions.DontRequireReceiver);
-			transform.parent = ub.transform;
+			titan.SendMessage("stand_titan", SendMessageOptions.DontRequireReceiver);
+			transform.parent = titan.transform;
 			transform.localPosition = new Vector3(0, 0, 0);
 			transform.localScale = new Vector3(1, 1, 1);
 			break;
@@ -633,18 +626,18 @@ public class PlayerMeshController : MonoBehaviour
 		target_comp.SelectCounter = 0;
 		target_comp.Redraw(-1);
 		var dead = GameObject.FindGameObjectsWithTag("dead_player");
-		foreach(GameObject ua in dead)
-			if (ua.GetComponent<NetworkView>().viewID == p_id)
+		foreach(GameObject rider in dead)
+			if (rider.GetComponent<NetworkView>().viewID == p_id)
 		{
-			ua.layer = 16;
-			ua.tag = "other_player";
-			PlayerMeshController p = (PlayerMeshController) ua.GetComponent(typeof(PlayerMeshController));
-			foreach(SkinnedMeshRenderer ub in p.chara_mesh_comps) ub.enabled = true;
+			rider.layer = 16;
+			rider.tag = "other_player";
+			PlayerMeshController p = (PlayerMeshController) rider.GetComponent(typeof(PlayerMeshController));
+			foreach(SkinnedMeshRenderer skin_renderer in p.chara_mesh_comps) skin_renderer.enabled = true;
 			flexi_mine_controller.reset_other_players();
-			ua.GetComponent<NetworkView>().viewID = GetComponent<NetworkView>().viewID;
+			rider.GetComponent<NetworkView>().viewID = GetComponent<NetworkView>().viewID;
 			GetComponent<NetworkView>().viewID = p_id;
-			ua.transform.parent = null;
-			ua.transform.localScale = new Vector3(1, 1, 1);
+			rider.transform.parent = null;
+			rider.transform.localScale = new Vector3(1, 1, 1);
 			break;
 		}
 
