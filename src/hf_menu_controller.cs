@@ -30,13 +30,13 @@ public class hf_menu_controller : MonoBehaviour
     public virtual System.Collections.IEnumerator goto_menu_home()
     {
         // While the file browser is open and enabled, the return home is ignored entirely.
-        if (((((global::UnityEngine.Object)global::UniFileBrowser.use != (global::UnityEngine.Object)null) && global::UniFileBrowser.use.enabled)))
+        if (((global::UniFileBrowser.use != null) && global::UniFileBrowser.use.enabled))
         {
             yield break;
         }
         else
         {
-            this.gameObject.SendMessage((string)"play_se_scene_change", (object)SendMessageOptions.DontRequireReceiver);
+            this.gameObject.SendMessage("play_se_scene_change", (object)SendMessageOptions.DontRequireReceiver);
             // Any live session is closed before the scene changes; a server first removes its host
             // entry, since after Disconnect it is no longer the server.
             if (global::UnityEngine.Network.peerType != NetworkPeerType.Disconnected)
@@ -49,104 +49,104 @@ public class hf_menu_controller : MonoBehaviour
             }
             // The short wait gives the disconnect and the sound a moment before the scene is torn
             // down.
-            yield return (object)new global::UnityEngine.WaitForSeconds((float)0.1f);
+            yield return new global::UnityEngine.WaitForSeconds(0.1f);
             // A dedicated server returns to its own menu instead of the home scene.
             if (global::FmStatSharp.is_dedicated)
             {
-                global::UnityEngine.Application.LoadLevel((string)"menu_dedicated_server");
+                global::UnityEngine.Application.LoadLevel("menu_dedicated_server");
             }
             else
             {
-                global::UnityEngine.Application.LoadLevel((string)"menu_home");
+                global::UnityEngine.Application.LoadLevel("menu_home");
             }
         }
     }
 
     public virtual System.Collections.IEnumerator goto_menu_lobby()
     {
-        this.gameObject.SendMessage((string)"play_se_scene_change", (object)SendMessageOptions.DontRequireReceiver);
+        this.gameObject.SendMessage("play_se_scene_change", (object)SendMessageOptions.DontRequireReceiver);
         // The 0.2 s wait lets the home-out animation and sound start before the level loads.
-        this.gameObject.SendMessage((string)"play_home_all_out", (object)SendMessageOptions.DontRequireReceiver);
-        yield return (object)new global::UnityEngine.WaitForSeconds((float)0.2f);
-        global::UnityEngine.GameObject temp = default(global::UnityEngine.GameObject);
+        this.gameObject.SendMessage("play_home_all_out", (object)SendMessageOptions.DontRequireReceiver);
+        yield return new global::UnityEngine.WaitForSeconds(0.2f);
+        global::UnityEngine.GameObject persistent = default(global::UnityEngine.GameObject);
         // Both persistent objects are destroyed so the lobby starts without leftovers from an
         // earlier session.
-        temp = ((global::UnityEngine.GameObject)global::UnityEngine.GameObject.Find((string)"Multiplayer_persistent"));
-        if (((global::UnityEngine.Object)temp != (global::UnityEngine.Object)null))
+        persistent = global::UnityEngine.GameObject.Find("Multiplayer_persistent");
+        if (persistent != null)
         {
-            global::UnityEngine.Object.Destroy((global::UnityEngine.Object)temp);
+            global::UnityEngine.Object.Destroy(persistent);
         }
-        temp = ((global::UnityEngine.GameObject)global::UnityEngine.GameObject.Find((string)"Persistent"));
-        if (((global::UnityEngine.Object)temp != (global::UnityEngine.Object)null))
+        persistent = global::UnityEngine.GameObject.Find("Persistent");
+        if (persistent != null)
         {
-            global::UnityEngine.Object.Destroy((global::UnityEngine.Object)temp);
+            global::UnityEngine.Object.Destroy(persistent);
         }
         // An empty name or the default "Player" counts as unset; the name scene is shown first and
         // told to continue to the lobby afterwards.
         if (((this.playerName == String.Empty) || (this.playerName == "Player")))
         {
-            global::FmStatSharp.after_player_name_scene = (string)"menu_lobby";
-            global::UnityEngine.Application.LoadLevel((string)"menu_player_name");
+            global::FmStatSharp.after_player_name_scene = "menu_lobby";
+            global::UnityEngine.Application.LoadLevel("menu_player_name");
         }
         else
         {
-            global::UnityEngine.Application.LoadLevel((string)"menu_lobby");
+            global::UnityEngine.Application.LoadLevel("menu_lobby");
         }
     }
 
     public virtual System.Collections.IEnumerator goto_menu_stage_select()
     {
-        this.gameObject.SendMessage((string)"play_se_scene_change", (object)SendMessageOptions.DontRequireReceiver);
-        yield return (object)new global::UnityEngine.WaitForSeconds((float)0.2f);
-        global::UnityEngine.Application.LoadLevel((string)"menu_map");
+        this.gameObject.SendMessage("play_se_scene_change", (object)SendMessageOptions.DontRequireReceiver);
+        yield return new global::UnityEngine.WaitForSeconds(0.2f);
+        global::UnityEngine.Application.LoadLevel("menu_map");
     }
 
     public virtual System.Collections.IEnumerator goto_menu_dead_survival_mode()
     {
-        this.gameObject.SendMessage((string)"play_se_scene_change", (object)SendMessageOptions.DontRequireReceiver);
-        yield return (object)new global::UnityEngine.WaitForSeconds((float)0.2f);
-        global::UnityEngine.Application.LoadLevel((string)"menu_stage_select");
+        this.gameObject.SendMessage("play_se_scene_change", (object)SendMessageOptions.DontRequireReceiver);
+        yield return new global::UnityEngine.WaitForSeconds(0.2f);
+        global::UnityEngine.Application.LoadLevel("menu_stage_select");
     }
 
     public virtual System.Collections.IEnumerator goto_menu_adventure()
     {
-        this.gameObject.SendMessage((string)"play_se_scene_change", (object)SendMessageOptions.DontRequireReceiver);
-        yield return (object)new global::UnityEngine.WaitForSeconds((float)0.2f);
-        global::UnityEngine.Application.LoadLevel((string)"ugui_adventure");
+        this.gameObject.SendMessage("play_se_scene_change", (object)SendMessageOptions.DontRequireReceiver);
+        yield return new global::UnityEngine.WaitForSeconds(0.2f);
+        global::UnityEngine.Application.LoadLevel("ugui_adventure");
     }
 
     public virtual System.Collections.IEnumerator goto_menu_mapedit()
     {
-        this.gameObject.SendMessage((string)"play_se_scene_change", (object)SendMessageOptions.DontRequireReceiver);
-        yield return (object)new global::UnityEngine.WaitForSeconds((float)0.2f);
-        global::UnityEngine.Application.LoadLevel((string)"fm_file_menu");
+        this.gameObject.SendMessage("play_se_scene_change", (object)SendMessageOptions.DontRequireReceiver);
+        yield return new global::UnityEngine.WaitForSeconds(0.2f);
+        global::UnityEngine.Application.LoadLevel("fm_file_menu");
     }
 
     public virtual System.Collections.IEnumerator goto_multiplayer_menu()
     {
-        this.gameObject.SendMessage((string)"play_se_scene_change", (object)SendMessageOptions.DontRequireReceiver);
-        yield return (object)new global::UnityEngine.WaitForSeconds((float)0.2f);
+        this.gameObject.SendMessage("play_se_scene_change", (object)SendMessageOptions.DontRequireReceiver);
+        yield return new global::UnityEngine.WaitForSeconds(0.2f);
         // Same cleanup and name check as the lobby path, but the name scene continues to the
         // multiplayer menu.
-        global::UnityEngine.GameObject temp = default(global::UnityEngine.GameObject);
-        temp = ((global::UnityEngine.GameObject)global::UnityEngine.GameObject.Find((string)"Multiplayer_persistent"));
-        if (((global::UnityEngine.Object)temp != (global::UnityEngine.Object)null))
+        global::UnityEngine.GameObject persistent = default(global::UnityEngine.GameObject);
+        persistent = global::UnityEngine.GameObject.Find("Multiplayer_persistent");
+        if (persistent != null)
         {
-            global::UnityEngine.Object.Destroy((global::UnityEngine.Object)temp);
+            global::UnityEngine.Object.Destroy(persistent);
         }
-        temp = ((global::UnityEngine.GameObject)global::UnityEngine.GameObject.Find((string)"Persistent"));
-        if (((global::UnityEngine.Object)temp != (global::UnityEngine.Object)null))
+        persistent = global::UnityEngine.GameObject.Find("Persistent");
+        if (persistent != null)
         {
-            global::UnityEngine.Object.Destroy((global::UnityEngine.Object)temp);
+            global::UnityEngine.Object.Destroy(persistent);
         }
         if (((this.playerName == String.Empty) || (this.playerName == "Player")))
         {
-            global::FmStatSharp.after_player_name_scene = (string)"multiplayer_menu";
-            global::UnityEngine.Application.LoadLevel((string)"menu_player_name");
+            global::FmStatSharp.after_player_name_scene = "multiplayer_menu";
+            global::UnityEngine.Application.LoadLevel("menu_player_name");
         }
         else
         {
-            global::UnityEngine.Application.LoadLevel((string)"multiplayer_menu");
+            global::UnityEngine.Application.LoadLevel("multiplayer_menu");
         }
     }
 
@@ -156,9 +156,9 @@ public class hf_menu_controller : MonoBehaviour
         // including its name check.
         if (global::FmStatSharp.is_local_game)
         {
-            this.gameObject.SendMessage((string)"play_home_all_out", (object)SendMessageOptions.DontRequireReceiver);
-            yield return (object)new WaitForSeconds((float)0.2f);
-            Application.LoadLevel((string)"menu_map");
+            this.gameObject.SendMessage("play_home_all_out", (object)SendMessageOptions.DontRequireReceiver);
+            yield return new WaitForSeconds(0.2f);
+            Application.LoadLevel("menu_map");
         }
         else
         {
@@ -172,17 +172,17 @@ public class hf_menu_controller : MonoBehaviour
         // opened there goes to the scene before it.
         if ((UnityEngine.Application.loadedLevelName != "flexi_cinput"))
             global::FmStatSharp.pre_scene_name = UnityEngine.Application.loadedLevelName;
-        global::UnityEngine.Application.LoadLevel((string)"menu_setting");
+        global::UnityEngine.Application.LoadLevel("menu_setting");
     }
 
     public virtual void goto_cinput()
     {
-        global::UnityEngine.Application.LoadLevel((string)"flexi_cinput");
+        global::UnityEngine.Application.LoadLevel("flexi_cinput");
     }
 
     public virtual System.Collections.IEnumerator back_from_setting()
     {
-        yield return (object)new global::UnityEngine.WaitForSeconds((float)0.1f);
+        yield return new global::UnityEngine.WaitForSeconds(0.1f);
         // An empty return scene falls back to home; the same rule holds for stats and store.
         if ((global::FmStatSharp.pre_scene_name != string.Empty))
         {
@@ -190,20 +190,20 @@ public class hf_menu_controller : MonoBehaviour
         }
         else
         {
-            global::UnityEngine.Application.LoadLevel((string)"menu_home");
+            global::UnityEngine.Application.LoadLevel("menu_home");
         }
     }
 
     public virtual void goto_store()
     {
         global::FmStatSharp.pre_scene_name = global::UnityEngine.Application.loadedLevelName;
-        global::UnityEngine.Application.LoadLevel((string)"menu_store");
+        global::UnityEngine.Application.LoadLevel("menu_store");
     }
 
     public virtual void goto_stats()
     {
         global::FmStatSharp.pre_scene_name = global::UnityEngine.Application.loadedLevelName;
-        global::UnityEngine.Application.LoadLevel((string)"ugui_stats");
+        global::UnityEngine.Application.LoadLevel("ugui_stats");
     }
 
     public virtual void back_from_stats()
@@ -214,20 +214,20 @@ public class hf_menu_controller : MonoBehaviour
         }
         else
         {
-            global::UnityEngine.Application.LoadLevel((string)"menu_home");
+            global::UnityEngine.Application.LoadLevel("menu_home");
         }
     }
 
     public virtual System.Collections.IEnumerator back_from_store()
     {
-        yield return (object)new global::UnityEngine.WaitForSeconds((float)0.1f);
+        yield return new global::UnityEngine.WaitForSeconds(0.1f);
         if ((global::FmStatSharp.pre_scene_name != string.Empty))
         {
             global::UnityEngine.Application.LoadLevel(global::FmStatSharp.pre_scene_name);
         }
         else
         {
-            global::UnityEngine.Application.LoadLevel((string)"menu_home");
+            global::UnityEngine.Application.LoadLevel("menu_home");
         }
     }
 
@@ -239,7 +239,7 @@ public class hf_menu_controller : MonoBehaviour
     {
         if ((global::DataController.data_stamina < 1))
         {
-            global::UnityEngine.Debug.Log((object)"You don't have enough stamina");
+            global::UnityEngine.Debug.Log("You don't have enough stamina");
             if (((global::UnityEngine.Application.platform == RuntimePlatform.Android) || (global::UnityEngine.Application.platform == RuntimePlatform.IPhonePlayer)))
             {
                 return false;
@@ -259,8 +259,8 @@ public class hf_menu_controller : MonoBehaviour
     {
         // The current scene is stored first so the purchase scene can return to it.
         global::FmStatSharp.pre_scene_name = global::UnityEngine.Application.loadedLevelName;
-        yield return (object)new global::UnityEngine.WaitForSeconds((float)0.4f);
-        global::UnityEngine.Application.LoadLevel((string)"menu_buy_stamina");
+        yield return new global::UnityEngine.WaitForSeconds(0.4f);
+        global::UnityEngine.Application.LoadLevel("menu_buy_stamina");
     }
 
     public virtual void OpenCyravia()
