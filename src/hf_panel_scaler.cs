@@ -12,10 +12,10 @@ public class hf_panel_scaler : MonoBehaviour
 {
     public virtual void Start()
     {
-        float val = default(float);
+        float scale = default(float);
         // Set once at start, so a later resolution or orientation change is not applied.
-        val = (((float)global::UnityEngine.Screen.width * 1f) / ((float)global::UnityEngine.Screen.height * 1f) * 0.54545f) + 0.031819f;
-        this.transform.localScale = new global::UnityEngine.Vector3(val, val, val);
+        scale = ((global::UnityEngine.Screen.width * 1f) / (global::UnityEngine.Screen.height * 1f) * 0.54545f) + 0.031819f;
+        this.transform.localScale = new global::UnityEngine.Vector3(scale, scale, scale);
     }
 
     public virtual void Update()

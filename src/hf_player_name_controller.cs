@@ -21,23 +21,23 @@ public class hf_player_name_controller : MonoBehaviour
 
     public virtual void Start()
     {
-        string temp = default(string);
+        string player_name = default(string);
         // A missing or empty saved name shows the default "Player" in the field.
-        temp = ((string)global::DataController.road_string("PlayerName", "Player"));
-        if ((temp == string.Empty))
-            temp = "Player";
+        player_name = global::DataController.road_string("PlayerName", "Player");
+        if ((player_name == string.Empty))
+            player_name = "Player";
         // Either input may be absent; each is filled only if found by its object name.
-        this.user_name_input = ((global::UnityEngine.GameObject)global::UnityEngine.GameObject.Find((string)"user_name_input"));
-        if (((global::UnityEngine.Object)this.user_name_input != (global::UnityEngine.Object)null))
+        this.user_name_input = global::UnityEngine.GameObject.Find("user_name_input");
+        if (this.user_name_input != null)
         {
-            this.name_input_c = (global::UIInput)this.user_name_input.GetComponent((string)"UIInput");
-            this.name_input_c.text = temp;
+            this.name_input_c = (global::UIInput)this.user_name_input.GetComponent("UIInput");
+            this.name_input_c.text = player_name;
         }
-        this.ugui_user_name_input = ((global::UnityEngine.GameObject)global::UnityEngine.GameObject.Find((string)"ugui_user_name_input"));
-        if (((global::UnityEngine.Object)this.ugui_user_name_input != (global::UnityEngine.Object)null))
+        this.ugui_user_name_input = global::UnityEngine.GameObject.Find("ugui_user_name_input");
+        if (this.ugui_user_name_input != null)
         {
-            this.ugui_name_input_c = (global::UnityEngine.UI.InputField)this.ugui_user_name_input.GetComponent((string)"InputField");
-            this.ugui_name_input_c.text = temp;
+            this.ugui_name_input_c = (global::UnityEngine.UI.InputField)this.ugui_user_name_input.GetComponent("InputField");
+            this.ugui_name_input_c.text = player_name;
         }
     }
 
@@ -48,7 +48,7 @@ public class hf_player_name_controller : MonoBehaviour
     public virtual System.Collections.IEnumerator set_name_and_go_next()
     {
         // The 0.4 s wait comes before the name is saved, so input typed during it is still stored.
-        yield return (object)new global::UnityEngine.WaitForSeconds((float)0.4f);
+        yield return new global::UnityEngine.WaitForSeconds(0.4f);
         this.rename_player_name();
         // The scene that asked for a name sets the next scene; when none is set, the flow goes
         // home.
@@ -58,14 +58,14 @@ public class hf_player_name_controller : MonoBehaviour
         }
         else
         {
-            global::UnityEngine.Application.LoadLevel((string)"menu_home");
+            global::UnityEngine.Application.LoadLevel("menu_home");
         }
     }
 
     public virtual void rename_player_name()
     {
         // When both inputs exist, the uGUI field wins and the NGUI text is ignored.
-        if (((global::UnityEngine.Object)this.ugui_user_name_input != (global::UnityEngine.Object)null))
+        if (this.ugui_user_name_input != null)
         {
             // The text is written as typed, so an empty field stores an empty name and the menu
             // will ask again.
@@ -73,7 +73,7 @@ public class hf_player_name_controller : MonoBehaviour
         }
         else
         {
-            if (((global::UnityEngine.Object)this.user_name_input != (global::UnityEngine.Object)null))
+            if (this.user_name_input != null)
             {
                 MonoSingleton<ZDatabase>.instance.WriteEnc("PlayerName", this.name_input_c.text);
             }
