@@ -16,7 +16,7 @@ public class flexi_bullet_controller : MonoBehaviour
 
     public virtual void Start()
     {
-        if ((bool) this.muzzleFire)
+        if (this.muzzleFire)
             Object.Instantiate((Object) this.muzzleFire, this.transform.position, this.transform.rotation);
         this.rigidbody.AddForce(this.transform.forward * this.impulseForce, ForceMode.Impulse);
     }

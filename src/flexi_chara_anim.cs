@@ -15,7 +15,7 @@ public class flexi_chara_anim : MonoBehaviour
 
     public virtual void Update()
     {
-        if (!(bool) this.animator)
+        if (!this.animator)
             return;
     }
 

@@ -36,7 +36,7 @@ public class hf_home_controller : MonoBehaviour
         // when none exists, so the checks skip.
         GameObject m_obj = GameObject.Find("Multiplayer_persistent");
         
-        if ((bool)m_obj)
+        if (m_obj)
         {
             Destroy(m_obj);
         }
@@ -44,7 +44,7 @@ public class hf_home_controller : MonoBehaviour
 
         m_obj = GameObject.Find("Persistent");
         
-        if ((bool)m_obj)
+        if (m_obj)
         {
             Destroy(m_obj);
         }
