@@ -241,12 +241,12 @@ public class FlexiNbt : MonoBehaviour {
 	/// 258 becomes 2,1, so readers must share that order.
 	/// </summary>
 	public static byte[] short_to_byte_array(short[] short_array) {
-		byte[] tmp;
+		byte[] bytes;
 		byte[] result = new byte[short_array.Length*2];
 		for (int i = 0; i < short_array.Length; i++) {
-			tmp = System.BitConverter.GetBytes(short_array[i]);
-			result[i*2] = tmp[0];
-			result[i*2+1] = tmp[1];
+			bytes = System.BitConverter.GetBytes(short_array[i]);
+			result[i*2] = bytes[0];
+			result[i*2+1] = bytes[1];
 		}
 		return result;
 	}
