@@ -73,17 +73,16 @@ public class hf_result_controller : MonoBehaviour
 
 	public virtual void Start()
 	{
-		bool t = true;
 		UnityEngine.Screen.lockCursor = false;
 		current_score = get_score();
 		calc_players_score();
 		sort_players();
-		int a = generate_score_lines();
+		int local_place = generate_score_lines();
 		generate_weapon_kills_lines();
 		got_gems_label_comp = ((Text)(got_gems_label.GetComponent(typeof(Text))));
 		total_gems_label_comp = ((Text)(total_gems_label.GetComponent(typeof(Text))));
 		got_gems_label_comp.text = string.Empty;
-		if (FmStatSharp.is_mission_success == t)
+		if (FmStatSharp.is_mission_success)
 		{
 			got_gems_label_comp.text = "+" + FmStatSharp.current_game_stage.reward.ToString() + "G";
 		}
@@ -138,7 +137,7 @@ public class hf_result_controller : MonoBehaviour
 					UnityEngine.Debug.Log("Failed to report achievement");
 				}
 			});
-			if (FmStatSharp.is_local_game == t)
+			if (FmStatSharp.is_local_game)
 			{
 				sum_leaderboard_id = "com.dordelix.dblocks3.score";
 			}
@@ -175,7 +174,7 @@ public class hf_result_controller : MonoBehaviour
 				update_total_team_score(flexi_mine_controller.team_destroy_points);
 			}
 		}
-		if (FmStatSharp.is_local_game && FmStatSharp.is_mission_success == t)
+		if (FmStatSharp.is_local_game && FmStatSharp.is_mission_success)
 		{
 			UnityEngine.Debug.Log("Local game, so mission clear data saved.");
 			// The rank is reported only when save_mission_cleared returns true.
@@ -217,16 +216,16 @@ public class hf_result_controller : MonoBehaviour
 			next_count_label.SetActive(true);
 			retry_button_obj.SetActive(false);
 		}
-		Text i = null;
-		i = ((Text)(label_mission_obj.GetComponent(typeof(Text))));
-		if (FmStatSharp.is_mission_success == t)
+		Text mission_label = null;
+		mission_label = ((Text)(label_mission_obj.GetComponent(typeof(Text))));
+		if (FmStatSharp.is_mission_success)
 		{
-			i.text = "MISSION\nSUCCESS";
+			mission_label.text = "MISSION\nSUCCESS";
 		}
 		else
 		{
-			i.text = "MISSION\nFAILED";
-			i.color = UnityEngine.Color.red;
+			mission_label.text = "MISSION\nFAILED";
+			mission_label.color = UnityEngine.Color.red;
 		}
 		// In modes 3 and 5 the headline is hidden for local games and replaced by the team score
 		// online.
@@ -238,8 +237,8 @@ public class hf_result_controller : MonoBehaviour
 			}
 			else
 			{
-				i.text = "TEAM SCORE\n" + flexi_mine_controller.team_destroy_points.ToString();
-				i.color = UnityEngine.Color.green;
+				mission_label.text = "TEAM SCORE\n" + flexi_mine_controller.team_destroy_points.ToString();
+				mission_label.color = UnityEngine.Color.green;
 			}
 		}
 		// Must run after get_add_gems and the label text, because store_achieve here marks
@@ -257,8 +256,8 @@ public class hf_result_controller : MonoBehaviour
 	/// </summary>
 	public virtual void update_best_score(int p_score)
 	{
-		int a = DataController.road_int("data_best_score", 0);
-		if (p_score > a)
+		int best_score = DataController.road_int("data_best_score", 0);
+		if (p_score > best_score)
 		{
 			DataController.data_best_score = p_score;
 			ZDatabase.instance.WriteEnc("data_best_score", p_score);
@@ -267,8 +266,8 @@ public class hf_result_controller : MonoBehaviour
 
 	public virtual void update_best_team_score(int p_score)
 	{
-		int a = DataController.road_int("data_best_team_score", 0);
-		if (p_score > a)
+		int best_team_score = DataController.road_int("data_best_team_score", 0);
+		if (p_score > best_team_score)
 		{
 			ZDatabase.instance.WriteEnc("data_best_team_score", p_score);
 		}
@@ -276,8 +275,8 @@ public class hf_result_controller : MonoBehaviour
 
 	public virtual void update_total_team_score(int p_score)
 	{
-		int a = DataController.road_int("data_total_team_score", 0);
-		ZDatabase.instance.WriteEnc("data_total_team_score", (a + p_score));
+		int total_team_score = DataController.road_int("data_total_team_score", 0);
+		ZDatabase.instance.WriteEnc("data_total_team_score", (total_team_score + p_score));
 	}
 
 	/// <summary>
@@ -288,23 +287,23 @@ public class hf_result_controller : MonoBehaviour
 	public virtual int generate_score_lines()
 	{
 		set_overview_entry(0, null);
-		int a = 0;
-		int b = 1;
+		int local_place = 0;
+		int place = 1;
 		foreach (FPSPlayerNodeFm player in flexi_mine_controller.playerList)
 		{
 			// Each player keeps a reference to its own score line object.
 			player.player_score_line_obj = ((GameObject)(UnityEngine.Object.Instantiate(score_line_prefab, new Vector3(0f, 0f, -0.1f), Quaternion.identity)));
 			player.player_score_line_obj.transform.localScale = new Vector3(1f, 1f, 1f);
 			player.player_score_line_obj.SendMessage("set_player", player.networkPlayer, SendMessageOptions.DontRequireReceiver);
-			player.player_score_line_obj.SendMessage("set_ran_pan", b, SendMessageOptions.DontRequireReceiver);
-			set_overview_entry(b, player);
+			player.player_score_line_obj.SendMessage("set_ran_pan", place, SendMessageOptions.DontRequireReceiver);
+			set_overview_entry(place, player);
 			if (player.networkPlayer == UnityEngine.Network.player)
 			{
-				a = b;
+				local_place = place;
 			}
-			b++;
+			place++;
 		}
-		return a;
+		return local_place;
 	}
 
 	/// <summary>
@@ -431,8 +430,8 @@ public class hf_result_controller : MonoBehaviour
 	/// </summary>
 	public virtual int get_score_reward()
 	{
-		int a = 0;
-		a += current_score * 8;
+		int reward = 0;
+		reward += current_score * 8;
 		string[] list = flexi_achievement_data.ac_list;
 		for (int i = 0; i < list.Length; i++)
 		{
@@ -443,10 +442,10 @@ public class hf_result_controller : MonoBehaviour
 			}
 			if (achievement.is_achieved_but_not_stored())
 			{
-				a += achievement.reward_gem;
+				reward += achievement.reward_gem;
 			}
 		}
-		return a;
+		return reward;
 	}
 
 	/// <summary>
@@ -455,33 +454,32 @@ public class hf_result_controller : MonoBehaviour
 	/// </summary>
 	public virtual int get_add_gems()
 	{
-		bool p = true;
-		int a;
-		a = 0;
-		int l;
+		int gems;
+		gems = 0;
+		int add_gems;
 		if (FmStatSharp.is_custom_map || FmStatSharp.is_custom_multi)
 		{
-			l = 0;
+			add_gems = 0;
 		}
 		else
 		{
-			if (FmStatSharp.is_mission_success == p)
+			if (FmStatSharp.is_mission_success)
 			{
 				if (FlexiDataManager.is_mission_cleared(FmStatSharp.current_game_stage.name) == false)
 				{
 					UnityEngine.Debug.Log("Mission reward : " + FmStatSharp.current_game_stage.reward.ToString());
-					a = (a + FmStatSharp.current_game_stage.reward);
+					gems = (gems + FmStatSharp.current_game_stage.reward);
 				}
 				else
 				{
 					UnityEngine.Debug.Log("Already cleared no reward.");
 				}
 			}
-			a = (a + get_score_reward());
+			gems = (gems + get_score_reward());
 			UnityEngine.Debug.Log("No player found.");
-			l = a;
+			add_gems = gems;
 		}
-		return l;
+		return add_gems;
 	}
 
 	/// <summary>
