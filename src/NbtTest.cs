@@ -38,9 +38,9 @@ public class NbtTest : MonoBehaviour {
 		Debug.Log ("tag map stage : " + tag.Name + " , " + ((NbtString) tag).Value);
 
 		tag = new_file.Query ("/level/blocks");
-		int[] b =  ((NbtIntArray) tag).Value;
-		for (int i = 0;i < b.Length;i++) {
-			Debug.Log ("tag map stage : " + tag.Name + " , " + b [i]);
+		int[] blocks =  ((NbtIntArray) tag).Value;
+		for (int i = 0;i < blocks.Length;i++) {
+			Debug.Log ("tag map stage : " + tag.Name + " , " + blocks [i]);
 		}
 
 	}
