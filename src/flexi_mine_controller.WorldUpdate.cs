@@ -17,6 +17,9 @@ public partial class flexi_mine_controller : MonoBehaviour
         gui_chunk.blocks[116] = player_class_obj.weapon_slots[5];
         gui_chunk.blocks[117] = player_class_obj.weapon_slots[6];
         gui_chunk.blocks[118] = player_class_obj.weapon_slots[7];
+        // The item grid shows one page of 32 item slots, four rows of eight, so page
+        // index p covers item_slots[32p] to item_slots[32p + 31]. Page 1 fills these
+        // cells from item_slots[32] through item_slots[63].
         gui_chunk.blocks[311] = player_class_obj.item_slots[0 + player_class_obj.item_slot_page_index * 32];
         gui_chunk.blocks[312] = player_class_obj.item_slots[1 + player_class_obj.item_slot_page_index * 32];
         gui_chunk.blocks[313] = player_class_obj.item_slots[2 + player_class_obj.item_slot_page_index * 32];
@@ -325,7 +328,6 @@ public partial class flexi_mine_controller : MonoBehaviour
     
     public static Chunk findUpdatedChunk(MyField p_fld)
     {
-        bool true_value = true;
         Chunk result;
         if (!p_fld.loaded){
             result = null;
@@ -344,7 +346,7 @@ public partial class flexi_mine_controller : MonoBehaviour
                     // A chunk counts as pending if it needs any of the block, water or item
                     // rebuilds, and chunks are only picked while is_load_map is set.
                     if ((p_fld.chunks[index] != null && is_load_map) && p_fld.chunks[index] != null) {
-                        if ((p_fld.chunks[index].needBlockUpdate == true_value || p_fld.chunks[index].needWaterUpdate == true_value) || p_fld.chunks[index].needItemUpdate == true_value) {
+                        if ((p_fld.chunks[index].needBlockUpdate || p_fld.chunks[index].needWaterUpdate) || p_fld.chunks[index].needItemUpdate) {
                             if (!(range_number > 6)) {
                                 p_fld.chunks[index].loaded = true;
                                 result = p_fld.chunks[index];
@@ -361,10 +363,7 @@ public partial class flexi_mine_controller : MonoBehaviour
             {
                 range_number = 3;
                 if ((p_fld.chunks[index] != null && is_load_map) && p_fld.chunks[index] != null) {
-                    // The item grid shows one page of 32 item slots, four rows of eight, so page
-                    // index p covers item_slots[32p] to item_slots[32p + 31]. Page 1 fills these
-                    // cells from item_slots[32] through item_slots[63].
-                    if ((p_fld.chunks[index].needBlockUpdate == true_value || p_fld.chunks[index].needWaterUpdate == true_value) || p_fld.chunks[index].needItemUpdate == true_value) {
+                    if ((p_fld.chunks[index].needBlockUpdate || p_fld.chunks[index].needWaterUpdate) || p_fld.chunks[index].needItemUpdate) {
                         if (!(range_number > chunk_view_range)) {
                             // A chunk with priority 0 is returned at once. Otherwise the pending
                             // chunk with the lowest priority is kept as the fallback.
@@ -389,7 +388,7 @@ public partial class flexi_mine_controller : MonoBehaviour
                 // With nothing left to build, a map scan runs the first time through. After that
                 // it runs only when a scan is requested and map_scan_interval has passed, and
                 // never in edit mode.
-                if ((last_map_scan_time == 0 || (need_scan == true_value && passed_time > last_map_scan_time + map_scan_interval)) && !FmStatSharp.is_edit_mode) {
+                if ((last_map_scan_time == 0 || (need_scan && passed_time > last_map_scan_time + map_scan_interval)) && !FmStatSharp.is_edit_mode) {
                     exec_map_scan();
                 }
                 result = null;
@@ -429,7 +428,6 @@ public partial class flexi_mine_controller : MonoBehaviour
     {
         while (true)
         {
-            bool true_value = true;
             Chunk target_chunk = null;
             int fx = default(int), fz = default(int);
             MyField player_current_fld = MyField.getFieldWithPos(player_obj.transform.position);
@@ -571,7 +569,7 @@ public partial class flexi_mine_controller : MonoBehaviour
                     // Outside immediate mode, water is not rebuilt in the same pass as the block
                     // mesh. It waits for a later call, so one call does no more than a block
                     // rebuild plus an item rebuild.
-                    if (!is_just_update || is_imd == true_value) {
+                    if (!is_just_update || is_imd) {
                         if (FmStatSharp.world_type == 2) {
                             if (((bool)target_chunk.water_obj) == false) {
                                 GameObject temp_obj = (GameObject)Instantiate(SP.i_prefabMultiWaterCube, new Vector3(target_chunk.chx * MyField.CHUNKSZ + target_chunk.f_x * (MyField.CHUNKMAX * MyField.CHUNKSZ), target_chunk.chy * MyField.CHUNKSZ, target_chunk.chz * MyField.CHUNKSZ + target_chunk.f_z * (MyField.CHUNKMAX * MyField.CHUNKSZ)), Quaternion.identity);

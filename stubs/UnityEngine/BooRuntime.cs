@@ -18,7 +18,6 @@ namespace Boo.Lang.Runtime
         static string Str(object o) { return Convert.ToString(o, CultureInfo.InvariantCulture); }
         public static string op_Addition(string lhs, string rhs) { return lhs + rhs; }
         public static string op_Addition(string lhs, object rhs) { return lhs + Str(rhs); }
-        public static string op_Addition(object lhs, string rhs) { return Str(lhs) + rhs; }
 
         // Equality as UnityScript sees it: a destroyed engine object equals null.
         public static bool EqualityOperator(object lhs, object rhs)
@@ -26,14 +25,6 @@ namespace Boo.Lang.Runtime
             if (lhs is UnityEngine.Object a && (rhs == null || rhs is UnityEngine.Object)) return a == (UnityEngine.Object)rhs;
             if (rhs is UnityEngine.Object b && lhs == null) return b == null;
             return Equals(lhs, rhs);
-        }
-
-        public static bool op_Equality(System.Array lhs, System.Array rhs)
-        {
-            if (ReferenceEquals(lhs, rhs)) return true;
-            if (lhs == null || rhs == null || lhs.Length != rhs.Length) return false;
-            for (int i = 0; i < lhs.Length; i++) if (!EqualityOperator(lhs.GetValue(i), rhs.GetValue(i))) return false;
-            return true;
         }
 
         public static object Coerce(object value, Type toType)
