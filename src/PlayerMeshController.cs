@@ -31,22 +31,22 @@ public class PlayerMeshController : MonoBehaviour
 
 		if (is_third) SP = (PlayerMeshController) gameObject.GetComponent(typeof(PlayerMeshController));
 		if (!dont_start_crouch) neutral_titan();
-		Vector3 v;
+		Vector3 spawn_pos;
 		if (is_titan)
 		{
 			this_titan_comp = (TitanController) GetComponent(typeof(TitanController));
-			v = transform.position;
-			v.y = 2.2f;
-			if (titan_spawn_prefab) Instantiate(titan_spawn_prefab, v, Quaternion.identity);
+			spawn_pos = transform.position;
+			spawn_pos.y = 2.2f;
+			if (titan_spawn_prefab) Instantiate(titan_spawn_prefab, spawn_pos, Quaternion.identity);
 		}
 
 		rpc_show_spawn_effect(transform.position);
 		chara_mesh_comps = GetComponentsInChildren(typeof(SkinnedMeshRenderer));
-		GameObject g;
+		GameObject shadow;
 		if (is_shop_model)
 		{
-			g = GameObject.Find("circle_shadow");
-			if (g) Destroy(g);
+			shadow = GameObject.Find("circle_shadow");
+			if (shadow) Destroy(shadow);
 		}
 
 		if (is_self_mesh) hide_upper_body();
@@ -402,9 +402,9 @@ public class PlayerMeshController : MonoBehaviour
 	{
 		if (!is_titan && titan_spawn_prefab != null)
 		{
-			Vector3 v = p_pos;
-			v.y = 2.2f;
-			Instantiate(titan_spawn_prefab, v, Quaternion.identity);
+			Vector3 spawn_pos = p_pos;
+			spawn_pos.y = 2.2f;
+			Instantiate(titan_spawn_prefab, spawn_pos, Quaternion.identity);
 		}
 	}
 	

@@ -264,7 +264,7 @@ public partial class flexi_mine_controller : MonoBehaviour
 		{
 			GameObject[] other_players = GameObject.FindGameObjectsWithTag("other_player");
 			int i = 0;
-			for (int length = other_players.Length; i < length; i = checked(i + 1))
+			for (int length = other_players.Length; i < length; i++)
 			{
 				if (other_players[i].networkView != null && other_players[i].networkView.viewID == p_net_id)
 				{

@@ -533,7 +533,7 @@ public partial class flexi_mine_controller : MonoBehaviour
                 if (target_chunk.needBlockUpdate) {
                     // Each chunk's block object is created once, on first use, at its world
                     // position of local chunk * CHUNKSZ plus field * CHUNKMAX * CHUNKSZ.
-                    if (((bool)target_chunk.block_obj) == false) {
+                    if (!target_chunk.block_obj) {
                         GameObject temp_obj = (GameObject)Instantiate(SP.i_prefabMultiCube, new Vector3(target_chunk.chx * MyField.CHUNKSZ + target_chunk.f_x * (MyField.CHUNKMAX * MyField.CHUNKSZ), target_chunk.chy * MyField.CHUNKSZ, target_chunk.chz * MyField.CHUNKSZ + target_chunk.f_z * (MyField.CHUNKMAX * MyField.CHUNKSZ)), Quaternion.identity);
                         temp_obj.name = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("chunk_", (target_chunk.chx + target_chunk.f_x * MyField.CHUNKMAX)), "_"), target_chunk.chy), "_"), (target_chunk.chz + target_chunk.f_z * MyField.CHUNKMAX));
                         target_chunk.block_obj = temp_obj;
@@ -553,7 +553,7 @@ public partial class flexi_mine_controller : MonoBehaviour
                     // Item and water meshes exist only when world_type is 2. Their flags are still
                     // cleared in other worlds so those chunks stop showing as pending.
                     if (FmStatSharp.world_type == 2) {
-                        if (((bool)target_chunk.item_obj) == false) {
+                        if (!target_chunk.item_obj) {
                             GameObject temp_obj = (GameObject)Instantiate(SP.i_prefabMultiObjCube, new Vector3(target_chunk.chx * MyField.CHUNKSZ + target_chunk.f_x * (MyField.CHUNKMAX * MyField.CHUNKSZ), target_chunk.chy * MyField.CHUNKSZ, target_chunk.chz * MyField.CHUNKSZ + target_chunk.f_z * (MyField.CHUNKMAX * MyField.CHUNKSZ)), Quaternion.identity);
                             temp_obj.name = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("obj_", (target_chunk.chx + target_chunk.f_x * MyField.CHUNKMAX)), "_"), target_chunk.chy), "_"), (target_chunk.chz + target_chunk.f_z * MyField.CHUNKMAX));
                             target_chunk.item_obj = temp_obj;
@@ -571,7 +571,7 @@ public partial class flexi_mine_controller : MonoBehaviour
                     // rebuild plus an item rebuild.
                     if (!is_just_update || is_imd) {
                         if (FmStatSharp.world_type == 2) {
-                            if (((bool)target_chunk.water_obj) == false) {
+                            if (!target_chunk.water_obj) {
                                 GameObject temp_obj = (GameObject)Instantiate(SP.i_prefabMultiWaterCube, new Vector3(target_chunk.chx * MyField.CHUNKSZ + target_chunk.f_x * (MyField.CHUNKMAX * MyField.CHUNKSZ), target_chunk.chy * MyField.CHUNKSZ, target_chunk.chz * MyField.CHUNKSZ + target_chunk.f_z * (MyField.CHUNKMAX * MyField.CHUNKSZ)), Quaternion.identity);
                                 temp_obj.name = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("water_", (target_chunk.chx + target_chunk.f_x * MyField.CHUNKMAX)), "_"), target_chunk.chy), "_"), (target_chunk.chz + target_chunk.f_z * MyField.CHUNKMAX));
                                 target_chunk.water_obj = temp_obj;

@@ -708,12 +708,12 @@ public class vp_FPSCamera : vp_Component
 		smoothMove /= weightSum;
 
 		float inAccel = 0f;
-		float m_SmoothMoveY = Mathf.Abs(smoothMove.x);
-		float m_SmoothMoveZ = Mathf.Abs(smoothMove.y);
+		float absMoveX = Mathf.Abs(smoothMove.x);
+		float absMoveY = Mathf.Abs(smoothMove.y);
 
 		if (MouseAcceleration)
         {
-			inAccel = Mathf.Sqrt((m_SmoothMoveY * m_SmoothMoveY) + (m_SmoothMoveZ * m_SmoothMoveZ)) / m_Delta;
+			inAccel = Mathf.Sqrt((absMoveX * absMoveX) + (absMoveY * absMoveY)) / m_Delta;
             inAccel = (inAccel <= MouseAccelerationThreshold) ? 0.0f : inAccel;
 		}
 
