@@ -46,7 +46,7 @@ public class enemy_poison : MonoBehaviour
         // returns, so that cloud stays until it times out.
         if (!hit_player || !(this.prefab_fire_burning != null))
             return;
-        GameObject burning_obj = (GameObject) Object.Instantiate((Object) this.prefab_fire_burning, collision.gameObject.transform.position, Quaternion.identity);
+        GameObject burning_obj = (GameObject) Object.Instantiate(this.prefab_fire_burning, collision.gameObject.transform.position, Quaternion.identity);
         // Parented to the victim so the burn follows it and fire_burning can reach it through
         // transform.parent.
         burning_obj.transform.parent = collision.gameObject.transform;

@@ -17,7 +17,7 @@ public class flexi_bullet_controller : MonoBehaviour
     public virtual void Start()
     {
         if (this.muzzleFire)
-            Object.Instantiate((Object) this.muzzleFire, this.transform.position, this.transform.rotation);
+            Object.Instantiate(this.muzzleFire, this.transform.position, this.transform.rotation);
         this.rigidbody.AddForce(this.transform.forward * this.impulseForce, ForceMode.Impulse);
     }
 
@@ -31,7 +31,7 @@ public class flexi_bullet_controller : MonoBehaviour
         // projectile keeps flying.
         if (Network.isClient && hit.collider.tag == "Box")
             return;
-        Object.Instantiate((Object) this.explosion, this.transform.position, this.transform.rotation);
+        Object.Instantiate(this.explosion, this.transform.position, this.transform.rotation);
         float[] playerParams = new float[4];
         BulletMes bulletMes = null;
         // Hits on other_player or titan still explode and destroy the projectile but send no
@@ -67,7 +67,7 @@ public class flexi_bullet_controller : MonoBehaviour
     [RPC]
     public virtual void rpc_destroy()
     {
-        Object.Instantiate((Object) this.explosion, this.transform.position, this.transform.rotation);
+        Object.Instantiate(this.explosion, this.transform.position, this.transform.rotation);
         if (!Network.isServer)
             return;
         Network.Destroy(this.gameObject);
